@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Daldadex.Common.Entities;
-using Daldadex.Common.Data;
 using System.Data;
 using Daldadex.Common.Utils;
 using System.Globalization;

@@ -10,7 +10,6 @@ using Daldadex.Common.Utils;
 using System.IO;
 using System.Reflection;
 using System.Collections;
-using Daldadex.Common.Utils.Report;
 using System.Data;
 using System.Globalization;
 using Daldadex.Reporting;

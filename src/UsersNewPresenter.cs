@@ -5,7 +5,6 @@ using Daldadex.Common.Entity;
 using Daldadex.DAL;
 using Daldadex.Common.Utils;
 using NHibernate;
-using Daldadex.Common.Caching;
 
 namespace Daldadex.MVP
 {

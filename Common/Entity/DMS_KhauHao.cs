@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Daldadex.Common.Entity
+{
+    public class DMS_KhauHao
+    {
+        public virtual Guid ID { get; set; }
+        public virtual string Ma { get; set; }
+        public virtual string Ten { get; set; }
+    }
+}

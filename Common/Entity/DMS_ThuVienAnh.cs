@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Daldadex.Common.Entity
+{
+    public class DMS_ThuVienAnh
+    {
+        public virtual Guid ID { get; set; }
+        public virtual string Ma { get; set; }
+        public virtual string Ten { get; set; }
+        public virtual byte[] HinhAnh { get; set; }
+    }
+}

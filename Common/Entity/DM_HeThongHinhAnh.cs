@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace Daldadex.Common.Entity
+{
+    public class DM_HeThongHinhAnh
+    {
+        public virtual Guid ID { get; set; }
+        public virtual string Ma { get; set; }
+        public virtual string Ten { get; set; }
+        public virtual Guid? Cha { get; set; }
+        public virtual Guid IDThuVienAnh { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+
+namespace Daldadex.Common.Entity
+{
+    public class DM_LoaiChungTuChiTiet
+    {
+        public virtual Guid ID { get; set; }
+        public virtual Guid IDLoaiChungTu { get; set; }
+        public virtual Guid IDNhomChiTiet { get; set; }
+    }
+}

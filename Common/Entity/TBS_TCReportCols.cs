@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace Daldadex.Common.Entity
+{
+    public class TBS_TCReportCols
+    {
+        public virtual Guid ID { get; set; }
+        public virtual string MaReport { get; set; }
+        public virtual string Ma { get; set; }
+        public virtual string Ten { get; set; }
+        public virtual int STT { get; set; }
+    }
+}

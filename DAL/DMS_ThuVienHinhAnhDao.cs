@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using Daldadex.Common.Entity;
+using NHibernate;
+
+namespace Daldadex.DAL
+{
+    public class DMS_ThuVienHinhAnhDao : BaseDao<DMS_ThuVienAnh>
+    {
+        public DMS_ThuVienHinhAnhDao(ISession session) : base(session) { }
+        public DMS_ThuVienHinhAnhDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using Daldadex.Common.Entity;
+using NHibernate;
+
+namespace Daldadex.DAL
+{
+    public class DM_DoiTuongDao : BaseDao<DM_DoiTuong>
+    {
+        public DM_DoiTuongDao(ISession session) : base(session) { }
+        public DM_DoiTuongDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using Daldadex.Common.Entity;
+using NHibernate;
+
+namespace Daldadex.DAL
+{
+    public class DM_TaiKhoanChiTietDao : BaseDao<DM_TaiKhoanChiTiet>
+    {
+        public DM_TaiKhoanChiTietDao(ISession session) : base(session) { }
+        public DM_TaiKhoanChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+    }
+}

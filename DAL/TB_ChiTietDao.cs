@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using Daldadex.Common.Entity;
+using NHibernate;
+
+namespace Daldadex.DAL
+{
+    public class TB_ChiTietDao : BaseDao<TB_ChiTiet>
+    {
+        public TB_ChiTietDao(ISession session) : base(session) { }
+        public TB_ChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Daldadex.Tests
+{
+    /// <summary>
+    /// Each run starts on a new database file: the one that hibernate.cfg.xml names is deleted
+    /// before the first session opens, and SupportMethod creates it again with its schema.
+    /// Tests share it, so each one works on rows with codes of its own.
+    /// </summary>
+    internal static class TestDatabase
+    {
+        [ModuleInitializer]
+        internal static void Fresh()
+        {
+            File.Delete(Path.Combine(AppContext.BaseDirectory, "daldadex.fdb"));
+        }
+
+        /// <summary>A code that no other test uses.</summary>
+        internal static string Code(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+    }
+}
