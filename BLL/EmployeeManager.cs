@@ -1,0 +1,9 @@
+namespace Daldadex.BLL
+{
+    /// <summary>
+    /// The employee rules behind EmployeeServiceViaBLL.
+    /// </summary>
+    public static class EmployeeManager
+    {
+    }
+}

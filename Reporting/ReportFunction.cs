@@ -1,0 +1,9 @@
+namespace Daldadex.Reporting
+{
+    /// <summary>
+    /// Builds the report workbooks.
+    /// </summary>
+    public class ReportFunction
+    {
+    }
+}
