@@ -143,7 +143,7 @@ namespace Daldadex.MVP
             String sqlstring = "select count(IDUSER) from TB_USER where dateadd (1 MINUTE  to DATEONLINE) > CURRENT_TIMESTAMP";
 
 
-            return m_NormalSession.CreateSQLQuery(sqlstring).UniqueResult<int>();
+            return Convert.ToInt32(m_NormalSession.CreateSQLQuery(sqlstring).UniqueResult());
         }
 
         /// <summary>

@@ -11,7 +11,8 @@ namespace Daldadex.Tests
         [Fact]
         public void AboutScreenShowsTheCompanyUnit()
         {
-            new SystemPresenter().SaveRow(new DM_DonVi { Ma = "  0", Ten = "Cong ty" });
+            TestDatabase.Clear("DM_DonVi");
+            new SystemPresenter().SaveRow(new DM_DonVi { Ma = "DV", Ten = "Cong ty" });
             DM_DonVi donVi = new AboutDaldadexPresenter().GetDonVi();
             Assert.Equal("Cong ty", donVi.Ten);
         }

@@ -20,6 +20,15 @@ namespace Daldadex.Tests
             File.Delete(Path.Combine(AppContext.BaseDirectory, "daldadex.fdb"));
         }
 
+        /// <summary>Deletes every row of an entity, for a test that needs the table to itself.</summary>
+        internal static void Clear(string entity)
+        {
+            using (var session = Daldadex.Common.Utils.SupportMethod.OpenISession())
+            {
+                session.CreateQuery("delete from " + entity).ExecuteUpdate();
+            }
+        }
+
         /// <summary>A code that no other test uses.</summary>
         internal static string Code(string prefix)
         {
