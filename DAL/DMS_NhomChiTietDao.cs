@@ -9,5 +9,26 @@ namespace Daldadex.DAL
     {
         public DMS_NhomChiTietDao(ISession session) : base(session) { }
         public DMS_NhomChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The groups whose group type is TypeID.</summary>
+        public IList<DMS_NhomChiTiet> ListType(int TypeID)
+        {
+            return session.CreateQuery("from DMS_NhomChiTiet n where n.DMS_NhomType.TypeID = :type order by n.STT, n.Ma")
+                .SetParameter("type", TypeID).List<DMS_NhomChiTiet>();
+        }
+
+        /// <summary>The group that holds the catalogue item ID; null when there is none.</summary>
+        public DMS_NhomChiTiet LoadNhomDVDanhMucCon(Guid ID)
+        {
+            return session.CreateQuery("select n from DMS_NhomChiTiet n, DM_ChiTiet c where c.ID = :id and n.ID = c.IDNhom")
+                .SetParameter("id", ID).SetMaxResults(1).UniqueResult<DMS_NhomChiTiet>();
+        }
+
+        /// <summary>The groups linked to an account.</summary>
+        public IList<DMS_NhomChiTiet> LoadNhomDVTaiKhoan()
+        {
+            return session.CreateQuery("from DMS_NhomChiTiet n where n.ID in (select l.IDNhomChiTiet from DM_TaiKhoanChiTiet l) order by n.STT, n.Ma")
+                .List<DMS_NhomChiTiet>();
+        }
     }
 }

@@ -9,5 +9,17 @@ namespace Daldadex.DAL
     {
         public DM_ChiTietDao(ISession session) : base(session) { }
         public DM_ChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>All catalogue items.</summary>
+        public IList<T> getDanhMucChiTiet()
+        {
+            return GetAll();
+        }
+
+        /// <summary>The item with this id; null when there is none.</summary>
+        public T getDanhMucTheoID(Guid id)
+        {
+            return session.Get<T>(id);
+        }
     }
 }

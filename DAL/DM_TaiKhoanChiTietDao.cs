@@ -9,5 +9,11 @@ namespace Daldadex.DAL
     {
         public DM_TaiKhoanChiTietDao(ISession session) : base(session) { }
         public DM_TaiKhoanChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>All links between accounts and detail groups.</summary>
+        public IList<DM_TaiKhoanChiTiet> ListAllFetch()
+        {
+            return GetAll();
+        }
     }
 }

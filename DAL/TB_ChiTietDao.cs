@@ -9,5 +9,10 @@ namespace Daldadex.DAL
     {
         public TB_ChiTietDao(ISession session) : base(session) { }
         public TB_ChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        public void SaveAllTB_ChiTiet(IList<TB_ChiTiet> items)
+        {
+            Write(() => { foreach (TB_ChiTiet item in items) Store(item); });
+        }
     }
 }

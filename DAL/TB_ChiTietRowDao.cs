@@ -9,5 +9,48 @@ namespace Daldadex.DAL
     {
         public TB_ChiTietRowDao(ISession session) : base(session) { }
         public TB_ChiTietRowDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The detail rows on side HeSo.</summary>
+        public IList<TB_ChiTietRow> GetAllTB_ChiTietRowDVHeSo(int HeSo)
+        {
+            return session.QueryOver<TB_ChiTietRow>().Where(x => x.HeSo == HeSo).List();
+        }
+
+        /// <summary>The items of one detail row.</summary>
+        public IList<TB_ChiTiet> GetTb_ChiTietDVIdRow(Guid IDrow)
+        {
+            return session.CreateQuery("from TB_ChiTiet c where c.TB_ChiTietRow.IDChiTietRow = :id")
+                .SetParameter("id", IDrow).List<TB_ChiTiet>();
+        }
+
+        /// <summary>The detail rows of the postings on the account with code MaTaiKhoan.</summary>
+        public IList<TB_ChiTietRow> GetAllTB_ChiTietRowDVMaTK(string MaTaiKhoan)
+        {
+            return session.CreateQuery("from TB_ChiTietRow r where r.TB_DinhKhoan.DM_TaiKhoan.Ma = :ma")
+                .SetParameter("ma", MaTaiKhoan).List<TB_ChiTietRow>();
+        }
+
+        /// <summary>The detail rows of the postings on account ID.</summary>
+        public IList<TB_ChiTietRow> GetAllTB_ChiTietRowDVIDTK(Guid ID)
+        {
+            return session.CreateQuery("from TB_ChiTietRow r where r.TB_DinhKhoan.DM_TaiKhoan.IDTaiKhoan = :id")
+                .SetParameter("id", ID).List<TB_ChiTietRow>();
+        }
+
+        public void SaveTKQuanLyKhauHao(TBS_TaiKhoanQuanLyKhauHao qlkh)
+        {
+            Write(() => Store(qlkh));
+        }
+
+        /// <summary>The detail rows of the postings on the managing account IDTaiKhoanQuanLy.</summary>
+        public IList<TB_ChiTietRow> GetTB_ChiTietRow(Guid IDTaiKhoanQuanLy)
+        {
+            return GetAllTB_ChiTietRowDVIDTK(IDTaiKhoanQuanLy);
+        }
+
+        public IList<TB_ChiTietRow> GetAllTB_ChiTietRows()
+        {
+            return GetAll();
+        }
     }
 }

@@ -9,5 +9,24 @@ namespace Daldadex.DAL
     {
         public TB_ChungTuDao(ISession session) : base(session) { }
         public TB_ChungTuDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The voucher type with code Ma; null when there is none.</summary>
+        public DM_LoaiChungTu GetLoaiChungTuTheoMa(string Ma)
+        {
+            return session.QueryOver<DM_LoaiChungTu>().Where(x => x.Ma == Ma).Take(1).SingleOrDefault();
+        }
+
+        public void SaveChungTu(TB_ChungTu item)
+        {
+            Write(() => Store(item));
+        }
+
+        /// <summary>Links the depreciation rows of month thang of year ky not yet posted to voucher ct.</summary>
+        public void UpdateTSKhauHao(TB_ChungTu ct, int ky, int thang)
+        {
+            Write(() => session.CreateQuery("update DM_TaiSanKhauHao set IDChungTu = :ct where Ky = :ky and Thang = :thang and IDChungTu = :none")
+                .SetParameter("ct", ct.IDChungTu).SetParameter("ky", ky).SetParameter("thang", thang)
+                .SetParameter("none", Guid.Empty).ExecuteUpdate());
+        }
     }
 }
