@@ -24,9 +24,12 @@ namespace Daldadex.DAL
         /// <summary>Links the depreciation rows of month thang of year ky not yet posted to voucher ct.</summary>
         public void UpdateTSKhauHao(TB_ChungTu ct, int ky, int thang)
         {
-            Write(() => session.CreateQuery("update DM_TaiSanKhauHao set IDChungTu = :ct where Ky = :ky and Thang = :thang and IDChungTu = :none")
-                .SetParameter("ct", ct.IDChungTu).SetParameter("ky", ky).SetParameter("thang", thang)
-                .SetParameter("none", Guid.Empty).ExecuteUpdate());
+            Write(() =>
+            {
+                foreach (DM_TaiSanKhauHao kh in session.QueryOver<DM_TaiSanKhauHao>()
+                    .Where(x => x.Ky == ky && x.Thang == thang && x.IDChungTu == Guid.Empty).List())
+                    kh.IDChungTu = ct.IDChungTu;
+            });
         }
     }
 }
