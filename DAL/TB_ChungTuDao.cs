@@ -9,5 +9,27 @@ namespace Daldadex.DAL
     {
         public TB_ChungTuDao(ISession session) : base(session) { }
         public TB_ChungTuDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The voucher type with code Ma; null when there is none.</summary>
+        public DM_LoaiChungTu GetLoaiChungTuTheoMa(string Ma)
+        {
+            return session.QueryOver<DM_LoaiChungTu>().Where(x => x.Ma == Ma).Take(1).SingleOrDefault();
+        }
+
+        public void SaveChungTu(TB_ChungTu item)
+        {
+            Write(() => Store(item));
+        }
+
+        /// <summary>Links the depreciation rows of month thang of year ky not yet posted to voucher ct.</summary>
+        public void UpdateTSKhauHao(TB_ChungTu ct, int ky, int thang)
+        {
+            Write(() =>
+            {
+                foreach (DM_TaiSanKhauHao kh in session.QueryOver<DM_TaiSanKhauHao>()
+                    .Where(x => x.Ky == ky && x.Thang == thang && x.IDChungTu == Guid.Empty).List())
+                    kh.IDChungTu = ct.IDChungTu;
+            });
+        }
     }
 }
