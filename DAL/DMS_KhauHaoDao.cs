@@ -9,5 +9,10 @@ namespace Daldadex.DAL
     {
         public DMS_KhauHaoDao(ISession session) : base(session) { }
         public DMS_KhauHaoDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        public IList<DMS_KhauHao> GetListKhauHao()
+        {
+            return session.CreateQuery("from DMS_KhauHao order by Ma").List<DMS_KhauHao>();
+        }
     }
 }

@@ -9,5 +9,31 @@ namespace Daldadex.DAL
     {
         public DMS_NhomChiTietDao(ISession session) : base(session) { }
         public DMS_NhomChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The groups that have accounts (DM_TaiKhoanChiTiet), in their order.</summary>
+        public IList<DMS_NhomChiTiet> ListFetchAccount()
+        {
+            return session.CreateQuery("from DMS_NhomChiTiet n where n.ID in (select c.IDNhomChiTiet from DM_TaiKhoanChiTiet c) order by n.STT, n.Ma")
+                .List<DMS_NhomChiTiet>();
+        }
+
+        public DMS_NhomChiTiet LoadDMS_NhomChiTiet(Guid id)
+        {
+            return session.Get<DMS_NhomChiTiet>(id);
+        }
+
+        /// <summary>The groups whose code the tax code ms names (one code or several joined by commas).</summary>
+        public IList<DMS_NhomChiTiet> ListTax(string ms)
+        {
+            return session.CreateQuery("from DMS_NhomChiTiet n where n.Ma in (:ms) order by n.STT, n.Ma")
+                .SetParameterList("ms", Array.ConvertAll(ms.Split(','), m => m.Trim())).List<DMS_NhomChiTiet>();
+        }
+
+        /// <summary>The groups attached to the account.</summary>
+        public IList<DMS_NhomChiTiet> ListDetailByAccount(DM_TaiKhoan taiKhoan)
+        {
+            return session.CreateQuery("from DMS_NhomChiTiet n where n.ID in (select c.IDNhomChiTiet from DM_TaiKhoanChiTiet c where c.IDTaiKhoan = :tk) order by n.STT, n.Ma")
+                .SetGuid("tk", taiKhoan.IDTaiKhoan).List<DMS_NhomChiTiet>();
+        }
     }
 }

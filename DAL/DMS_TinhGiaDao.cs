@@ -9,5 +9,10 @@ namespace Daldadex.DAL
     {
         public DMS_TinhGiaDao(ISession session) : base(session) { }
         public DMS_TinhGiaDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        public IList<DMS_TinhGia> GetTinhGia()
+        {
+            return session.CreateQuery("from DMS_TinhGia order by Ma").List<DMS_TinhGia>();
+        }
     }
 }

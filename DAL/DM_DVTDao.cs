@@ -31,5 +31,10 @@ namespace Daldadex.DAL
         {
             return new List<DM_DVT>(session.CreateQuery("from DM_DVT where Ten = :ten").SetString("ten", ten).List<DM_DVT>());
         }
+
+        public void SaveListDVT(List<DM_DVT> items)
+        {
+            SaveAll(items);
+        }
     }
 }

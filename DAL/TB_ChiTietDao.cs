@@ -9,5 +9,12 @@ namespace Daldadex.DAL
     {
         public TB_ChiTietDao(ISession session) : base(session) { }
         public TB_ChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>A voucher detail row that uses the catalogue item, null when none does.</summary>
+        public TB_ChiTiet GetTB_ChiTietTheoIDDanhMuc(Guid id)
+        {
+            return session.CreateQuery("from TB_ChiTiet c where c.DM_ChiTiet.ID = :id")
+                .SetGuid("id", id).SetMaxResults(1).UniqueResult<TB_ChiTiet>();
+        }
     }
 }
