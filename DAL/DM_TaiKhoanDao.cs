@@ -26,10 +26,11 @@ namespace Daldadex.DAL
                 .SetParameter("ma", ss).List<DM_ChiTiet>();
         }
 
-        /// <summary>The group with the id of nct.</summary>
+        /// <summary>The group nct when accounts are attached to it (DM_TaiKhoanChiTiet); empty otherwise.</summary>
         public IList<DMS_NhomChiTiet> GetByIDNhomCT(DMS_NhomChiTiet nct)
         {
-            return session.QueryOver<DMS_NhomChiTiet>().Where(x => x.ID == nct.ID).List();
+            return session.CreateQuery("from DMS_NhomChiTiet n where n.ID = :id and n.ID in (select c.IDNhomChiTiet from DM_TaiKhoanChiTiet c)")
+                .SetGuid("id", nct.ID).List<DMS_NhomChiTiet>();
         }
 
         /// <summary>The accounts whose detail groups are asset groups (group type 4).</summary>
@@ -49,6 +50,16 @@ namespace Daldadex.DAL
         public DM_TaiKhoan GetDM_TaiKhoanTheoID(Guid ID)
         {
             return session.Get<DM_TaiKhoan>(ID);
+        }
+
+        public DM_TaiKhoan saveRow(DM_TaiKhoan item)
+        {
+            return Save(item, true);
+        }
+
+        public void savelistRow(List<DM_TaiKhoan> items)
+        {
+            SaveAll(items);
         }
     }
 }
