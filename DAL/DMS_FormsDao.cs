@@ -9,5 +9,10 @@ namespace Daldadex.DAL
     {
         public DMS_FormsDao(ISession session) : base(session) { }
         public DMS_FormsDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        public IList<DMS_Forms> GetAllForms()
+        {
+            return session.CreateQuery("from DMS_Forms order by Ma").List<DMS_Forms>();
+        }
     }
 }

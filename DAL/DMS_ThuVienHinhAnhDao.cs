@@ -9,5 +9,11 @@ namespace Daldadex.DAL
     {
         public DMS_ThuVienHinhAnhDao(ISession session) : base(session) { }
         public DMS_ThuVienHinhAnhDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The images with this ID (one at most).</summary>
+        public IList<DMS_ThuVienAnh> SelectItem(Guid id)
+        {
+            return session.CreateQuery("from DMS_ThuVienAnh where ID = :id").SetParameter("id", id).List<DMS_ThuVienAnh>();
+        }
     }
 }

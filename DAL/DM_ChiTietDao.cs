@@ -9,5 +9,12 @@ namespace Daldadex.DAL
     {
         public DM_ChiTietDao(ISession session) : base(session) { }
         public DM_ChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The catalogue items of a group.</summary>
+        public List<T> getDanhMucByIDNhom(DMS_NhomChiTiet nhom)
+        {
+            return new List<T>(session.CreateCriteria(typeof(T)).Add(NHibernate.Criterion.Restrictions.Eq("IDNhom", nhom.ID))
+                .AddOrder(NHibernate.Criterion.Order.Asc("Ma")).List<T>());
+        }
     }
 }

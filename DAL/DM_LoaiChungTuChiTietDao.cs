@@ -9,5 +9,23 @@ namespace Daldadex.DAL
     {
         public DM_LoaiChungTuChiTietDao(ISession session) : base(session) { }
         public DM_LoaiChungTuChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>All detail groups.</summary>
+        public List<DMS_NhomChiTiet> ListDM_ChiTiet()
+        {
+            return new List<DMS_NhomChiTiet>(session.CreateQuery("from DMS_NhomChiTiet order by STT, Ma").List<DMS_NhomChiTiet>());
+        }
+
+        /// <summary>The detail-group links of a voucher type.</summary>
+        public IList<DM_LoaiChungTuChiTiet> GetListCTChitet(DM_LoaiChungTu lct)
+        {
+            return session.CreateQuery("from DM_LoaiChungTuChiTiet where IDLoaiChungTu = :id").SetParameter("id", lct.ID).List<DM_LoaiChungTuChiTiet>();
+        }
+
+        /// <summary>Deletes one voucher-type/detail-group link by its ID.</summary>
+        public void DeleteByIdDMChiTiet(Guid id)
+        {
+            Write(() => session.CreateQuery("delete from DM_LoaiChungTuChiTiet where ID = :id").SetParameter("id", id).ExecuteUpdate());
+        }
     }
 }

@@ -9,5 +9,11 @@ namespace Daldadex.DAL
     {
         public DM_TaiKhoanDao(ISession session) : base(session) { }
         public DM_TaiKhoanDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>Every account-detail-group link.</summary>
+        public IList<DM_TaiKhoanChiTiet> GetTaiKhoanChiTiet()
+        {
+            return session.CreateQuery("from DM_TaiKhoanChiTiet").List<DM_TaiKhoanChiTiet>();
+        }
     }
 }

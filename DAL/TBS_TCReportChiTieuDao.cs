@@ -9,5 +9,16 @@ namespace Daldadex.DAL
     {
         public TBS_TCReportChiTieuDao(ISession session) : base(session) { }
         public TBS_TCReportChiTieuDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The lines of a report, in order.</summary>
+        public IList<TBS_TCReportChiTieus> GetReportChiTieusDVMaReport(string maReport)
+        {
+            return session.CreateQuery("from TBS_TCReportChiTieus where MaReport = :ma order by STT").SetParameter("ma", maReport).List<TBS_TCReportChiTieus>();
+        }
+
+        public void SaveTBS_TCReportChiTieu(TBS_TCReportChiTieus item)
+        {
+            Write(() => Store(item));
+        }
     }
 }

@@ -9,5 +9,6 @@ namespace Daldadex.Common.Entity
         public virtual Guid IDCol { get; set; }
         public virtual Guid IDNhomChiTiet { get; set; }
         public virtual string GiaTri { get; set; }
+        public virtual Guid IDRow { get; set; }
     }
 }
