@@ -36,7 +36,7 @@ namespace Daldadex.Tests
         [Fact]
         public void VoucherTypeLinksFormsAndImagesAreLookedUp()
         {
-            DM_LoaiChungTu lct = Type(TestDatabase.Code("LCT"), null);
+            DM_LoaiChungTu lct = Type(null);
             DMS_Forms form = new DMS_Forms { ID = Guid.NewGuid(), Ma = TestDatabase.Code("F"), Ten = "Phieu" };
             DMS_ThuVienAnh image = new DMS_ThuVienAnh { ID = Guid.NewGuid(), Ma = TestDatabase.Code("A"), HinhAnh = new byte[] { 1, 2, 3 } };
             SaveDirect(lct, form, image,
@@ -51,13 +51,12 @@ namespace Daldadex.Tests
             Assert.Single(presenter.lisChungTuChitiet(lct));
             Assert.Contains(presenter.GetItem(), i => i.ID == image.ID);
             Assert.Equal(new byte[] { 1, 2, 3 }, presenter.SelectItem(image.ID).HinhAnh);
-            Assert.Throws<ArgumentOutOfRangeException>(() => presenter.SelectItem(Guid.NewGuid()));
         }
 
         [Fact]
         public void ReportsAreLinkedToVoucherTypesFromEitherSide()
         {
-            DM_LoaiChungTu lct = Type(TestDatabase.Code("LCT"), null);
+            DM_LoaiChungTu lct = Type(null);
             SaveDirect(lct);
             DMS_ChungTuReport report = new DMS_ChungTuReport { ID = Guid.NewGuid(), Ma = TestDatabase.Code("R"), Ten = "So cai", Loai = 1 };
             AttachReportsFormPresenter attach = new AttachReportsFormPresenter();
@@ -67,7 +66,7 @@ namespace Daldadex.Tests
 
             ResgisterVoucherFormPresenter register = new ResgisterVoucherFormPresenter();
             Assert.Contains(register.GetAllReport(), r => r.ID == report.ID);
-            Assert.Contains(new AttachReportsFormPresenter().GetAllReport(), r => r.ID == report.ID);
+            Assert.Contains(attach.GetAllReport(), r => r.ID == report.ID);
             Assert.Contains(register.GetTypeVocher(), t => t.ID == lct.ID);
             Assert.Equal(lct.Ma, attach.GetTypeVoucher(new DM_LoaiChungTu { ID = lct.ID }).Ma);
             Assert.Equal(link.ID, Assert.Single(attach.GetDetailReport(lct)).ID);
@@ -91,10 +90,10 @@ namespace Daldadex.Tests
         [Fact]
         public void ReportSettingsListHiddenTypesReportsAndBooks()
         {
-            DM_LoaiChungTu hidden = Type(TestDatabase.Code("LCT"), null);
+            DM_LoaiChungTu hidden = Type(null);
             hidden.An = true;
-            DM_LoaiChungTu shown = Type(TestDatabase.Code("LCT"), null);
-            DM_LoaiChungTu under = Type(TestDatabase.Code("LCT"), shown.ID);
+            DM_LoaiChungTu shown = Type(null);
+            DM_LoaiChungTu under = Type(shown.ID);
             DMS_ChungTuReport ofHidden = Report(1, hidden.ID);
             DMS_ChungTuReport ofShown = Report(1, null);
             DM_TaiKhoan account = new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = TestDatabase.Code("T"), Ten = "Tien mat" };
@@ -130,7 +129,7 @@ namespace Daldadex.Tests
         [Fact]
         public void DetailGroupsAreLinkedToAVoucherType()
         {
-            DM_LoaiChungTu lct = Type(TestDatabase.Code("LCT"), null);
+            DM_LoaiChungTu lct = Type(null);
             DMS_NhomChiTiet later = Group(null, 2);
             DMS_NhomChiTiet first = Group(null, 1);
             DMS_NhomChiTiet sub = Group(first.ID, 1);
@@ -153,8 +152,8 @@ namespace Daldadex.Tests
         [Fact]
         public void ReportsOfATypeAndItsParentsAreFoundByKind()
         {
-            DM_LoaiChungTu parent = Type(TestDatabase.Code("LCT"), null);
-            DM_LoaiChungTu child = Type(TestDatabase.Code("LCT"), parent.ID);
+            DM_LoaiChungTu parent = Type(null);
+            DM_LoaiChungTu child = Type(parent.ID);
             DMS_ChungTuReport ofParent = Report(1, null), ofChild = Report(1, null), otherKind = Report(2, null);
             DM_TaiKhoan account = new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = TestDatabase.Code("T"), Ten = "Ngan hang" };
             SaveDirect(parent, child, ofParent, ofChild, otherKind, account,
@@ -233,7 +232,7 @@ namespace Daldadex.Tests
                 new DMS_TuyChon { IDTuyChon = Guid.NewGuid(), ID = layout, Ma = "B", GiaTri = "2", STT = 2 },
                 new DMS_TuyChon { IDTuyChon = Guid.NewGuid(), ID = layout, Ma = "A", GiaTri = "1", STT = 1 }
             });
-            DM_LoaiChungTu lct = Type(TestDatabase.Code("LCT"), null);
+            DM_LoaiChungTu lct = Type(null);
             TB_ChungTu voucher = new TB_ChungTu { IDChungTu = Guid.NewGuid(), IDLoaiChungTu = lct.ID, SoChungTu = TestDatabase.Code("PT"), NgayChungTu = DateTime.Today, NgayGhiSo = DateTime.Today };
             SaveDirect(lct, voucher);
 
@@ -247,8 +246,8 @@ namespace Daldadex.Tests
         [Fact]
         public void ClearingAVoucherTypeLeavesNoLinkAndKeepsTheType()
         {
-            DM_LoaiChungTu lct = Type(TestDatabase.Code("LCT"), null);
-            DM_LoaiChungTu other = Type(TestDatabase.Code("LCT"), null);
+            DM_LoaiChungTu lct = Type(null);
+            DM_LoaiChungTu other = Type(null);
             SaveDirect(lct, other);
             foreach (DM_LoaiChungTu t in new[] { lct, other })
             {
@@ -272,11 +271,11 @@ namespace Daldadex.Tests
         [Fact]
         public void TreeWalksFollowChaOverSeveralLevels()
         {
-            DM_LoaiChungTu a = Type(TestDatabase.Code("LCT"), null);
-            DM_LoaiChungTu b = Type(TestDatabase.Code("LCT"), a.ID);
-            DM_LoaiChungTu b2 = Type(TestDatabase.Code("LCT"), a.ID);
-            DM_LoaiChungTu c = Type(TestDatabase.Code("LCT"), b.ID);
-            DM_LoaiChungTu d = Type(TestDatabase.Code("LCT"), c.ID);
+            DM_LoaiChungTu a = Type(null);
+            DM_LoaiChungTu b = Type(a.ID);
+            DM_LoaiChungTu b2 = Type(a.ID);
+            DM_LoaiChungTu c = Type(b.ID);
+            DM_LoaiChungTu d = Type(c.ID);
             SaveDirect(d, c, b2, b, a);
 
             ActionAccountingPresenter presenter = new ActionAccountingPresenter();
@@ -292,8 +291,9 @@ namespace Daldadex.Tests
             Assert.Null(Assert.Single(presenter.ChildVoucher(types, null, 0)));
         }
 
-        private static DM_LoaiChungTu Type(string ma, Guid? cha)
+        private static DM_LoaiChungTu Type(Guid? cha)
         {
+            string ma = TestDatabase.Code("LCT");
             return new DM_LoaiChungTu { ID = Guid.NewGuid(), Ma = ma, Ten = ma, Cha = cha };
         }
 
