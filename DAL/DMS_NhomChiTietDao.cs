@@ -56,5 +56,16 @@ namespace Daldadex.DAL
             return session.CreateQuery("from DMS_NhomChiTiet n where n.ID in (select c.IDNhomChiTiet from DM_TaiKhoanChiTiet c where c.IDTaiKhoan = :tk) order by n.STT, n.Ma")
                 .SetGuid("tk", taiKhoan.IDTaiKhoan).List<DMS_NhomChiTiet>();
         }
+
+        /// <summary>The parent groups (no Cha), ordered by their state.</summary>
+        public IList<DMS_NhomChiTiet> GetNhomChaTheotrangThai()
+        {
+            return session.CreateQuery("from DMS_NhomChiTiet where Cha is null order by TrangThai, STT, Ma").List<DMS_NhomChiTiet>();
+        }
+
+        public DMS_NhomChiTiet GetNhomChiTietDVID(Guid id)
+        {
+            return session.Get<DMS_NhomChiTiet>(id);
+        }
     }
 }

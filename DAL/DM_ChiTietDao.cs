@@ -33,11 +33,6 @@ namespace Daldadex.DAL
             return new List<T>(ItemCriteria().Add(Restrictions.Eq("IDNhom", idNhom)).AddOrder(Order.Asc("MaAo")).AddOrder(Order.Asc("Ma")).List<T>());
         }
 
-        public IList<T> getDanhMucByIDNhom(DMS_NhomChiTiet nhom)
-        {
-            return HGetByIDNhom(nhom.ID);
-        }
-
         /// <summary>Every item, group by group in tree order.</summary>
         public IList<T> getDanhMucChiTiet()
         {
@@ -152,6 +147,13 @@ namespace Daldadex.DAL
                 siblings[i].MaAo = maAoCha + (i + 1).ToString("D4");
                 SetMaAo(children[siblings[i].ID].ToList(), siblings[i].MaAo, children);
             }
+        }
+
+        /// <summary>The catalogue items of a group.</summary>
+        public List<T> getDanhMucByIDNhom(DMS_NhomChiTiet nhom)
+        {
+            return new List<T>(session.CreateCriteria(typeof(T)).Add(NHibernate.Criterion.Restrictions.Eq("IDNhom", nhom.ID))
+                .AddOrder(NHibernate.Criterion.Order.Asc("Ma")).List<T>());
         }
     }
 }

@@ -61,5 +61,11 @@ namespace Daldadex.DAL
         {
             SaveAll(items);
         }
+
+        /// <summary>Every account-detail-group link.</summary>
+        public IList<DM_TaiKhoanChiTiet> GetTaiKhoanChiTiet()
+        {
+            return session.CreateQuery("from DM_TaiKhoanChiTiet").List<DM_TaiKhoanChiTiet>();
+        }
     }
 }

@@ -31,5 +31,11 @@ namespace Daldadex.DAL
                     kh.IDChungTu = ct.IDChungTu;
             });
         }
+
+        /// <summary>The voucher with this ID, as a list (empty when there is none).</summary>
+        public IList<TB_ChungTu> GetByIDChungTu(Guid id)
+        {
+            return session.CreateQuery("from TB_ChungTu where IDChungTu = :id").SetParameter("id", id).List<TB_ChungTu>();
+        }
     }
 }
