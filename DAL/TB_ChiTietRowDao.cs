@@ -9,5 +9,15 @@ namespace Daldadex.DAL
     {
         public TB_ChiTietRowDao(ISession session) : base(session) { }
         public TB_ChiTietRowDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+        /// <summary>Deletes the row with its items and tax lines.</summary>
+        public void DeleteByChiTietRow(Guid id)
+        {
+            Write(() =>
+            {
+                session.CreateQuery("delete from TB_ExtRow e where e.TB_ChiTietRow.IDChiTietRow = :id").SetGuid("id", id).ExecuteUpdate();
+                session.CreateQuery("delete from TB_ChiTiet t where t.TB_ChiTietRow.IDChiTietRow = :id").SetGuid("id", id).ExecuteUpdate();
+                session.CreateQuery("delete from TB_ChiTietRow r where r.IDChiTietRow = :id").SetGuid("id", id).ExecuteUpdate();
+            });
+        }
     }
 }

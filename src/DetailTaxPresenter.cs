@@ -299,8 +299,8 @@ namespace Daldadex.MVP
             // The template is read from the Layout folder next to the executing assembly.
             // File.ReadAllLines throws if that folder or file is missing, and nothing is written
             // in that case.
-            string folderPath = (Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Layout");
-            string[] lines = File.ReadAllLines(folderPath + "\\01_2_GTGT_032011.xml");
+            string folderPath = (Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "/Layout");
+            string[] lines = File.ReadAllLines(folderPath + "/01_2_GTGT_032011.xml");
             string str, str2, str3, str4, str5;
             foreach (string url in lines)
             {
@@ -746,7 +746,7 @@ namespace Daldadex.MVP
                 thang1 = thang.ToString() + DaldadexStatic.NamLamViec.ToString();
             }
             // Overwrites any existing file of the same name in the given folder.
-            File.WriteAllText(path+ "\\01_2_GTGT_" + thang1 + ".xml", ss.ToString());
+            File.WriteAllText(path+ "/01_2_GTGT_" + thang1 + ".xml", ss.ToString());
         }
 
         /// <summary>
@@ -772,8 +772,8 @@ namespace Daldadex.MVP
             bool isFirst5 = false;
             StringBuilder ss = new StringBuilder();
             
-            string folderPath = (Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Layout");
-            string[] lines = File.ReadAllLines(folderPath + "\\01_1_GTGT_032011.xml");
+            string folderPath = (Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "/Layout");
+            string[] lines = File.ReadAllLines(folderPath + "/01_1_GTGT_032011.xml");
             string str, str2, str3, str4, str5;
             foreach (string url in lines)
             {
@@ -1203,7 +1203,7 @@ namespace Daldadex.MVP
                 thang1 = thang.ToString() + DaldadexStatic.NamLamViec.ToString();
             }
             // Overwrites any existing file of the same name in the given folder.
-            File.WriteAllText(path + "\\01_1_GTGT_" + thang1 + ".xml", ss.ToString());
+            File.WriteAllText(path + "/01_1_GTGT_" + thang1 + ".xml", ss.ToString());
         }
     }
 }

@@ -148,10 +148,10 @@ namespace Daldadex.MVP
             #endregion
             StringBuilder sb = new StringBuilder();
             string exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);//kiem tra thu muc bin
-            string filePath = exePath + "\\Layout";
+            string filePath = exePath + "/Layout";
             // The template is read from a Layout folder beside the executing assembly; if it is
             // missing, the method throws before anything is written.
-            string[] lines = File.ReadAllLines(filePath + "\\01_2_GTGT_032011.xml");
+            string[] lines = File.ReadAllLines(filePath + "/01_2_GTGT_032011.xml");
             // Single pass in file order. CurrentIndex, the section flags, both counters and the
             // totals all depend on seeing the template lines in sequence.
             foreach (string s in lines)
@@ -616,7 +616,7 @@ namespace Daldadex.MVP
                 tempThang = thang.ToString() + DaldadexStatic.NamLamViec.ToString();
             // WriteAllText writes UTF-8 without a byte order mark and replaces any file of the
             // same name.
-            System.IO.File.WriteAllText(path + "\\01_2_GTGT_" + tempThang + ".xml", sb.ToString());
+            System.IO.File.WriteAllText(path + "/01_2_GTGT_" + tempThang + ".xml", sb.ToString());
         }
 
         /// <summary>
@@ -647,8 +647,8 @@ namespace Daldadex.MVP
             #endregion
             StringBuilder sb = new StringBuilder();
             string exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);//kiem tra thu muc bin
-            string filePath = exePath + "\\Layout";
-            string[] lines = File.ReadAllLines(filePath + "\\01_1_GTGT_032011.xml");
+            string filePath = exePath + "/Layout";
+            string[] lines = File.ReadAllLines(filePath + "/01_1_GTGT_032011.xml");
             foreach (string s in lines)
             {
                 if (CurrentIndex == 0 || CurrentIndex == 6 && !v5)
@@ -1071,7 +1071,7 @@ namespace Daldadex.MVP
             else
                 tempThang = thang.ToString() + DaldadexStatic.NamLamViec.ToString();
             // Replaces any existing file of the same name.
-            System.IO.File.WriteAllText(path + "\\01_1_GTGT_" + tempThang + ".xml", sb.ToString());
+            System.IO.File.WriteAllText(path + "/01_1_GTGT_" + tempThang + ".xml", sb.ToString());
         }
 
         /// <summary>
@@ -1083,8 +1083,8 @@ namespace Daldadex.MVP
         {
             StringBuilder sb = new StringBuilder();
             string exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);//kiem tra thu muc bin
-            string filePath = exePath + "\\Layout";
-            string[] lines = File.ReadAllLines(filePath + "\\01_GTGT_032011.xml");
+            string filePath = exePath + "/Layout";
+            string[] lines = File.ReadAllLines(filePath + "/01_GTGT_032011.xml");
             Hashtable ht = new Hashtable();
             // Reads the spreadsheet again on each call, through Export.
             DataTable _dtTable = Export(startDate, endDate);
@@ -1271,7 +1271,7 @@ namespace Daldadex.MVP
             else
                 tempThang = thang.ToString() + DaldadexStatic.NamLamViec.ToString();
             // Replaces any existing file of the same name.
-            System.IO.File.WriteAllText(path + "\\01_GTGT_" + tempThang + ".xml", sb.ToString());
+            System.IO.File.WriteAllText(path + "/01_GTGT_" + tempThang + ".xml", sb.ToString());
         }
     }
 }

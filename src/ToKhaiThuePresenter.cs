@@ -119,8 +119,8 @@ namespace Daldadex.MVP
         {
             StringBuilder layOutString = new StringBuilder();
 
-            string layoutPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Layout";
-            string[] allLines = File.ReadAllLines(layoutPath + "\\01_GTGT_032011.xml");
+            string layoutPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "/Layout";
+            string[] allLines = File.ReadAllLines(layoutPath + "/01_GTGT_032011.xml");
             Hashtable hashTable = new Hashtable();
             // In the exported table, column 8 holds a row label with column 9 its value, and
             // column 10 a label with column 12 its value.
@@ -230,7 +230,7 @@ namespace Daldadex.MVP
                 s = thang + DaldadexStatic.NamLamViec.ToString();
 
             // Any existing file with that name is overwritten.
-            File.WriteAllText(path + "\\01_GTGT_" + s + ".xml", layOutString.ToString());
+            File.WriteAllText(path + "/01_GTGT_" + s + ".xml", layOutString.ToString());
         }
     }
 }
