@@ -9,6 +9,7 @@ namespace Daldadex.DAL
     {
         public TB_ChiTietRowDao(ISession session) : base(session) { }
         public TB_ChiTietRowDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
         /// <summary>Deletes the row with its items and tax lines.</summary>
         public void DeleteByChiTietRow(Guid id)
         {

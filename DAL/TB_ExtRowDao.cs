@@ -11,6 +11,7 @@ namespace Daldadex.DAL
     {
         public TB_ExtRowDao(ISession session) : base(session) { }
         public TB_ExtRowDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
         /// <summary>The items of the detail group whose code is maNct.</summary>
         public List<DM_ChiTiet> GetTaxByNhomCT(string maNct)
         {

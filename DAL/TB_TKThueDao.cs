@@ -11,6 +11,7 @@ namespace Daldadex.DAL
     {
         public TB_TKThueDao(ISession session) : base(session) { }
         public TB_TKThueDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
         /// <summary>The saved return of the month: one row per line code.</summary>
         public List<TB_TKThue> ListToKhaiThue(int thang, int nam)
         {
