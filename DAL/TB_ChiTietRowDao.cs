@@ -52,5 +52,16 @@ namespace Daldadex.DAL
         {
             return GetAll();
         }
+
+        /// <summary>Deletes the row with its items and tax lines.</summary>
+        public void DeleteByChiTietRow(Guid id)
+        {
+            Write(() =>
+            {
+                session.CreateQuery("delete from TB_ExtRow e where e.TB_ChiTietRow.IDChiTietRow = :id").SetGuid("id", id).ExecuteUpdate();
+                session.CreateQuery("delete from TB_ChiTiet t where t.TB_ChiTietRow.IDChiTietRow = :id").SetGuid("id", id).ExecuteUpdate();
+                session.CreateQuery("delete from TB_ChiTietRow r where r.IDChiTietRow = :id").SetGuid("id", id).ExecuteUpdate();
+            });
+        }
     }
 }
