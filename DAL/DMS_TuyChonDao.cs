@@ -9,5 +9,19 @@ namespace Daldadex.DAL
     {
         public DMS_TuyChonDao(ISession session) : base(session) { }
         public DMS_TuyChonDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>Removes every option row stored under this key (the ID column, not IDTuyChon).</summary>
+        public void DeleteById(string id)
+        {
+            Write(() => session.CreateQuery("delete from DMS_TuyChon t where t.ID = :id")
+                .SetParameter("id", new Guid(id)).ExecuteUpdate());
+        }
+
+        /// <summary>The option rows stored under this key, in their order.</summary>
+        public List<DMS_TuyChon> GetOptionById(Guid id)
+        {
+            return new List<DMS_TuyChon>(session.CreateQuery("from DMS_TuyChon t where t.ID = :id order by t.STT")
+                .SetParameter("id", id).List<DMS_TuyChon>());
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Daldadex.Common.Entity;
 using NHibernate;
+using NHibernate.Criterion;
 
 namespace Daldadex.DAL
 {
@@ -9,5 +10,16 @@ namespace Daldadex.DAL
     {
         public DM_ChiTietDao(ISession session) : base(session) { }
         public DM_ChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>Every catalogue item of kind T, by code.</summary>
+        public IList<T> ListDetail()
+        {
+            return session.CreateCriteria(typeof(T)).AddOrder(Order.Asc("Ma")).List<T>();
+        }
+
+        public void SaveList(IList<T> ll)
+        {
+            SaveAll(ll);
+        }
     }
 }

@@ -9,5 +9,17 @@ namespace Daldadex.DAL
     {
         public DM_TaiKhoanChiTietDao(ISession session) : base(session) { }
         public DM_TaiKhoanChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The account links of the group.</summary>
+        public List<DM_TaiKhoanChiTiet> ListDetailAccount(DMS_NhomChiTiet nct)
+        {
+            return new List<DM_TaiKhoanChiTiet>(session.CreateQuery("from DM_TaiKhoanChiTiet c where c.IDNhomChiTiet = :id")
+                .SetParameter("id", nct.ID).List<DM_TaiKhoanChiTiet>());
+        }
+
+        public void SaveListTK(IList<DM_TaiKhoanChiTiet> item)
+        {
+            SaveAll(item);
+        }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Daldadex.Common.Entity;
 using NHibernate;
+using System.Linq;
+using NHibernate.Criterion;
 
 namespace Daldadex.DAL
 {
@@ -9,5 +11,75 @@ namespace Daldadex.DAL
     {
         public DM_TaiKhoanDao(ISession session) : base(session) { }
         public DM_TaiKhoanDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The account links (DM_TaiKhoanChiTiet) of the detail group IDChiTiet.</summary>
+        public IList<DM_TaiKhoanChiTiet> GetTKChiTietDVIdChiTiet(Guid IDChiTiet)
+        {
+            return session.CreateQuery("from DM_TaiKhoanChiTiet c where c.IDNhomChiTiet = :id")
+                .SetParameter("id", IDChiTiet).List<DM_TaiKhoanChiTiet>();
+        }
+
+        /// <summary>Removes the account links of the group.</summary>
+        public void DeleteTC(DMS_NhomChiTiet nct)
+        {
+            Write(() => session.CreateQuery("delete from DM_TaiKhoanChiTiet c where c.IDNhomChiTiet = :id")
+                .SetParameter("id", nct.ID).ExecuteUpdate());
+        }
+
+        /// <summary>The accounts in neither list, that is not chosen yet, by code.</summary>
+        public IList<DM_TaiKhoan> GetAll1(IList<DM_TaiKhoan> tk, IList<DM_TaiKhoan> tktc)
+        {
+            List<Guid> ids = tk.Concat(tktc).Select(t => t.IDTaiKhoan).ToList();
+            ICriteria criteria = session.CreateCriteria<DM_TaiKhoan>().AddOrder(Order.Asc("Ma"));
+            if (ids.Count > 0)
+            {
+                criteria.Add(Restrictions.Not(Restrictions.In("IDTaiKhoan", ids)));
+            }
+            return criteria.List<DM_TaiKhoan>();
+        }
+
+        /// <summary>The accounts whose IDs are in the list.</summary>
+        public IList<DM_TaiKhoan> GetList(List<Guid> listid)
+        {
+            return session.CreateCriteria<DM_TaiKhoan>()
+                .Add(Restrictions.In("IDTaiKhoan", listid)).AddOrder(Order.Asc("Ma")).List<DM_TaiKhoan>();
+        }
+
+        /// <summary>The accounts whose code begins with the code of an account in the list.</summary>
+        public IList<DM_TaiKhoan> GetTKdbdtaiKhoan(IList<DM_TaiKhoan> list)
+        {
+            Disjunction codes = Restrictions.Disjunction();
+            foreach (DM_TaiKhoan item in list)
+            {
+                codes.Add(Restrictions.Like("Ma", item.Ma, MatchMode.Start));
+            }
+            return session.CreateCriteria<DM_TaiKhoan>().Add(codes).AddOrder(Order.Asc("Ma")).List<DM_TaiKhoan>();
+        }
+
+        /// <summary>The accounts linked to the group.</summary>
+        public IList<DM_TaiKhoan> GetByIDTaiKhoan(DMS_NhomChiTiet nct)
+        {
+            return session.CreateQuery("from DM_TaiKhoan t where t.IDTaiKhoan in (select c.IDTaiKhoan from DM_TaiKhoanChiTiet c where c.IDNhomChiTiet = :id) order by t.Ma")
+                .SetParameter("id", nct.ID).List<DM_TaiKhoan>();
+        }
+
+        public IList<DM_TaiKhoan> GetTaiKhoanDVNhomCT(DMS_NhomChiTiet nctt)
+        {
+            return GetByIDTaiKhoan(nctt);
+        }
+
+        /// <summary>The link of the account to the group.</summary>
+        public IList<DM_TaiKhoanChiTiet> GetByIDTaiKhoanCT(DMS_NhomChiTiet nct, DM_TaiKhoan tk)
+        {
+            return session.CreateQuery("from DM_TaiKhoanChiTiet c where c.IDNhomChiTiet = :nhom and c.IDTaiKhoan = :tk")
+                .SetParameter("nhom", nct.ID).SetParameter("tk", tk.IDTaiKhoan).List<DM_TaiKhoanChiTiet>();
+        }
+
+        /// <summary>The group as stored, with its type.</summary>
+        public IList<DMS_NhomChiTiet> GetByIDNhomCT(DMS_NhomChiTiet nct)
+        {
+            return session.CreateQuery("from DMS_NhomChiTiet n left join fetch n.DMS_NhomType where n.ID = :id")
+                .SetParameter("id", nct.ID).List<DMS_NhomChiTiet>();
+        }
     }
 }

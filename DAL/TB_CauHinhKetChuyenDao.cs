@@ -9,5 +9,16 @@ namespace Daldadex.DAL
     {
         public TB_CauHinhKetChuyenDao(ISession session) : base(session) { }
         public TB_CauHinhKetChuyenDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The closing-transfer settings, in their order.</summary>
+        public IList<TB_CauHinhKetChuyen> GetAllKetChuyen()
+        {
+            return session.CreateQuery("from TB_CauHinhKetChuyen k order by k.STT").List<TB_CauHinhKetChuyen>();
+        }
+
+        public void DeleteKetChuyen(Guid id)
+        {
+            DeleteById(id);
+        }
     }
 }
