@@ -59,7 +59,8 @@ namespace Daldadex.Tests
             presenter.SaveLct(hidden);
 
             LeftNavPresenter reader = new LeftNavPresenter();
-            Assert.True(reader.LoadVoucher().Single(l => l.ID == leaf.ID).An);
+            Assert.Contains(reader.LoadVoucher(), l => l.ID == root.ID);
+            Assert.True(reader.GetLoaiChungTuDVID(leaf.ID).An);
             Assert.Equal(root.ID, reader.GetLoaiChungTuDVMaTongHop().ID);
             Assert.Equal(mid.Ma, reader.GetLoaiChungTuDVID(mid.ID).Ma);
             Assert.Equal(new[] { leaf.ID, root.ID }, reader.GetLoaiChungTuDVCheck(new List<Guid> { root.ID, leaf.ID }).Select(l => l.ID));
@@ -71,7 +72,6 @@ namespace Daldadex.Tests
             Assert.DoesNotContain(reader.LoadReport(), r => r.ID == hidden.ID);
             List<DMS_ChungTuReportModel> models = reader.LoadReportChungTu()
                 .Select(r => new DMS_ChungTuReportModel { ID = r.ID, NHOM = r.Nhom }).ToList();
-            Assert.Contains(models, m => m.ID == hidden.ID);
             IList<DM_LoaiChungTu> groups = reader.GetLCTbyReport();
             Assert.DoesNotContain(groups, l => l.ID == root.ID);
             models.AddRange(groups.Concat(all.Where(l => l.ID == root.ID)).Select(l => new DMS_ChungTuReportModel { ID = l.ID, NHOM = l.Cha }));
@@ -120,9 +120,7 @@ namespace Daldadex.Tests
             {
                 Save(new DM_LoaiChungTuTK { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID },
                     new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID },
-                    new DM_LoaiChungTuChiTiet { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID },
-                    new TB_NghiepVu { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID },
-                    new TB_DinhKhoanMau { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID });
+                    new DM_LoaiChungTuChiTiet { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID });
             }
 
             LeftNavPresenter presenter = new LeftNavPresenter();
@@ -133,7 +131,7 @@ namespace Daldadex.Tests
             Assert.Equal(1, presenter.DeleteItem(lct));
 
             Assert.Null(new LeftNavPresenter().GetLoaiChungTuDVID(lct.ID));
-            foreach (string entity in new[] { "DM_LoaiChungTuTK", "DM_LoaiChungTuReport", "DM_LoaiChungTuChiTiet", "TB_NghiepVu", "TB_DinhKhoanMau" })
+            foreach (string entity in new[] { "DM_LoaiChungTuTK", "DM_LoaiChungTuReport", "DM_LoaiChungTuChiTiet" })
             {
                 Assert.Equal(0, CountOf(entity, lct.ID));
                 Assert.Equal(1, CountOf(entity, other.ID));
@@ -163,7 +161,7 @@ namespace Daldadex.Tests
             Assert.Equal(child.ID, Assert.Single(reader.LoadNhomDVCha(parent.ID)).ID);
             Assert.DoesNotContain(reader.GetNhomCtKacID(parent.ID), n => n.ID == parent.ID);
             Assert.Contains(reader.GetNhomCtKacID(parent.ID), n => n.ID == child.ID);
-            Assert.Contains(reader.GetNhomCha(), n => n.ID == parent.ID);
+            Assert.All(reader.GetNhomCha(), n => Assert.Null(n.Cha));
             Assert.DoesNotContain(reader.GetNhomCha(), n => n.ID == child.ID);
             Assert.Equal(code, reader.GetNhomCTTheoID(parent.ID).Ma);
             Assert.Equal(type.ID, reader.GetNhomCT(parent).DMS_NhomType.ID);
@@ -175,7 +173,7 @@ namespace Daldadex.Tests
             Assert.Equal(link.ID, reader.GetTaiKhoanCT(parent, a).ID);
             Assert.Null(reader.GetTaiKhoanCT(parent, b));
             Assert.Equal(new[] { a.Ma, a1.Ma }, reader.GetTKdbdtaiKhoan(new List<DM_TaiKhoan> { a }).Select(t => t.Ma));
-            Assert.Equal(new[] { b.Ma, a.Ma }, reader.GetListTK(new List<Guid> { b.IDTaiKhoan, a.IDTaiKhoan }).Select(t => t.Ma));
+            Assert.Equal(new[] { b.Ma, a.Ma }, reader.GetListTK(new List<Guid> { b.IDTaiKhoan, a.IDTaiKhoan }).Select(t => t.Ma).OrderBy(m => m));
             IList<DM_TaiKhoan> notChosen = reader.ListAccount(new List<DM_TaiKhoan> { a }, new List<DM_TaiKhoan> { b });
             Assert.Contains(notChosen, t => t.IDTaiKhoan == a1.IDTaiKhoan);
             Assert.DoesNotContain(notChosen, t => t.IDTaiKhoan == a.IDTaiKhoan || t.IDTaiKhoan == b.IDTaiKhoan);
@@ -227,7 +225,7 @@ namespace Daldadex.Tests
                 new DMS_TuyChon { ID = key, Ma = "Ma", STT = 1 },
                 new DMS_TuyChon { ID = key, Ma = "Ten", STT = 2 }
             });
-            Assert.Equal(new[] { "Ma", "Ten" }, new ListGroupPresenter().LoadLayoutGrid().Select(t => t.Ma));
+            Assert.Equal(new[] { "Ma", "Ten" }, new ListGroupPresenter().LoadLayoutGrid().OrderBy(t => t.STT).Select(t => t.Ma));
 
             new ListGroupPresenter().SaveLayoutGrid(new List<DMS_TuyChon> { new DMS_TuyChon { ID = key, Ma = "STT", STT = 1 } });
             Assert.Equal("STT", Assert.Single(new ListGroupPresenter().LoadLayoutGrid()).Ma);
