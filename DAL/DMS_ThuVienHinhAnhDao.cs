@@ -15,5 +15,16 @@ namespace Daldadex.DAL
         {
             return session.CreateQuery("from DMS_ThuVienAnh where ID = :id").SetParameter("id", id).List<DMS_ThuVienAnh>();
         }
+
+        public DMS_ThuVienAnh GetThuVienAnhDVID(Guid id)
+        {
+            return session.Get<DMS_ThuVienAnh>(id);
+        }
+
+        /// <summary>The library, by code.</summary>
+        public IList<DMS_ThuVienAnh> GetThuVienAnh()
+        {
+            return session.CreateQuery("from DMS_ThuVienAnh a order by a.Ma").List<DMS_ThuVienAnh>();
+        }
     }
 }

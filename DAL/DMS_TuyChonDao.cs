@@ -16,5 +16,12 @@ namespace Daldadex.DAL
             return new List<DMS_TuyChon>(session.CreateQuery("from DMS_TuyChon where ID = :id order by STT")
                 .SetGuid("id", id).List<DMS_TuyChon>());
         }
+
+        /// <summary>Removes every option row stored under this key (the ID column, not IDTuyChon).</summary>
+        public void DeleteById(string id)
+        {
+            Write(() => session.CreateQuery("delete from DMS_TuyChon t where t.ID = :id")
+                .SetParameter("id", new Guid(id)).ExecuteUpdate());
+        }
     }
 }

@@ -39,11 +39,6 @@ namespace Daldadex.DAL
             return ItemCriteria().AddOrder(Order.Asc("IDNhom")).AddOrder(Order.Asc("MaAo")).List<T>();
         }
 
-        public IList<T> ListDetail()
-        {
-            return ItemCriteria().AddOrder(Order.Asc("Ma")).List<T>();
-        }
-
         public IList<T> getDanhMucDuaVaoID(Guid id)
         {
             return ItemCriteria().Add(Restrictions.Eq("ID", id)).List<T>();
@@ -154,6 +149,17 @@ namespace Daldadex.DAL
         {
             return new List<T>(session.CreateCriteria(typeof(T)).Add(NHibernate.Criterion.Restrictions.Eq("IDNhom", nhom.ID))
                 .AddOrder(NHibernate.Criterion.Order.Asc("Ma")).List<T>());
+        }
+
+        /// <summary>Every catalogue item of kind T, by code.</summary>
+        public IList<T> ListDetail()
+        {
+            return session.CreateCriteria(typeof(T)).AddOrder(Order.Asc("Ma")).List<T>();
+        }
+
+        public void SaveList(IList<T> ll)
+        {
+            SaveAll(ll);
         }
     }
 }

@@ -27,5 +27,12 @@ namespace Daldadex.DAL
         {
             Write(() => session.CreateQuery("delete from DM_LoaiChungTuChiTiet where ID = :id").SetParameter("id", id).ExecuteUpdate());
         }
+
+        /// <summary>Removes the voucher-type links of the detail group ID.</summary>
+        public void DeleteChungTuChiTiet(Guid ID)
+        {
+            Write(() => session.CreateQuery("delete from DM_LoaiChungTuChiTiet c where c.IDNhomChiTiet = :id")
+                .SetParameter("id", ID).ExecuteUpdate());
+        }
     }
 }

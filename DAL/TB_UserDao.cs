@@ -60,5 +60,15 @@ namespace Daldadex.DAL
         {
             return session.CreateQuery("from DM_DonVi where Ten = :ten").SetString("ten", ten).List<DM_DonVi>();
         }
+
+        /// <summary>
+        /// Stamps the user with this code (Ma) as online now: UsersListPresenter.NumberOnline counts
+        /// the users whose DateOnline is less than a minute old.
+        /// </summary>
+        public void UpdateOline(string username)
+        {
+            Write(() => session.CreateQuery("update TB_User u set u.DateOnline = :now where u.Ma = :ma")
+                .SetParameter("now", DateTime.Now).SetParameter("ma", username).ExecuteUpdate());
+        }
     }
 }
