@@ -1,3 +1,5 @@
+using System;
+
 namespace Daldadex.Common.Entity
 {
     /// <summary>
@@ -5,5 +7,14 @@ namespace Daldadex.Common.Entity
     /// </summary>
     public class DM_VatTuXuatModel
     {
+        public virtual Guid ID { get; set; }
+        public virtual string Ma { get; set; }
+        public virtual string Ten { get; set; }
+        public virtual decimal SoLuongDauKy { get; set; }
+        public virtual decimal SoTienDauKy { get; set; }
+        public virtual decimal SoLuongNhap { get; set; }
+        public virtual decimal SoTienNhap { get; set; }
+        public virtual decimal SoLuongXuat { get; set; }
+        public virtual decimal SoTienXuat { get; set; }
     }
 }
