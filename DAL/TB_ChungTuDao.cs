@@ -12,7 +12,9 @@ namespace Daldadex.DAL
 
         /// <summary>
         /// Stock of a material: the quantity received less the quantity issued on the rows of
-        /// inventory accounts, in the warehouse given or in all when it is null (ids as ToFireBird()).
+        /// inventory accounts, in the warehouse given or in all when it is null. The ids come as
+        /// ToFireBird() bytes (Guid.ToByteArray order); FirebirdClient stores a Guid in RFC order, so
+        /// they are passed back as the Guids they were made from.
         /// </summary>
         public decimal TonKho(byte[] kho, byte[] hh)
         {
@@ -22,9 +24,9 @@ namespace Daldadex.DAL
             if (kho != null)
                 sql += " and exists (select 1 from TB_CHITIET k where k.IDCHITIETROW = r.IDCHITIETROW and k.IDDMCHITIET = :kho)";
             ISQLQuery query = session.CreateSQLQuery(sql);
-            query.SetParameter("hh", hh).SetParameterList("flags", DM_TaiKhoanDao.InventoryFlags);
+            query.SetParameter("hh", new Guid(hh)).SetParameterList("flags", DM_TaiKhoanDao.InventoryFlags);
             if (kho != null)
-                query.SetParameter("kho", kho);
+                query.SetParameter("kho", new Guid(kho));
             return Convert.ToDecimal(query.UniqueResult<object>());
         }
     }
