@@ -35,11 +35,12 @@ namespace Daldadex.Common.Utils
         }
 
         /// <summary>
-        /// The id as the bytes of a CHAR(16) CHARACTER SET OCTETS column, for native queries.
+        /// The id as the bytes of a CHAR(16) CHARACTER SET OCTETS column, for native queries:
+        /// FirebirdClient stores a Guid in the byte order of its text form.
         /// </summary>
         public static byte[] ToFireBird(this Guid id)
         {
-            return id.ToByteArray();
+            return id.ToByteArray(true);
         }
     }
 }
