@@ -9,5 +9,11 @@ namespace Daldadex.DAL
     {
         public DMS_TuyChonDao(ISession session) : base(session) { }
         public DMS_TuyChonDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The options saved under this ID, in their order.</summary>
+        public List<DMS_TuyChon> GetOptionById(Guid id)
+        {
+            return new List<DMS_TuyChon>(session.CreateQuery("from DMS_TuyChon where ID = :id order by STT").SetGuid("id", id).List<DMS_TuyChon>());
+        }
     }
 }

@@ -9,5 +9,16 @@ namespace Daldadex.DAL
     {
         public DM_DoiTuongDao(ISession session) : base(session) { }
         public DM_DoiTuongDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>Every object by code.</summary>
+        public IList<DM_DoiTuong> List()
+        {
+            return session.CreateQuery("from DM_DoiTuong order by Ma").List<DM_DoiTuong>();
+        }
+
+        public void Del(DM_DoiTuong dt)
+        {
+            Delete(dt);
+        }
     }
 }

@@ -9,5 +9,18 @@ namespace Daldadex.DAL
     {
         public DM_TaiKhoanChiTietDao(ISession session) : base(session) { }
         public DM_TaiKhoanChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The detail groups linked to the account.</summary>
+        public List<DMS_NhomChiTiet> ListLikeAccount(DM_TaiKhoan tk)
+        {
+            return new List<DMS_NhomChiTiet>(session.CreateQuery("from DMS_NhomChiTiet n where n.ID in (select tc.IDNhomChiTiet from DM_TaiKhoanChiTiet tc where tc.IDTaiKhoan = :id) order by n.STT")
+                .SetGuid("id", tk.IDTaiKhoan).List<DMS_NhomChiTiet>());
+        }
+
+        /// <summary>Every account-group link.</summary>
+        public IList<DM_TaiKhoanChiTiet> ListAllFetch()
+        {
+            return GetAll();
+        }
     }
 }

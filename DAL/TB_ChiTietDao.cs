@@ -9,5 +9,30 @@ namespace Daldadex.DAL
     {
         public TB_ChiTietDao(ISession session) : base(session) { }
         public TB_ChiTietDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The catalogue items that detail items use.</summary>
+        public IList<DM_ChiTiet> ListChiTiet()
+        {
+            return session.CreateQuery("from DM_ChiTiet ct where ct.ID in (select c.DM_ChiTiet.ID from TB_ChiTiet c) order by ct.Ma").List<DM_ChiTiet>();
+        }
+
+        /// <summary>The detail items of a row.</summary>
+        public IList<TB_ChiTiet> GetByID(TB_ChiTietRow row)
+        {
+            return session.CreateQuery("from TB_ChiTiet where TB_ChiTietRow.IDChiTietRow = :row").SetGuid("row", row.IDChiTietRow).List<TB_ChiTiet>();
+        }
+
+        /// <summary>The detail items of a row that point to this catalogue item.</summary>
+        public IList<TB_ChiTiet> GetByIDRow(DM_ChiTiet ct, TB_ChiTietRow row)
+        {
+            return session.CreateQuery("from TB_ChiTiet where DM_ChiTiet.ID = :ct and TB_ChiTietRow.IDChiTietRow = :row")
+                .SetGuid("ct", ct.ID).SetGuid("row", row.IDChiTietRow).List<TB_ChiTiet>();
+        }
+
+        /// <summary>The detail items of every row of a posting.</summary>
+        public IList<TB_ChiTiet> ListByAccount(TB_DinhKhoan dk)
+        {
+            return session.CreateQuery("from TB_ChiTiet c where c.TB_ChiTietRow.TB_DinhKhoan.IDDinhKhoan = :id").SetGuid("id", dk.IDDinhKhoan).List<TB_ChiTiet>();
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Daldadex.Common.Entity;
 using NHibernate;
+using System.Linq;
 
 namespace Daldadex.DAL
 {
@@ -9,5 +10,78 @@ namespace Daldadex.DAL
     {
         public TB_ChungTuDao(ISession session) : base(session) { }
         public TB_ChungTuDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>Every voucher.</summary>
+        public IList<TB_ChungTu> GetAllChungTu()
+        {
+            return GetAll();
+        }
+
+        public IList<TB_ChungTu> GetByIDChungTu(Guid id)
+        {
+            return session.CreateQuery("from TB_ChungTu where IDChungTu = :id").SetGuid("id", id).List<TB_ChungTu>();
+        }
+
+        /// <summary>The vouchers of a type dated in the year.</summary>
+        public IList<TB_ChungTu> ListBy(DM_LoaiChungTu loai, int nam)
+        {
+            return session.CreateQuery("from TB_ChungTu where IDLoaiChungTu = :loai and NgayChungTu >= :tu and NgayChungTu < :den order by NgayChungTu, SoChungTu")
+                .SetGuid("loai", loai.ID).SetDateTime("tu", new DateTime(nam, 1, 1)).SetDateTime("den", new DateTime(nam + 1, 1, 1)).List<TB_ChungTu>();
+        }
+
+        /// <summary>The vouchers of any of these types dated in the month (1 to 12) of the year.</summary>
+        public IList<TB_ChungTu> ListByGroup(IList<DM_LoaiChungTu> loais, int nam, string thang)
+        {
+            DateTime tu = new DateTime(nam, int.Parse(thang), 1);
+            return session.CreateQuery("from TB_ChungTu where IDLoaiChungTu in (:loai) and NgayChungTu >= :tu and NgayChungTu < :den order by NgayChungTu, SoChungTu")
+                .SetParameterList("loai", loais.Select(l => l.ID).ToList(), NHibernateUtil.Guid).SetDateTime("tu", tu).SetDateTime("den", tu.AddMonths(1)).List<TB_ChungTu>();
+        }
+
+        /// <summary>The vouchers of every type dated in the month (1 to 12) of the year.</summary>
+        public IList<TB_ChungTu> ListAll(int nam, string thang)
+        {
+            DateTime tu = new DateTime(nam, int.Parse(thang), 1);
+            return session.CreateQuery("from TB_ChungTu where NgayChungTu >= :tu and NgayChungTu < :den order by NgayChungTu, SoChungTu")
+                .SetDateTime("tu", tu).SetDateTime("den", tu.AddMonths(1)).List<TB_ChungTu>();
+        }
+
+        /// <summary>The vouchers that hold opening balances: those with a posting that is not an ordinary one (Flag "PS").</summary>
+        public IList<TB_ChungTu> ListFetchOpening()
+        {
+            return session.CreateQuery("from TB_ChungTu c where c.IDChungTu in (select d.TB_ChungTu.IDChungTu from TB_DinhKhoan d where d.Flag <> 'PS') order by c.NgayChungTu")
+                .List<TB_ChungTu>();
+        }
+
+        /// <summary>The balance of the account: the debits less the credits of its postings.</summary>
+        public decimal SoDuTK(DM_TaiKhoan tk)
+        {
+            object soDu = session.CreateQuery("select sum(d.HeSo * d.SoTien) from TB_DinhKhoan d where d.DM_TaiKhoan.IDTaiKhoan = :id")
+                .SetGuid("id", tk.IDTaiKhoan).UniqueResult<object>();
+            return soDu == null ? 0 : Convert.ToDecimal(soDu);
+        }
+
+        /// <summary>How many other vouchers of the type have this number.</summary>
+        public int isExist(DM_LoaiChungTu lct, string code, Guid idChungTu)
+        {
+            return Convert.ToInt32(session.CreateQuery("select count(*) from TB_ChungTu where IDLoaiChungTu = :loai and SoChungTu = :so and IDChungTu <> :id")
+                .SetGuid("loai", lct.ID).SetString("so", code).SetGuid("id", idChungTu).UniqueResult<object>());
+        }
+
+        /// <summary>Deletes the voucher with its postings and everything under them.</summary>
+        public new void Delete(TB_ChungTu chungTu)
+        {
+            Write(() =>
+            {
+                IList<Guid> postings = session.CreateQuery("select IDDinhKhoan from TB_DinhKhoan where TB_ChungTu.IDChungTu = :id")
+                    .SetGuid("id", chungTu.IDChungTu).List<Guid>();
+                new TB_DinhKhoanDao(session).Delete(postings.Select(id => new CO_DinhKhoan { IDDinhKhoan = id }).ToList());
+                session.CreateQuery("delete TB_ChungTu where IDChungTu = :id").SetGuid("id", chungTu.IDChungTu).ExecuteUpdate();
+            });
+        }
+
+        public void Delete(TB_ChungTu chungTu, bool flush)
+        {
+            Delete(chungTu);
+        }
     }
 }

@@ -9,5 +9,11 @@ namespace Daldadex.DAL
     {
         public TB_DangKyTaiKhoanDao(ISession session) : base(session) { }
         public TB_DangKyTaiKhoanDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The registrations of the account.</summary>
+        public IList<TB_DangKyTaiKhoan> GetByIDTaiKhoan(DM_TaiKhoan tk)
+        {
+            return session.CreateQuery("from TB_DangKyTaiKhoan where DM_TaiKhoan.IDTaiKhoan = :id").SetGuid("id", tk.IDTaiKhoan).List<TB_DangKyTaiKhoan>();
+        }
     }
 }

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using Daldadex.Common.Entity;
 using NHibernate;
+using System.Collections;
+using System.Linq;
+using Daldadex.Common.Utils;
 
 namespace Daldadex.DAL
 {
@@ -9,5 +12,59 @@ namespace Daldadex.DAL
     {
         public TB_DinhKhoanDao(ISession session) : base(session) { }
         public TB_DinhKhoanDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The postings of a voucher in their order.</summary>
+        public IList<TB_DinhKhoan> HGetByID(Guid idChungTu)
+        {
+            return session.CreateQuery("from TB_DinhKhoan where TB_ChungTu.IDChungTu = :id order by STT").SetGuid("id", idChungTu).List<TB_DinhKhoan>();
+        }
+
+        public IList<TB_DinhKhoan> ListByChungTu(TB_ChungTu ct)
+        {
+            return HGetByID(ct.IDChungTu);
+        }
+
+        /// <summary>Deletes these postings with their detail rows, items and tax lines.</summary>
+        public void Delete(IList<CO_DinhKhoan> list)
+        {
+            List<Guid> ids = list.Select(d => d.IDDinhKhoan).ToList();
+            if (ids.Count == 0)
+                return;
+            Write(() =>
+            {
+                IList<Guid> rows = session.CreateQuery("select IDChiTietRow from TB_ChiTietRow where TB_DinhKhoan.IDDinhKhoan in (:ids)")
+                    .SetParameterList("ids", ids, NHibernateUtil.Guid).List<Guid>();
+                new TB_ChiTietRowDao(session).DeleteCTRow(new ArrayList(rows.ToList()));
+                session.CreateQuery("delete TB_DinhKhoan where IDDinhKhoan in (:ids)").SetParameterList("ids", ids, NHibernateUtil.Guid).ExecuteUpdate();
+            });
+        }
+
+        /// <summary>The vouchers whose voucher date or posting date lies outside the working year.</summary>
+        public IList<TB_ChungTu> ListVoucherDate()
+        {
+            return session.CreateQuery("from TB_ChungTu where NgayChungTu < :tu or NgayChungTu >= :den or NgayGhiSo < :tu or NgayGhiSo >= :den order by NgayChungTu")
+                .SetDateTime("tu", new DateTime(DaldadexStatic.NamLamViec, 1, 1)).SetDateTime("den", new DateTime(DaldadexStatic.NamLamViec + 1, 1, 1)).List<TB_ChungTu>();
+        }
+
+        /// <summary>The vouchers that share their number with another voucher of the same type.</summary>
+        public IList<TB_ChungTu> ListDoubleVoucher()
+        {
+            return session.CreateQuery("from TB_ChungTu c where exists (from TB_ChungTu o where o.IDLoaiChungTu = c.IDLoaiChungTu and o.SoChungTu = c.SoChungTu and o.IDChungTu <> c.IDChungTu) order by c.SoChungTu")
+                .List<TB_ChungTu>();
+        }
+
+        /// <summary>The vouchers whose debits and credits differ.</summary>
+        public IList<TB_ChungTu> ListNotBalance()
+        {
+            return session.CreateQuery("from TB_ChungTu c where c.IDChungTu in (select d.TB_ChungTu.IDChungTu from TB_DinhKhoan d group by d.TB_ChungTu.IDChungTu having sum(d.HeSo * d.SoTien) <> 0) order by c.NgayChungTu")
+                .List<TB_ChungTu>();
+        }
+
+        /// <summary>The vouchers with a posting on an account that has detail groups but no detail row under it.</summary>
+        public IList<TB_ChungTu> ListNotDetail()
+        {
+            return session.CreateQuery("from TB_ChungTu c where c.IDChungTu in (select d.TB_ChungTu.IDChungTu from TB_DinhKhoan d where d.DM_TaiKhoan.IDTaiKhoan in (select tc.IDTaiKhoan from DM_TaiKhoanChiTiet tc) and not exists (from TB_ChiTietRow r where r.TB_DinhKhoan = d)) order by c.NgayChungTu")
+                .List<TB_ChungTu>();
+        }
     }
 }

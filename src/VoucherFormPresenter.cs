@@ -779,7 +779,7 @@ namespace Daldadex.MVP
             {
                 foreach (TB_ChiTiet obj in _view.LtChiTiet)
                 {
-                    if (!list.Contains(obj))
+                    if (!list.Any(tt => tt.IDChiTiet == obj.IDChiTiet))
                     {
                         obj.DM_ChiTiet = null;
                         list.Add(obj);
