@@ -1,0 +1,418 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Daldadex.Common.Entity;
+using Daldadex.Common.Utils;
+using Daldadex.MVP;
+using Xunit;
+
+namespace Daldadex.Tests
+{
+    public class VoucherTests
+    {
+        private static readonly int Year = DaldadexStatic.NamLamViec;
+
+        /// <summary>The voucher form as the screen holds it.</summary>
+        private class Form : IVoucherForm
+        {
+            public List<TB_ChungTu> ChungTu = new List<TB_ChungTu>();
+            public List<CO_DinhKhoan> DinhKhoan = new List<CO_DinhKhoan>();
+            public Hashtable Grids = new Hashtable();
+            public List<TB_ChiTiet> ChiTiet = new List<TB_ChiTiet>();
+            public IList LtChungTu { get { return ChungTu; } }
+            public IList LtDinhKhoan { get { return DinhKhoan; } }
+            public Hashtable HtChiTiet { get { return Grids; } }
+            public IList<TB_ChiTiet> LtChiTiet { get { return ChiTiet; } }
+        }
+
+        /// <summary>A saved voucher: debit 131 (detail rows R1 with item A and R2 with item B) against credit 511 (tax row R3).</summary>
+        private class Entry
+        {
+            public DM_LoaiChungTu Loai;
+            public DM_TaiKhoan No, Co;
+            public DMS_NhomChiTiet Nhom;
+            public DM_ChiTiet A, B;
+            public Form Form = new Form();
+            public TB_ChungTu ChungTu;
+            public CO_DinhKhoan Debit, Credit;
+            public DataTable Detail, Tax;
+            public Guid R1, R2, R3;
+        }
+
+        private static T Save<T>(T entity)
+        {
+            using (var session = SupportMethod.OpenISession())
+            using (var trans = session.BeginTransaction())
+            {
+                session.Save(entity);
+                trans.Commit();
+            }
+            return entity;
+        }
+
+        private static DM_TaiKhoan Account(string ma)
+        {
+            return Save(new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = TestDatabase.Code(ma), Ten = ma });
+        }
+
+        private static TB_ChungTu Voucher(DM_LoaiChungTu loai, DateTime ngay, string so = null)
+        {
+            return Save(new TB_ChungTu { IDChungTu = Guid.NewGuid(), IDLoaiChungTu = loai.ID, SoChungTu = so ?? TestDatabase.Code("CT"), NgayChungTu = ngay, NgayGhiSo = ngay });
+        }
+
+        private static TB_DinhKhoan Posting(TB_ChungTu ct, DM_TaiKhoan tk, int heSo, decimal soTien, string flag = "PS")
+        {
+            return Save(new TB_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TB_ChungTu = ct, DM_TaiKhoan = tk, HeSo = heSo, SoTien = soTien, Flag = flag });
+        }
+
+        private static DM_LoaiChungTu Type(Guid? cha = null)
+        {
+            return Save(new DM_LoaiChungTu { ID = Guid.NewGuid(), Ma = TestDatabase.Code("L"), Cha = cha });
+        }
+
+        private static string Col(DataTable grid, string prefix)
+        {
+            return grid.Columns.Cast<DataColumn>().First(c => c.ColumnName.StartsWith(prefix)).ColumnName;
+        }
+
+        private static Guid AddRow(DataTable grid, decimal soTien, Guid item, decimal soLuong)
+        {
+            DataRow row = grid.NewRow();
+            Guid id = Guid.NewGuid();
+            row["IDChiTietRow"] = id;
+            row["SoTien"] = soTien;
+            row[Col(grid, "MA")] = item;
+            row[Col(grid, "SoLuong")] = soLuong;
+            grid.Rows.Add(row);
+            return id;
+        }
+
+        private static Entry NewEntry()
+        {
+            Entry e = new Entry();
+            e.Loai = Type();
+            e.No = Account("131");
+            e.Co = Account("511");
+            DMS_NhomType type = Save(new DMS_NhomType { ID = Guid.NewGuid(), TypeID = 2 });
+            e.Nhom = Save(new DMS_NhomChiTiet { ID = Guid.NewGuid(), Ma = TestDatabase.Code("N"), DMS_NhomType = type });
+            Save(new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = e.No.IDTaiKhoan, IDNhomChiTiet = e.Nhom.ID });
+            Save(new TB_DangKyTaiKhoan { ID = Guid.NewGuid(), DM_TaiKhoan = e.No, Flag = "IsVatTu" });
+            e.A = Save(new DM_ChiTiet { ID = Guid.NewGuid(), IDNhom = e.Nhom.ID, Ma = TestDatabase.Code("A") });
+            e.B = Save(new DM_ChiTiet { ID = Guid.NewGuid(), IDNhom = e.Nhom.ID, Ma = TestDatabase.Code("B") });
+
+            e.ChungTu = new TB_ChungTu { IDChungTu = Guid.NewGuid(), IDLoaiChungTu = e.Loai.ID, SoChungTu = TestDatabase.Code("PT"), NgayChungTu = new DateTime(Year, 3, 5), NgayGhiSo = new DateTime(Year, 3, 6) };
+            e.Form.ChungTu.Add(e.ChungTu);
+            e.Debit = new CO_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TaiKhoanNo = e.No, SoTien = 300, STT = 1, DoiUngOrder = 1 };
+            e.Credit = new CO_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TaiKhoanCo = e.Co, SoTien = 300, STT = 2, DoiUngOrder = 1 };
+            e.Form.DinhKhoan.AddRange(new[] { e.Debit, e.Credit });
+
+            VoucherFormPresenter p = new VoucherFormPresenter(e.Form, e.ChungTu);
+            DM_TaiKhoan no = p.GetAccount(e.No.IDTaiKhoan);
+            e.Detail = p.CreateStructureTable(p.ListDetailAccount(no), false, no);
+            e.Tax = p.CreateStructureTable(new List<DMS_NhomChiTiet>(), true, p.GetAccount(e.Co.IDTaiKhoan));
+            e.R1 = AddRow(e.Detail, 200, e.A.ID, 2);
+            e.R2 = AddRow(e.Detail, 100, e.B.ID, 1);
+            DataRow tax = e.Tax.NewRow();
+            tax["IDChiTietRow"] = e.R3 = Guid.NewGuid();
+            tax["SoTien"] = 300;
+            tax["TienThue"] = 30;
+            tax["SoHoaDon"] = "HD1";
+            e.Tax.Rows.Add(tax);
+            e.Form.Grids[e.Debit.IDDinhKhoan + "_0"] = e.Detail;
+            e.Form.Grids[e.Credit.IDDinhKhoan + "_1"] = e.Tax;
+            p.Save(false, new ArrayList());
+            return e;
+        }
+
+        private static TB_ChiTietRow Row(Guid id)
+        {
+            return new TB_ChiTietRow { IDChiTietRow = id };
+        }
+
+        [Fact]
+        public void VoucherIsSavedWithPostingsRowsTaxLinesAndItems()
+        {
+            Entry e = NewEntry();
+
+            VoucherFormPresenter r = new VoucherFormPresenter();
+            Assert.Equal(e.ChungTu.SoChungTu, r.GetChungTu(e.ChungTu.IDChungTu).SoChungTu);
+            IList<TB_DinhKhoan> dk = r.ListDK(e.ChungTu.IDChungTu);
+            Assert.Equal(new[] { 1, -1 }, dk.Select(d => d.HeSo));
+            Assert.Equal(new[] { e.Co.Ma, e.No.Ma }, dk.Select(d => d.TaiKhoanDU));
+            Assert.All(dk, d => Assert.Equal("PS", d.Flag));
+            IList<TB_ChiTietRow> rows = r.ListCTRow(e.Debit.IDDinhKhoan);
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(2, rows.Single(x => x.IDChiTietRow == e.R1).SoLuong);
+            Assert.Equal(1, rows.Single(x => x.IDChiTietRow == e.R1).HeSo);
+            Assert.Equal(e.A.ID, Assert.Single(r.ListCT(Row(e.R1))).DM_ChiTiet.ID);
+            TB_ExtRow ext = Assert.Single(r.ListExtRow(Row(e.R3)));
+            Assert.Equal(30, ext.TienThue);
+            Assert.Equal("HD1", ext.SoHoaDon);
+            Assert.Equal(e.ChungTu.NgayGhiSo, ext.NgayGhiSo);
+        }
+
+        [Fact]
+        public void SaveAfterEditingDeletesOnlyTheRowsRemovedFromTheForm()
+        {
+            Entry e = NewEntry();
+            VoucherFormPresenter p = new VoucherFormPresenter(e.Form, e.ChungTu);
+            // The form shows the stored items and tax line; the user removes row R2 and edits the tax.
+            e.Form.ChiTiet.AddRange(p.ListCT(Row(e.R1)));
+            e.Tax.Rows[0]["IDExtRow"] = p.ListExtRow(Row(e.R3))[0].IDExtRow;
+            e.Tax.Rows[0]["TienThue"] = 33;
+            e.Detail.Rows.RemoveAt(1);
+            p.Save(false, new ArrayList { e.R1, e.R2, e.R3 });
+
+            VoucherFormPresenter r = new VoucherFormPresenter();
+            Assert.Equal(e.R1, Assert.Single(r.ListCTRow(e.Debit.IDDinhKhoan)).IDChiTietRow);
+            Assert.Equal(e.A.ID, Assert.Single(r.ListCT(Row(e.R1))).DM_ChiTiet.ID);
+            Assert.Empty(r.ListCT(Row(e.R2)));
+            Assert.Equal(33, Assert.Single(r.ListExtRow(Row(e.R3))).TienThue);
+        }
+
+        [Fact]
+        public void CopyKeepsTheSourceVoucherRows()
+        {
+            Entry e = NewEntry();
+            ArrayList before = new ArrayList { e.R1, e.R2, e.R3 };
+            TB_ChungTu copy = new TB_ChungTu { IDChungTu = Guid.NewGuid(), IDLoaiChungTu = e.Loai.ID, SoChungTu = TestDatabase.Code("PT"), NgayChungTu = e.ChungTu.NgayChungTu, NgayGhiSo = e.ChungTu.NgayGhiSo };
+            e.Form.ChungTu[0] = copy;
+            e.Form.Grids.Clear();
+            e.Debit.IDDinhKhoan = Guid.NewGuid();
+            e.Credit.IDDinhKhoan = Guid.NewGuid();
+            foreach (DataTable grid in new[] { e.Detail, e.Tax })
+                foreach (DataRow row in grid.Rows)
+                    row["IDChiTietRow"] = Guid.NewGuid();
+            e.Form.Grids[e.Debit.IDDinhKhoan + "_0"] = e.Detail;
+            e.Form.Grids[e.Credit.IDDinhKhoan + "_1"] = e.Tax;
+            new VoucherFormPresenter(e.Form, copy).Save(true, before);
+
+            VoucherFormPresenter r = new VoucherFormPresenter();
+            Assert.Equal(2, r.ListDK(e.ChungTu.IDChungTu).Count);
+            IList<TB_ChiTietRow> source = r.ListCTRow(r.ListDK(e.ChungTu.IDChungTu)[0].IDDinhKhoan);
+            Assert.Equal(new[] { e.R1, e.R2 }.OrderBy(g => g), source.Select(x => x.IDChiTietRow).OrderBy(g => g));
+            Assert.Single(r.ListCT(Row(e.R1)));
+            Assert.Single(r.ListExtRow(Row(e.R3)));
+            Assert.Equal(2, r.ListCTRow(e.Debit.IDDinhKhoan).Count);
+            Assert.Single(r.ListCT(Row((Guid)e.Detail.Rows[0]["IDChiTietRow"])));
+            Assert.Single(r.ListExtRow(Row((Guid)e.Tax.Rows[0]["IDChiTietRow"])));
+        }
+
+        [Fact]
+        public void VoucherFormOffersAccountsItemsGroupsAndObjects()
+        {
+            Entry e = NewEntry();
+            DM_TaiKhoan taiSan = Account("211");
+            DMS_TinhChatTaiKhoan tinhChat = Save(new DMS_TinhChatTaiKhoan { ID = Guid.NewGuid(), Ma = TestDatabase.Code("TC") });
+            Save(new TB_DangKyTaiKhoan { ID = Guid.NewGuid(), DM_TaiKhoan = taiSan, Flag = "IsTaiSan", IDTinhChat = tinhChat.ID });
+            Save(new DM_LoaiChungTuTK { ID = Guid.NewGuid(), IDLoaiChungTu = e.Loai.ID, IDTaiKhoan = taiSan.IDTaiKhoan, HeSo = 1 });
+            DM_DoiTuong doiTuong = Save(new DM_DoiTuong { ID = Guid.NewGuid(), Ma = TestDatabase.Code("DT") });
+
+            VoucherFormPresenter p = new VoucherFormPresenter();
+            Assert.Contains(p.ListAccount(e.Loai, 1), t => t.IDTaiKhoan == taiSan.IDTaiKhoan);
+            Assert.Empty(p.ListAccount(e.Loai, -1));
+            Assert.Contains(p.ListTaiSanPS(), t => t.IDTaiKhoan == taiSan.IDTaiKhoan);
+            Assert.DoesNotContain(p.ListTaiSanPS(), t => t.IDTaiKhoan == e.No.IDTaiKhoan);
+            Assert.Equal(taiSan.IDTaiKhoan, Assert.Single(p.ListAccount(tinhChat.Ma)).IDTaiKhoan);
+            Assert.Contains(p.ListAccount(), t => t.IDTaiKhoan == taiSan.IDTaiKhoan);
+            Assert.Contains(p.ListAccountRecord(), t => t.IDTaiKhoan == e.Co.IDTaiKhoan);
+            Assert.DoesNotContain(p.ListAccountRecord(), t => t.IDTaiKhoan == taiSan.IDTaiKhoan);
+            Assert.Contains(p.ListChiTietPS(), c => c.ID == e.A.ID);
+            Assert.Equal(e.Nhom.ID, Assert.Single(p.ListDetailAccount(e.No)).ID);
+            Assert.Equal(e.Nhom.ID, Assert.Single(p.ListDetailAccount(e.No.Ma)).ID);
+            Assert.Equal("IsVatTu", Assert.Single(p.ListRegisterAccount(e.No)).Flag);
+
+            Assert.Contains(p.ListDoiTuong(), d => d.ID == doiTuong.ID);
+            p.DelDoiTuong(doiTuong);
+            Assert.DoesNotContain(new VoucherFormPresenter().ListDoiTuong(), d => d.ID == doiTuong.ID);
+        }
+
+        [Fact]
+        public void VoucherFormBalancesChecksNumbersAndDeletes()
+        {
+            Entry e = NewEntry();
+            VoucherFormPresenter p = new VoucherFormPresenter();
+            Assert.Equal(300, p.SoDuTK(e.No));
+            Assert.Equal(-300, p.SoDuTK(e.Co));
+            Assert.Equal(1, p.isExistCode(e.Loai, e.ChungTu.SoChungTu, Guid.NewGuid()));
+            Assert.Equal(0, p.isExistCode(e.Loai, e.ChungTu.SoChungTu, e.ChungTu.IDChungTu));
+
+            p.DeleteDK(new List<CO_DinhKhoan> { e.Credit });
+            Assert.Single(new VoucherFormPresenter().ListDK(e.ChungTu.IDChungTu));
+            Assert.Empty(new VoucherFormPresenter().ListExtRow(Row(e.R3)));
+
+            new VoucherFormPresenter().Delete(e.ChungTu);
+            VoucherFormPresenter r = new VoucherFormPresenter();
+            Assert.Empty(r.ListDK(e.ChungTu.IDChungTu));
+            Assert.Empty(r.ListCT(Row(e.R1)));
+            Assert.Throws<ArgumentOutOfRangeException>(() => r.GetChungTu(e.ChungTu.IDChungTu));
+        }
+
+        [Fact]
+        public void VoucherFormLayoutSettingsAndReports()
+        {
+            string ma = TestDatabase.Code("LO");
+            new VoucherFormPresenter().SaveLayout(new List<DMS_TuyChon> { new DMS_TuyChon { IDTuyChon = Guid.NewGuid(), ID = new Guid("9E45DCD3-FBB3-44C6-8423-7681D831EBB6"), Ma = ma, GiaTri = "120" } });
+            Assert.Equal("120", new VoucherFormPresenter().GetLayout().Single(t => t.Ma == ma).GiaTri);
+
+            new VoucherFormPresenter().SavePrivate("10,20", 300, 400, true, true);
+            DataSet ds = new DataSet();
+            ds.ReadXml(DaldadexStatic.pathPrivate);
+            Dictionary<string, string> values = ds.Tables["Voucher"].Rows.Cast<DataRow>().ToDictionary(r => (string)r["CONTENT"], r => (string)r["VALUE"]);
+            Assert.Equal("False", values["DETAIL"]);
+            Assert.Equal("300", values["HEIGHT"]);
+
+            DM_LoaiChungTu goc = Type(), cha = Type(goc.ID), con = Type(cha.ID);
+            DMS_ChungTuReport in1 = Save(new DMS_ChungTuReport { ID = Guid.NewGuid(), Loai = 1 });
+            DMS_ChungTuReport in2 = Save(new DMS_ChungTuReport { ID = Guid.NewGuid(), Loai = 2 });
+            foreach (DMS_ChungTuReport rp in new[] { in1, in2 })
+                Save(new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = cha.ID, IDReport = rp.ID });
+            VoucherFormPresenter p = new VoucherFormPresenter();
+            Assert.Equal(in2.ID, Assert.Single(p.ListReport(cha, 2)).ID);
+            Assert.Equal(2, p.ListChungTuReport(cha).Count);
+            Assert.Equal(new[] { con.ID, cha.ID, goc.ID }, p.RecurseReportBack(new[] { goc, cha, con, Type() }, con, 0).Select(t => t.ID));
+        }
+
+        [Fact]
+        public void VouchersAreListedByTypeYearAndMonth()
+        {
+            DM_LoaiChungTu cha = Type(), con = Type(cha.ID);
+            TB_ChungTu march = Voucher(cha, new DateTime(Year, 3, 2));
+            TB_ChungTu marchSub = Voucher(con, new DateTime(Year, 3, 31));
+            TB_ChungTu april = Voucher(cha, new DateTime(Year, 4, 1));
+            TB_ChungTu lastYear = Voucher(cha, new DateTime(Year - 1, 3, 2));
+
+            ListVoucherPresenter p = new ListVoucherPresenter();
+            Assert.Equal(new[] { march.IDChungTu, april.IDChungTu }, p.ListVoucherKind1(cha).Select(c => c.IDChungTu));
+            Assert.Equal(new[] { march.IDChungTu, marchSub.IDChungTu }, p.ListVoucherKind(cha, "3").Select(c => c.IDChungTu));
+            IList<TB_ChungTu> all = p.ListVoucherKind(null, "03");
+            Assert.Contains(all, c => c.IDChungTu == marchSub.IDChungTu);
+            Assert.DoesNotContain(all, c => c.IDChungTu == april.IDChungTu || c.IDChungTu == lastYear.IDChungTu);
+        }
+
+        [Fact]
+        public void VoucherListShowsPostingsRowsReportsAndTypeTrees()
+        {
+            Entry e = NewEntry();
+            DM_LoaiChungTu con = Type(e.Loai.ID), chau = Type(con.ID);
+            DMS_ChungTuReport rp = Save(new DMS_ChungTuReport { ID = Guid.NewGuid(), Loai = 3 });
+            Save(new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = e.Loai.ID, IDReport = rp.ID });
+
+            ListVoucherPresenter p = new ListVoucherPresenter(null, null);
+            IList<TB_DinhKhoan> dk = p.ListGenerateAccount(e.ChungTu);
+            Assert.Equal(2, dk.Count);
+            Assert.Equal(2, p.ListCTRow(e.Debit.IDDinhKhoan).Count);
+            Assert.Equal(new[] { e.A.ID, e.B.ID }.OrderBy(g => g), p.ListCT(dk[0]).Select(c => c.DM_ChiTiet.ID).OrderBy(g => g));
+            Assert.Equal(e.Nhom.ID, Assert.Single(p.ListDetailGroup(e.No)).ID);
+            Assert.Contains(p.ListAllDetail(), l => l.IDTaiKhoan == e.No.IDTaiKhoan && l.IDNhomChiTiet == e.Nhom.ID);
+            Assert.Equal(rp.ID, Assert.Single(p.ListChungTuReport(e.Loai)).ID);
+            Assert.Equal(rp.ID, Assert.Single(p.ListReport(e.Loai, 3)).ID);
+            Assert.Equal(new[] { rp }, p.RemoveDistinct(new[] { rp, rp }));
+
+            List<DM_LoaiChungTu> types = new Daldadex.DAL.DM_LoaiChungTuDao(SupportMethod.OpenISession()).GetAll();
+            DM_LoaiChungTu dbCon = types.Single(t => t.ID == con.ID);
+            Assert.Equal(new[] { con.ID, chau.ID }, p.RecurseVoucherBack(types, dbCon, 0).Select(t => t.ID));
+            Assert.Equal(new[] { chau.ID }, p.RecurseReport(types, dbCon, 0).Select(t => t.ID));
+            Assert.Equal(new[] { con.ID, e.Loai.ID }, p.RecurseReportBack(types, dbCon, 0).Select(t => t.ID));
+
+            p.DeleteRow(e.ChungTu);
+            Assert.Empty(new ListVoucherPresenter().ListGenerateAccount(e.ChungTu));
+        }
+
+        [Fact]
+        public void EachVoucherCheckFindsTheFaultyVoucherAndNotASoundOne()
+        {
+            Entry sound = NewEntry();
+            TB_ChungTu lastYear = Voucher(sound.Loai, new DateTime(Year - 1, 12, 31));
+            string so = TestDatabase.Code("SO");
+            TB_ChungTu twin1 = Voucher(sound.Loai, new DateTime(Year, 5, 1), so), twin2 = Voucher(sound.Loai, new DateTime(Year, 5, 2), so);
+            TB_ChungTu otherType = Voucher(Type(), new DateTime(Year, 5, 1), so);
+            TB_ChungTu unbalanced = Voucher(sound.Loai, new DateTime(Year, 5, 3));
+            Posting(unbalanced, sound.Co, -1, 50);
+            Posting(unbalanced, Account("111"), 1, 40);
+            TB_ChungTu noDetail = Voucher(sound.Loai, new DateTime(Year, 5, 4));
+            Posting(noDetail, sound.No, 1, 10);
+            Posting(noDetail, sound.Co, -1, 10);
+
+            CheckDatabasePresenter p = new CheckDatabasePresenter();
+            Func<IList<TB_ChungTu>, IEnumerable<Guid>> ids = l => l.Select(c => c.IDChungTu);
+            Assert.Contains(lastYear.IDChungTu, ids(p.GetListVoucherDate()));
+            Assert.DoesNotContain(sound.ChungTu.IDChungTu, ids(p.GetListVoucherDate()));
+            Assert.Contains(twin1.IDChungTu, ids(p.GetListDoubleVoucher()));
+            Assert.Contains(twin2.IDChungTu, ids(p.GetListDoubleVoucher()));
+            Assert.DoesNotContain(sound.ChungTu.IDChungTu, ids(p.GetListDoubleVoucher()));
+            Assert.DoesNotContain(otherType.IDChungTu, ids(p.GetListDoubleVoucher()));
+            Assert.Equal(new[] { unbalanced.IDChungTu }, ids(p.GetListNotBalance()).Where(g => g == unbalanced.IDChungTu || g == sound.ChungTu.IDChungTu || g == noDetail.IDChungTu));
+            Assert.Equal(new[] { noDetail.IDChungTu }, ids(p.GetListNotDetail()).Where(g => g == unbalanced.IDChungTu || g == sound.ChungTu.IDChungTu || g == noDetail.IDChungTu));
+        }
+
+        [Fact]
+        public void CheckDeletesAVoucherWithEverythingUnderIt()
+        {
+            Entry e = NewEntry();
+            new CheckDatabasePresenter().DeleteRow(e.ChungTu);
+            VoucherFormPresenter r = new VoucherFormPresenter();
+            Assert.Empty(r.ListDK(e.ChungTu.IDChungTu));
+            Assert.Empty(r.ListCTRow(e.Debit.IDDinhKhoan));
+            Assert.Empty(r.ListCT(Row(e.R1)));
+            Assert.Empty(r.ListExtRow(Row(e.R3)));
+            Assert.Equal(0, r.isExistCode(e.Loai, e.ChungTu.SoChungTu, Guid.NewGuid()));
+        }
+
+        [Fact]
+        public void OpeningBalancesAreSavedListedAndDeleted()
+        {
+            Entry e = NewEntry();
+            OpeningBalancePresenter p = new OpeningBalancePresenter();
+            TB_ChungTu ct = new TB_ChungTu { IDChungTu = Guid.NewGuid(), IDLoaiChungTu = e.Loai.ID, SoChungTu = TestDatabase.Code("SD"), NgayChungTu = new DateTime(Year, 1, 1), NgayGhiSo = new DateTime(Year, 1, 1) };
+            p.SaveChugnTu(ct);
+            e.No.Ten = "Phai thu";
+            TB_DinhKhoan dk = new TB_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TB_ChungTu = ct, DM_TaiKhoan = e.No, HeSo = 1, SoTien = 500, Flag = "SD" };
+            TB_ChiTietRow row = new TB_ChiTietRow { IDChiTietRow = Guid.NewGuid(), TB_DinhKhoan = dk, HeSo = 1, SoTien = 500 };
+            TB_ChiTiet item = new TB_ChiTiet { IDChiTiet = Guid.NewGuid(), TB_ChiTietRow = row, DM_ChiTiet = e.A };
+            p.Save(dk, new List<TB_ChiTietRow> { row }, new List<TB_ChiTiet> { item });
+            TB_DinhKhoan none = new TB_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TB_ChungTu = ct, DM_TaiKhoan = e.Co, HeSo = -1, SoTien = 500, Flag = "SD" };
+            p.SaveNone(none);
+
+            OpeningBalancePresenter r = new OpeningBalancePresenter();
+            Assert.Contains(r.ListVoucher(), c => c.IDChungTu == ct.IDChungTu);
+            Assert.DoesNotContain(r.ListVoucher(), c => c.IDChungTu == e.ChungTu.IDChungTu);
+            Assert.Equal("Phai thu", r.ListAccount().Single(t => t.IDTaiKhoan == e.No.IDTaiKhoan).Ten);
+            Assert.Contains(r.ListAccountDetail(), t => t.IDTaiKhoan == e.No.IDTaiKhoan);
+            Assert.DoesNotContain(r.ListAccountDetail(), t => t.IDTaiKhoan == e.Co.IDTaiKhoan);
+            Assert.Equal(e.Nhom.ID, Assert.Single(r.ListDetailAccount(e.No)).ID);
+            Assert.Contains(r.ListDetailFetch(), l => l.IDTaiKhoan == e.No.IDTaiKhoan && l.IDNhomChiTiet == e.Nhom.ID);
+            Assert.Equal(new[] { e.A.ID, e.B.ID }.OrderBy(g => g), r.ListDetail(new List<Guid> { e.A.ID, e.B.ID }).Select(c => c.ID).OrderBy(g => g));
+            Assert.Equal(800, new VoucherFormPresenter().SoDuTK(e.No));
+            Assert.Equal(-1, new VoucherFormPresenter().ListDK(ct.IDChungTu).Single(d => d.IDDinhKhoan == none.IDDinhKhoan).HeSo);
+
+            e.Co.Ten = "Doanh thu";
+            r.SaveTK(e.Co);
+            Assert.Equal("Doanh thu", new VoucherFormPresenter().GetAccount(e.Co.IDTaiKhoan).Ten);
+
+            r.Del(new List<TB_ChiTietRow> { row }, new List<TB_ChiTiet> { item });
+            Assert.Empty(new VoucherFormPresenter().ListCTRow(dk.IDDinhKhoan));
+            new OpeningBalancePresenter().DeleteCTRow(new ArrayList { e.R1 });
+            Assert.Equal(e.R2, Assert.Single(new VoucherFormPresenter().ListCTRow(e.Debit.IDDinhKhoan)).IDChiTietRow);
+        }
+
+        [Fact]
+        public void BackupAndRestoreHistoryAreSavedAndListed()
+        {
+            TB_HistoryBackup backup = new TB_HistoryBackup { ID = Guid.NewGuid(), Ngay = DateTime.Now, DuongDan = TestDatabase.Code("/bk/"), Loai = Daldadex.DAL.TB_HistoryDataDao.Backup };
+            TB_HistoryBackup restore = new TB_HistoryBackup { ID = Guid.NewGuid(), Ngay = DateTime.Now, DuongDan = TestDatabase.Code("/rs/"), Loai = Daldadex.DAL.TB_HistoryDataDao.Restore };
+            Assert.Contains(new BackUpDataPresenter().SaveRow(backup), h => h.ID == backup.ID);
+            List<TB_HistoryBackup> restores = new RestoreDataPresenter().SaveRow(restore);
+            Assert.Contains(restores, h => h.ID == restore.ID);
+            Assert.DoesNotContain(restores, h => h.ID == backup.ID);
+
+            Assert.Contains(new BackUpDataPresenter().GetList(), h => h.DuongDan == backup.DuongDan);
+            Assert.DoesNotContain(new BackUpDataPresenter().GetList(), h => h.ID == restore.ID);
+            Assert.Contains(new RestoreDataPresenter().GetList(), h => h.DuongDan == restore.DuongDan);
+            TB_ChungTu ct = Voucher(Type(), DateTime.Today);
+            Assert.Contains(new BackUpDataPresenter().GetAllChungTu(), c => c.IDChungTu == ct.IDChungTu);
+        }
+    }
+}
