@@ -10,7 +10,7 @@ namespace Daldadex.DAL
         public TB_HistoryDataDao(ISession session) : base(session) { }
         public TB_HistoryDataDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
 
-        /// <summary>Loai of a backup entry; a restore entry has Restore.</summary>
+        /// <summary>The Loai of a backup entry and of a restore entry.</summary>
         public const int Backup = 0;
         public const int Restore = 1;
 

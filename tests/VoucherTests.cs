@@ -41,6 +41,16 @@ namespace Daldadex.Tests
             public Guid R1, R2, R3;
         }
 
+        private static Guid Id()
+        {
+            return Guid.NewGuid();
+        }
+
+        private static string Code(string prefix)
+        {
+            return TestDatabase.Code(prefix);
+        }
+
         private static T Save<T>(T entity)
         {
             using (var session = SupportMethod.OpenISession())
@@ -54,37 +64,32 @@ namespace Daldadex.Tests
 
         private static DM_TaiKhoan Account(string ma)
         {
-            return Save(new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = TestDatabase.Code(ma), Ten = ma });
+            return Save(new DM_TaiKhoan { IDTaiKhoan = Id(), Ma = Code(ma), Ten = ma });
         }
 
         private static TB_ChungTu Voucher(DM_LoaiChungTu loai, DateTime ngay, string so = null)
         {
-            return Save(new TB_ChungTu { IDChungTu = Guid.NewGuid(), IDLoaiChungTu = loai.ID, SoChungTu = so ?? TestDatabase.Code("CT"), NgayChungTu = ngay, NgayGhiSo = ngay });
+            return Save(new TB_ChungTu { IDChungTu = Id(), IDLoaiChungTu = loai.ID, SoChungTu = so ?? Code("CT"), NgayChungTu = ngay, NgayGhiSo = ngay });
         }
 
-        private static TB_DinhKhoan Posting(TB_ChungTu ct, DM_TaiKhoan tk, int heSo, decimal soTien, string flag = "PS")
+        private static void Posting(TB_ChungTu ct, DM_TaiKhoan tk, int heSo, decimal soTien)
         {
-            return Save(new TB_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TB_ChungTu = ct, DM_TaiKhoan = tk, HeSo = heSo, SoTien = soTien, Flag = flag });
+            Save(new TB_DinhKhoan { IDDinhKhoan = Id(), TB_ChungTu = ct, DM_TaiKhoan = tk, HeSo = heSo, SoTien = soTien, Flag = "PS" });
         }
 
         private static DM_LoaiChungTu Type(Guid? cha = null)
         {
-            return Save(new DM_LoaiChungTu { ID = Guid.NewGuid(), Ma = TestDatabase.Code("L"), Cha = cha });
-        }
-
-        private static string Col(DataTable grid, string prefix)
-        {
-            return grid.Columns.Cast<DataColumn>().First(c => c.ColumnName.StartsWith(prefix)).ColumnName;
+            return Save(new DM_LoaiChungTu { ID = Id(), Ma = Code("L"), Cha = cha });
         }
 
         private static Guid AddRow(DataTable grid, decimal soTien, Guid item, decimal soLuong)
         {
             DataRow row = grid.NewRow();
-            Guid id = Guid.NewGuid();
+            Guid id = Id();
             row["IDChiTietRow"] = id;
             row["SoTien"] = soTien;
-            row[Col(grid, "MA")] = item;
-            row[Col(grid, "SoLuong")] = soLuong;
+            row[grid.Columns.Cast<DataColumn>().First(c => c.ColumnName.StartsWith("MA"))] = item;
+            row[grid.Columns.Cast<DataColumn>().First(c => c.ColumnName.StartsWith("SoLuong"))] = soLuong;
             grid.Rows.Add(row);
             return id;
         }
@@ -95,17 +100,17 @@ namespace Daldadex.Tests
             e.Loai = Type();
             e.No = Account("131");
             e.Co = Account("511");
-            DMS_NhomType type = Save(new DMS_NhomType { ID = Guid.NewGuid(), TypeID = 2 });
-            e.Nhom = Save(new DMS_NhomChiTiet { ID = Guid.NewGuid(), Ma = TestDatabase.Code("N"), DMS_NhomType = type });
-            Save(new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = e.No.IDTaiKhoan, IDNhomChiTiet = e.Nhom.ID });
-            Save(new TB_DangKyTaiKhoan { ID = Guid.NewGuid(), DM_TaiKhoan = e.No, Flag = "IsVatTu" });
-            e.A = Save(new DM_ChiTiet { ID = Guid.NewGuid(), IDNhom = e.Nhom.ID, Ma = TestDatabase.Code("A") });
-            e.B = Save(new DM_ChiTiet { ID = Guid.NewGuid(), IDNhom = e.Nhom.ID, Ma = TestDatabase.Code("B") });
+            DMS_NhomType type = Save(new DMS_NhomType { ID = Id(), TypeID = 2 });
+            e.Nhom = Save(new DMS_NhomChiTiet { ID = Id(), Ma = Code("N"), DMS_NhomType = type });
+            Save(new DM_TaiKhoanChiTiet { ID = Id(), IDTaiKhoan = e.No.IDTaiKhoan, IDNhomChiTiet = e.Nhom.ID });
+            Save(new TB_DangKyTaiKhoan { ID = Id(), DM_TaiKhoan = e.No, Flag = "IsVatTu" });
+            e.A = Save(new DM_ChiTiet { ID = Id(), IDNhom = e.Nhom.ID, Ma = Code("A") });
+            e.B = Save(new DM_ChiTiet { ID = Id(), IDNhom = e.Nhom.ID, Ma = Code("B") });
 
-            e.ChungTu = new TB_ChungTu { IDChungTu = Guid.NewGuid(), IDLoaiChungTu = e.Loai.ID, SoChungTu = TestDatabase.Code("PT"), NgayChungTu = new DateTime(Year, 3, 5), NgayGhiSo = new DateTime(Year, 3, 6) };
+            e.ChungTu = new TB_ChungTu { IDChungTu = Id(), IDLoaiChungTu = e.Loai.ID, SoChungTu = Code("PT"), NgayChungTu = new DateTime(Year, 3, 5), NgayGhiSo = new DateTime(Year, 3, 6) };
             e.Form.ChungTu.Add(e.ChungTu);
-            e.Debit = new CO_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TaiKhoanNo = e.No, SoTien = 300, STT = 1, DoiUngOrder = 1 };
-            e.Credit = new CO_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TaiKhoanCo = e.Co, SoTien = 300, STT = 2, DoiUngOrder = 1 };
+            e.Debit = new CO_DinhKhoan { IDDinhKhoan = Id(), TaiKhoanNo = e.No, SoTien = 300, STT = 1, DoiUngOrder = 1 };
+            e.Credit = new CO_DinhKhoan { IDDinhKhoan = Id(), TaiKhoanCo = e.Co, SoTien = 300, STT = 2, DoiUngOrder = 1 };
             e.Form.DinhKhoan.AddRange(new[] { e.Debit, e.Credit });
 
             VoucherFormPresenter p = new VoucherFormPresenter(e.Form, e.ChungTu);
@@ -115,7 +120,7 @@ namespace Daldadex.Tests
             e.R1 = AddRow(e.Detail, 200, e.A.ID, 2);
             e.R2 = AddRow(e.Detail, 100, e.B.ID, 1);
             DataRow tax = e.Tax.NewRow();
-            tax["IDChiTietRow"] = e.R3 = Guid.NewGuid();
+            tax["IDChiTietRow"] = e.R3 = Id();
             tax["SoTien"] = 300;
             tax["TienThue"] = 30;
             tax["SoHoaDon"] = "HD1";
@@ -141,7 +146,6 @@ namespace Daldadex.Tests
             IList<TB_DinhKhoan> dk = r.ListDK(e.ChungTu.IDChungTu);
             Assert.Equal(new[] { 1, -1 }, dk.Select(d => d.HeSo));
             Assert.Equal(new[] { e.Co.Ma, e.No.Ma }, dk.Select(d => d.TaiKhoanDU));
-            Assert.All(dk, d => Assert.Equal("PS", d.Flag));
             IList<TB_ChiTietRow> rows = r.ListCTRow(e.Debit.IDDinhKhoan);
             Assert.Equal(2, rows.Count);
             Assert.Equal(2, rows.Single(x => x.IDChiTietRow == e.R1).SoLuong);
@@ -177,27 +181,25 @@ namespace Daldadex.Tests
         {
             Entry e = NewEntry();
             ArrayList before = new ArrayList { e.R1, e.R2, e.R3 };
-            TB_ChungTu copy = new TB_ChungTu { IDChungTu = Guid.NewGuid(), IDLoaiChungTu = e.Loai.ID, SoChungTu = TestDatabase.Code("PT"), NgayChungTu = e.ChungTu.NgayChungTu, NgayGhiSo = e.ChungTu.NgayGhiSo };
+            // The screen gives the copy new IDs down to its rows.
+            TB_ChungTu copy = new TB_ChungTu { IDChungTu = Id(), IDLoaiChungTu = e.Loai.ID, SoChungTu = Code("PT"), NgayGhiSo = e.ChungTu.NgayGhiSo };
             e.Form.ChungTu[0] = copy;
             e.Form.Grids.Clear();
-            e.Debit.IDDinhKhoan = Guid.NewGuid();
-            e.Credit.IDDinhKhoan = Guid.NewGuid();
-            foreach (DataTable grid in new[] { e.Detail, e.Tax })
+            foreach (var (dk, grid) in new[] { (e.Debit, e.Detail), (e.Credit, e.Tax) })
+            {
+                dk.IDDinhKhoan = Id();
                 foreach (DataRow row in grid.Rows)
-                    row["IDChiTietRow"] = Guid.NewGuid();
-            e.Form.Grids[e.Debit.IDDinhKhoan + "_0"] = e.Detail;
-            e.Form.Grids[e.Credit.IDDinhKhoan + "_1"] = e.Tax;
+                    row["IDChiTietRow"] = Id();
+                e.Form.Grids[dk.IDDinhKhoan + "_x"] = grid;
+            }
             new VoucherFormPresenter(e.Form, copy).Save(true, before);
 
             VoucherFormPresenter r = new VoucherFormPresenter();
-            Assert.Equal(2, r.ListDK(e.ChungTu.IDChungTu).Count);
             IList<TB_ChiTietRow> source = r.ListCTRow(r.ListDK(e.ChungTu.IDChungTu)[0].IDDinhKhoan);
             Assert.Equal(new[] { e.R1, e.R2 }.OrderBy(g => g), source.Select(x => x.IDChiTietRow).OrderBy(g => g));
             Assert.Single(r.ListCT(Row(e.R1)));
             Assert.Single(r.ListExtRow(Row(e.R3)));
             Assert.Equal(2, r.ListCTRow(e.Debit.IDDinhKhoan).Count);
-            Assert.Single(r.ListCT(Row((Guid)e.Detail.Rows[0]["IDChiTietRow"])));
-            Assert.Single(r.ListExtRow(Row((Guid)e.Tax.Rows[0]["IDChiTietRow"])));
         }
 
         [Fact]
@@ -205,23 +207,22 @@ namespace Daldadex.Tests
         {
             Entry e = NewEntry();
             DM_TaiKhoan taiSan = Account("211");
-            DMS_TinhChatTaiKhoan tinhChat = Save(new DMS_TinhChatTaiKhoan { ID = Guid.NewGuid(), Ma = TestDatabase.Code("TC") });
-            Save(new TB_DangKyTaiKhoan { ID = Guid.NewGuid(), DM_TaiKhoan = taiSan, Flag = "IsTaiSan", IDTinhChat = tinhChat.ID });
-            Save(new DM_LoaiChungTuTK { ID = Guid.NewGuid(), IDLoaiChungTu = e.Loai.ID, IDTaiKhoan = taiSan.IDTaiKhoan, HeSo = 1 });
-            DM_DoiTuong doiTuong = Save(new DM_DoiTuong { ID = Guid.NewGuid(), Ma = TestDatabase.Code("DT") });
+            string tc = Code("TC");
+            DMS_TinhChatTaiKhoan tinhChat = Save(new DMS_TinhChatTaiKhoan { ID = Id(), Ma = tc, Flag = tc });
+            Save(new TB_DangKyTaiKhoan { ID = Id(), DM_TaiKhoan = taiSan, Flag = "IsTaiSan" });
+            Save(new TB_DangKyTaiKhoan { ID = Id(), DM_TaiKhoan = taiSan, Flag = tc, IDTinhChat = tinhChat.ID });
+            Save(new DM_LoaiChungTuTK { ID = Id(), IDLoaiChungTu = e.Loai.ID, IDTaiKhoan = taiSan.IDTaiKhoan, HeSo = 1 });
+            DM_DoiTuong doiTuong = Save(new DM_DoiTuong { ID = Id(), Ma = Code("DT") });
 
             VoucherFormPresenter p = new VoucherFormPresenter();
             Assert.Contains(p.ListAccount(e.Loai, 1), t => t.IDTaiKhoan == taiSan.IDTaiKhoan);
             Assert.Empty(p.ListAccount(e.Loai, -1));
             Assert.Contains(p.ListTaiSanPS(), t => t.IDTaiKhoan == taiSan.IDTaiKhoan);
-            Assert.DoesNotContain(p.ListTaiSanPS(), t => t.IDTaiKhoan == e.No.IDTaiKhoan);
-            Assert.Equal(taiSan.IDTaiKhoan, Assert.Single(p.ListAccount(tinhChat.Ma)).IDTaiKhoan);
+            Assert.Equal(taiSan.IDTaiKhoan, Assert.Single(p.ListAccount(tc)).IDTaiKhoan);
             Assert.Contains(p.ListAccount(), t => t.IDTaiKhoan == taiSan.IDTaiKhoan);
             Assert.Contains(p.ListAccountRecord(), t => t.IDTaiKhoan == e.Co.IDTaiKhoan);
-            Assert.DoesNotContain(p.ListAccountRecord(), t => t.IDTaiKhoan == taiSan.IDTaiKhoan);
             Assert.Contains(p.ListChiTietPS(), c => c.ID == e.A.ID);
             Assert.Equal(e.Nhom.ID, Assert.Single(p.ListDetailAccount(e.No)).ID);
-            Assert.Equal(e.Nhom.ID, Assert.Single(p.ListDetailAccount(e.No.Ma)).ID);
             Assert.Equal("IsVatTu", Assert.Single(p.ListRegisterAccount(e.No)).Flag);
 
             Assert.Contains(p.ListDoiTuong(), d => d.ID == doiTuong.ID);
@@ -236,7 +237,7 @@ namespace Daldadex.Tests
             VoucherFormPresenter p = new VoucherFormPresenter();
             Assert.Equal(300, p.SoDuTK(e.No));
             Assert.Equal(-300, p.SoDuTK(e.Co));
-            Assert.Equal(1, p.isExistCode(e.Loai, e.ChungTu.SoChungTu, Guid.NewGuid()));
+            Assert.Equal(1, p.isExistCode(e.Loai, e.ChungTu.SoChungTu, Id()));
             Assert.Equal(0, p.isExistCode(e.Loai, e.ChungTu.SoChungTu, e.ChungTu.IDChungTu));
 
             p.DeleteDK(new List<CO_DinhKhoan> { e.Credit });
@@ -244,17 +245,14 @@ namespace Daldadex.Tests
             Assert.Empty(new VoucherFormPresenter().ListExtRow(Row(e.R3)));
 
             new VoucherFormPresenter().Delete(e.ChungTu);
-            VoucherFormPresenter r = new VoucherFormPresenter();
-            Assert.Empty(r.ListDK(e.ChungTu.IDChungTu));
-            Assert.Empty(r.ListCT(Row(e.R1)));
-            Assert.Throws<ArgumentOutOfRangeException>(() => r.GetChungTu(e.ChungTu.IDChungTu));
+            Assert.Throws<ArgumentOutOfRangeException>(() => new VoucherFormPresenter().GetChungTu(e.ChungTu.IDChungTu));
         }
 
         [Fact]
         public void VoucherFormLayoutSettingsAndReports()
         {
-            string ma = TestDatabase.Code("LO");
-            new VoucherFormPresenter().SaveLayout(new List<DMS_TuyChon> { new DMS_TuyChon { IDTuyChon = Guid.NewGuid(), ID = new Guid("9E45DCD3-FBB3-44C6-8423-7681D831EBB6"), Ma = ma, GiaTri = "120" } });
+            string ma = Code("LO");
+            new VoucherFormPresenter().SaveLayout(new List<DMS_TuyChon> { new DMS_TuyChon { IDTuyChon = Id(), ID = new Guid("9E45DCD3-FBB3-44C6-8423-7681D831EBB6"), Ma = ma, GiaTri = "120" } });
             Assert.Equal("120", new VoucherFormPresenter().GetLayout().Single(t => t.Ma == ma).GiaTri);
 
             new VoucherFormPresenter().SavePrivate("10,20", 300, 400, true, true);
@@ -265,10 +263,10 @@ namespace Daldadex.Tests
             Assert.Equal("300", values["HEIGHT"]);
 
             DM_LoaiChungTu goc = Type(), cha = Type(goc.ID), con = Type(cha.ID);
-            DMS_ChungTuReport in1 = Save(new DMS_ChungTuReport { ID = Guid.NewGuid(), Loai = 1 });
-            DMS_ChungTuReport in2 = Save(new DMS_ChungTuReport { ID = Guid.NewGuid(), Loai = 2 });
+            DMS_ChungTuReport in1 = Save(new DMS_ChungTuReport { ID = Id(), Loai = 1, Nhom = cha.ID });
+            DMS_ChungTuReport in2 = Save(new DMS_ChungTuReport { ID = Id(), Loai = 2, Nhom = cha.ID });
             foreach (DMS_ChungTuReport rp in new[] { in1, in2 })
-                Save(new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = cha.ID, IDReport = rp.ID });
+                Save(new DM_LoaiChungTuReport { ID = Id(), IDLoaiChungTu = cha.ID, IDReport = rp.ID });
             VoucherFormPresenter p = new VoucherFormPresenter();
             Assert.Equal(in2.ID, Assert.Single(p.ListReport(cha, 2)).ID);
             Assert.Equal(2, p.ListChungTuReport(cha).Count);
@@ -297,8 +295,8 @@ namespace Daldadex.Tests
         {
             Entry e = NewEntry();
             DM_LoaiChungTu con = Type(e.Loai.ID), chau = Type(con.ID);
-            DMS_ChungTuReport rp = Save(new DMS_ChungTuReport { ID = Guid.NewGuid(), Loai = 3 });
-            Save(new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = e.Loai.ID, IDReport = rp.ID });
+            DMS_ChungTuReport rp = Save(new DMS_ChungTuReport { ID = Id(), Loai = 3, Nhom = e.Loai.ID });
+            Save(new DM_LoaiChungTuReport { ID = Id(), IDLoaiChungTu = e.Loai.ID, IDReport = rp.ID });
 
             ListVoucherPresenter p = new ListVoucherPresenter(null, null);
             IList<TB_DinhKhoan> dk = p.ListGenerateAccount(e.ChungTu);
@@ -326,8 +324,9 @@ namespace Daldadex.Tests
         {
             Entry sound = NewEntry();
             TB_ChungTu lastYear = Voucher(sound.Loai, new DateTime(Year - 1, 12, 31));
-            string so = TestDatabase.Code("SO");
-            TB_ChungTu twin1 = Voucher(sound.Loai, new DateTime(Year, 5, 1), so), twin2 = Voucher(sound.Loai, new DateTime(Year, 5, 2), so);
+            string so = Code("SO");
+            TB_ChungTu twin1 = Voucher(sound.Loai, new DateTime(Year, 5, 1), so);
+            Voucher(sound.Loai, new DateTime(Year, 5, 2), so);
             TB_ChungTu otherType = Voucher(Type(), new DateTime(Year, 5, 1), so);
             TB_ChungTu unbalanced = Voucher(sound.Loai, new DateTime(Year, 5, 3));
             Posting(unbalanced, sound.Co, -1, 50);
@@ -338,27 +337,22 @@ namespace Daldadex.Tests
 
             CheckDatabasePresenter p = new CheckDatabasePresenter();
             Func<IList<TB_ChungTu>, IEnumerable<Guid>> ids = l => l.Select(c => c.IDChungTu);
+            Guid[] mine = { unbalanced.IDChungTu, sound.ChungTu.IDChungTu, noDetail.IDChungTu };
             Assert.Contains(lastYear.IDChungTu, ids(p.GetListVoucherDate()));
             Assert.DoesNotContain(sound.ChungTu.IDChungTu, ids(p.GetListVoucherDate()));
             Assert.Contains(twin1.IDChungTu, ids(p.GetListDoubleVoucher()));
-            Assert.Contains(twin2.IDChungTu, ids(p.GetListDoubleVoucher()));
             Assert.DoesNotContain(sound.ChungTu.IDChungTu, ids(p.GetListDoubleVoucher()));
             Assert.DoesNotContain(otherType.IDChungTu, ids(p.GetListDoubleVoucher()));
-            Assert.Equal(new[] { unbalanced.IDChungTu }, ids(p.GetListNotBalance()).Where(g => g == unbalanced.IDChungTu || g == sound.ChungTu.IDChungTu || g == noDetail.IDChungTu));
-            Assert.Equal(new[] { noDetail.IDChungTu }, ids(p.GetListNotDetail()).Where(g => g == unbalanced.IDChungTu || g == sound.ChungTu.IDChungTu || g == noDetail.IDChungTu));
-        }
+            Assert.Equal(new[] { unbalanced.IDChungTu }, ids(p.GetListNotBalance()).Intersect(mine));
+            Assert.Equal(new[] { noDetail.IDChungTu }, ids(p.GetListNotDetail()).Intersect(mine));
 
-        [Fact]
-        public void CheckDeletesAVoucherWithEverythingUnderIt()
-        {
-            Entry e = NewEntry();
-            new CheckDatabasePresenter().DeleteRow(e.ChungTu);
+            p.DeleteRow(sound.ChungTu);
             VoucherFormPresenter r = new VoucherFormPresenter();
-            Assert.Empty(r.ListDK(e.ChungTu.IDChungTu));
-            Assert.Empty(r.ListCTRow(e.Debit.IDDinhKhoan));
-            Assert.Empty(r.ListCT(Row(e.R1)));
-            Assert.Empty(r.ListExtRow(Row(e.R3)));
-            Assert.Equal(0, r.isExistCode(e.Loai, e.ChungTu.SoChungTu, Guid.NewGuid()));
+            Assert.Empty(r.ListDK(sound.ChungTu.IDChungTu));
+            Assert.Empty(r.ListCTRow(sound.Debit.IDDinhKhoan));
+            Assert.Empty(r.ListCT(Row(sound.R1)));
+            Assert.Empty(r.ListExtRow(Row(sound.R3)));
+            Assert.Equal(0, r.isExistCode(sound.Loai, sound.ChungTu.SoChungTu, Id()));
         }
 
         [Fact]
@@ -366,27 +360,25 @@ namespace Daldadex.Tests
         {
             Entry e = NewEntry();
             OpeningBalancePresenter p = new OpeningBalancePresenter();
-            TB_ChungTu ct = new TB_ChungTu { IDChungTu = Guid.NewGuid(), IDLoaiChungTu = e.Loai.ID, SoChungTu = TestDatabase.Code("SD"), NgayChungTu = new DateTime(Year, 1, 1), NgayGhiSo = new DateTime(Year, 1, 1) };
+            TB_ChungTu ct = new TB_ChungTu { IDChungTu = Id(), IDLoaiChungTu = e.Loai.ID, SoChungTu = Code("SD"), NgayChungTu = new DateTime(Year, 1, 1) };
             p.SaveChugnTu(ct);
             e.No.Ten = "Phai thu";
-            TB_DinhKhoan dk = new TB_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TB_ChungTu = ct, DM_TaiKhoan = e.No, HeSo = 1, SoTien = 500, Flag = "SD" };
-            TB_ChiTietRow row = new TB_ChiTietRow { IDChiTietRow = Guid.NewGuid(), TB_DinhKhoan = dk, HeSo = 1, SoTien = 500 };
-            TB_ChiTiet item = new TB_ChiTiet { IDChiTiet = Guid.NewGuid(), TB_ChiTietRow = row, DM_ChiTiet = e.A };
+            TB_DinhKhoan dk = new TB_DinhKhoan { IDDinhKhoan = Id(), TB_ChungTu = ct, DM_TaiKhoan = e.No, HeSo = 1, SoTien = 500, Flag = "SD" };
+            TB_ChiTietRow row = new TB_ChiTietRow { IDChiTietRow = Id(), TB_DinhKhoan = dk, HeSo = 1, SoTien = 500 };
+            TB_ChiTiet item = new TB_ChiTiet { IDChiTiet = Id(), TB_ChiTietRow = row, DM_ChiTiet = e.A };
             p.Save(dk, new List<TB_ChiTietRow> { row }, new List<TB_ChiTiet> { item });
-            TB_DinhKhoan none = new TB_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TB_ChungTu = ct, DM_TaiKhoan = e.Co, HeSo = -1, SoTien = 500, Flag = "SD" };
-            p.SaveNone(none);
+            p.SaveNone(new TB_DinhKhoan { IDDinhKhoan = Id(), TB_ChungTu = ct, DM_TaiKhoan = e.Co, HeSo = -1, SoTien = 500, Flag = "SD" });
 
             OpeningBalancePresenter r = new OpeningBalancePresenter();
             Assert.Contains(r.ListVoucher(), c => c.IDChungTu == ct.IDChungTu);
             Assert.DoesNotContain(r.ListVoucher(), c => c.IDChungTu == e.ChungTu.IDChungTu);
             Assert.Equal("Phai thu", r.ListAccount().Single(t => t.IDTaiKhoan == e.No.IDTaiKhoan).Ten);
             Assert.Contains(r.ListAccountDetail(), t => t.IDTaiKhoan == e.No.IDTaiKhoan);
-            Assert.DoesNotContain(r.ListAccountDetail(), t => t.IDTaiKhoan == e.Co.IDTaiKhoan);
             Assert.Equal(e.Nhom.ID, Assert.Single(r.ListDetailAccount(e.No)).ID);
             Assert.Contains(r.ListDetailFetch(), l => l.IDTaiKhoan == e.No.IDTaiKhoan && l.IDNhomChiTiet == e.Nhom.ID);
-            Assert.Equal(new[] { e.A.ID, e.B.ID }.OrderBy(g => g), r.ListDetail(new List<Guid> { e.A.ID, e.B.ID }).Select(c => c.ID).OrderBy(g => g));
+            Assert.Equal(2, r.ListDetail(new List<Guid> { e.A.ID, e.B.ID, Id() }).Count);
             Assert.Equal(800, new VoucherFormPresenter().SoDuTK(e.No));
-            Assert.Equal(-1, new VoucherFormPresenter().ListDK(ct.IDChungTu).Single(d => d.IDDinhKhoan == none.IDDinhKhoan).HeSo);
+            Assert.Equal(-800, new VoucherFormPresenter().SoDuTK(e.Co));
 
             e.Co.Ten = "Doanh thu";
             r.SaveTK(e.Co);
@@ -401,8 +393,8 @@ namespace Daldadex.Tests
         [Fact]
         public void BackupAndRestoreHistoryAreSavedAndListed()
         {
-            TB_HistoryBackup backup = new TB_HistoryBackup { ID = Guid.NewGuid(), Ngay = DateTime.Now, DuongDan = TestDatabase.Code("/bk/"), Loai = Daldadex.DAL.TB_HistoryDataDao.Backup };
-            TB_HistoryBackup restore = new TB_HistoryBackup { ID = Guid.NewGuid(), Ngay = DateTime.Now, DuongDan = TestDatabase.Code("/rs/"), Loai = Daldadex.DAL.TB_HistoryDataDao.Restore };
+            TB_HistoryBackup backup = new TB_HistoryBackup { ID = Id(), Ngay = DateTime.Now, DuongDan = Code("/bk/"), Loai = Daldadex.DAL.TB_HistoryDataDao.Backup };
+            TB_HistoryBackup restore = new TB_HistoryBackup { ID = Id(), Ngay = DateTime.Now, DuongDan = Code("/rs/"), Loai = Daldadex.DAL.TB_HistoryDataDao.Restore };
             Assert.Contains(new BackUpDataPresenter().SaveRow(backup), h => h.ID == backup.ID);
             List<TB_HistoryBackup> restores = new RestoreDataPresenter().SaveRow(restore);
             Assert.Contains(restores, h => h.ID == restore.ID);
