@@ -160,5 +160,11 @@ namespace Daldadex.DAL
             return session.CreateQuery("select g from DMS_NhomChiTiet g, DM_TaiKhoanChiTiet l where l.IDNhomChiTiet = g.ID and l.IDTaiKhoan = :tk and g.DMS_NhomType.TypeID " + compare + " :kho order by g.STT, g.Ma")
                 .SetParameter("tk", tk.IDTaiKhoan).SetParameter("kho", LoaiKho).List<DMS_NhomChiTiet>();
         }
+
+        /// <summary>The account-group links whose group exists.</summary>
+        public IList<DM_TaiKhoanChiTiet> ListDetailFetch()
+        {
+            return session.CreateQuery("select tc from DM_TaiKhoanChiTiet tc, DMS_NhomChiTiet n where tc.IDNhomChiTiet = n.ID").List<DM_TaiKhoanChiTiet>();
+        }
     }
 }

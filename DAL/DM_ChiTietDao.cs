@@ -161,5 +161,11 @@ namespace Daldadex.DAL
         {
             SaveAll(ll);
         }
+
+        /// <summary>The items with these IDs.</summary>
+        public IList<T> GetList(List<Guid> ids)
+        {
+            return session.CreateCriteria(typeof(T)).Add(Restrictions.In("ID", ids)).List<T>();
+        }
     }
 }

@@ -193,5 +193,12 @@ namespace Daldadex.DAL
             return session.CreateQuery("from DM_LoaiChungTu l where l.Ma = :ma")
                 .SetParameter("ma", ma).List<DM_LoaiChungTu>();
         }
+
+        /// <summary>The reports attached to the voucher type.</summary>
+        public IList<DMS_ChungTuReport> ListDMSChungTuReport(DM_LoaiChungTu lct)
+        {
+            return session.CreateQuery("from DMS_ChungTuReport r where r.ID in (select l.IDReport from DM_LoaiChungTuReport l where l.IDLoaiChungTu = :loai) order by r.STT")
+                .SetGuid("loai", lct.ID).List<DMS_ChungTuReport>();
+        }
     }
 }
