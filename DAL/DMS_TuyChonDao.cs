@@ -9,5 +9,12 @@ namespace Daldadex.DAL
     {
         public DMS_TuyChonDao(ISession session) : base(session) { }
         public DMS_TuyChonDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The rows of the option set with this Guid, in their order.</summary>
+        public List<DMS_TuyChon> GetOptionById(Guid id)
+        {
+            return new List<DMS_TuyChon>(session.CreateQuery("from DMS_TuyChon where ID = :id order by STT")
+                .SetGuid("id", id).List<DMS_TuyChon>());
+        }
     }
 }

@@ -9,5 +9,196 @@ namespace Daldadex.DAL
     {
         public DM_TaiKhoanDao(ISession session) : base(session) { }
         public DM_TaiKhoanDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>Every account, in code order.</summary>
+        public IList<DM_TaiKhoan> GetAllTaiKhoan()
+        {
+            return session.CreateQuery("from DM_TaiKhoan order by Ma").List<DM_TaiKhoan>();
+        }
+
+        /// <summary>Every account with its registrations loaded, in code order.</summary>
+        public List<DM_TaiKhoan> GetAllAccount()
+        {
+            return new List<DM_TaiKhoan>(session.CreateQuery("select distinct a from DM_TaiKhoan a left join fetch a.TB_DangKyTaiKhoans order by a.Ma")
+                .List<DM_TaiKhoan>());
+        }
+
+        public DM_TaiKhoan saveRow(DM_TaiKhoan item)
+        {
+            return Save(item, true);
+        }
+
+        public void DeleteByIdTaiKhoan(Guid id)
+        {
+            DeleteById(id);
+        }
+
+        /// <summary>How many accounts have the code of the given one.</summary>
+        public int IExistGenerate(DM_TaiKhoan tk)
+        {
+            return Convert.ToInt32(session.CreateQuery("select count(*) from DM_TaiKhoan where Ma = :ma")
+                .SetString("ma", tk.Ma).UniqueResult<object>());
+        }
+
+        /// <summary>Deletes the account; its registrations reference it, so they go first.</summary>
+        public void DeleteTK(DM_TaiKhoan tk)
+        {
+            DeleteDangKyTK(tk);
+            Execute("delete from DM_TaiKhoan where IDTaiKhoan = :id", tk.IDTaiKhoan);
+        }
+
+        /// <summary>Deletes the property registrations of the account.</summary>
+        public void DeleteDangKyTK(DM_TaiKhoan tk)
+        {
+            Execute("delete from TB_DangKyTaiKhoan where DM_TaiKhoan.IDTaiKhoan = :id", tk.IDTaiKhoan);
+        }
+
+        /// <summary>Deletes the account's links to detail groups.</summary>
+        public void DeleteTB_NghiepVu(DM_TaiKhoan tk)
+        {
+            Execute("delete from DM_TaiKhoanChiTiet where IDTaiKhoan = :id", tk.IDTaiKhoan);
+        }
+
+        /// <summary>Deletes the account's voucher-type links.</summary>
+        public void DeleteLoaiCTTK(DM_TaiKhoan tk)
+        {
+            Execute("delete from DM_LoaiChungTuTK where IDTaiKhoan = :id", tk.IDTaiKhoan);
+        }
+
+        /// <summary>Deletes the postings on the account, with the detail rows under them.</summary>
+        public void DeleteDinhKhoan(DM_TaiKhoan tk)
+        {
+            const string rows = "select r.IDChiTietRow from TB_ChiTietRow r where r.TB_DinhKhoan.DM_TaiKhoan.IDTaiKhoan = :id";
+            Execute("delete from TB_ChiTiet where TB_ChiTietRow.IDChiTietRow in (" + rows + ")", tk.IDTaiKhoan);
+            Execute("delete from TB_ExtRow where TB_ChiTietRow.IDChiTietRow in (" + rows + ")", tk.IDTaiKhoan);
+            Execute("delete from TB_ChiTietRow where TB_DinhKhoan.IDDinhKhoan in (select d.IDDinhKhoan from TB_DinhKhoan d where d.DM_TaiKhoan.IDTaiKhoan = :id)", tk.IDTaiKhoan);
+            Execute("delete from TB_DinhKhoan where DM_TaiKhoan.IDTaiKhoan = :id", tk.IDTaiKhoan);
+        }
+
+        private void Execute(string hql, Guid id)
+        {
+            Write(() => session.CreateQuery(hql).SetGuid("id", id).ExecuteUpdate());
+        }
+
+        /// <summary>The accounts with this code other than the one with this ID.</summary>
+        public IList<DM_TaiKhoan> getTaiKhoanByMa(string ma, Guid id)
+        {
+            return session.CreateQuery("from DM_TaiKhoan where Ma = :ma and IDTaiKhoan <> :id")
+                .SetString("ma", ma).SetGuid("id", id).List<DM_TaiKhoan>();
+        }
+
+        /// <summary>The detail accounts: those that are no account's parent, in code order.</summary>
+        public List<DM_TaiKhoan> getIsTaiKhoanChiTiet()
+        {
+            return new List<DM_TaiKhoan>(session.CreateQuery(
+                "from DM_TaiKhoan a where not exists (from DM_TaiKhoan c where c.Cha = a.IDTaiKhoan) order by a.Ma")
+                .List<DM_TaiKhoan>());
+        }
+
+        /// <summary>The accounts that can be the parent of tk: all but tk and its descendants.</summary>
+        public List<DM_TaiKhoan> ListChaAccount(DM_TaiKhoan tk)
+        {
+            List<DM_TaiKhoan> all = new List<DM_TaiKhoan>(GetAllTaiKhoan());
+            HashSet<Guid> excluded = new HashSet<Guid> { tk.IDTaiKhoan };
+            int count = 0;
+            while (count != excluded.Count)
+            {
+                count = excluded.Count;
+                foreach (DM_TaiKhoan a in all)
+                    if (a.Cha.HasValue && excluded.Contains(a.Cha.Value))
+                        excluded.Add(a.IDTaiKhoan);
+            }
+            return all.FindAll(a => !excluded.Contains(a.IDTaiKhoan));
+        }
+
+        public List<DM_TaiKhoanChiTiet> listTKCT(DM_TaiKhoan tk)
+        {
+            return new List<DM_TaiKhoanChiTiet>(session.CreateQuery("from DM_TaiKhoanChiTiet where IDTaiKhoan = :id")
+                .SetGuid("id", tk.IDTaiKhoan).List<DM_TaiKhoanChiTiet>());
+        }
+
+        public List<DM_LoaiChungTuTK> listChungTuTK(DM_TaiKhoan tk)
+        {
+            return new List<DM_LoaiChungTuTK>(session.CreateQuery("from DM_LoaiChungTuTK where IDTaiKhoan = :id")
+                .SetGuid("id", tk.IDTaiKhoan).List<DM_LoaiChungTuTK>());
+        }
+
+        /// <summary>The properties registered on the account.</summary>
+        public List<DMS_TinhChatTaiKhoan> lisTinhChatTK(DM_TaiKhoan tk)
+        {
+            return new List<DMS_TinhChatTaiKhoan>(session.CreateQuery(
+                "from DMS_TinhChatTaiKhoan p where p.ID in (select r.IDTinhChat from TB_DangKyTaiKhoan r where r.DM_TaiKhoan.IDTaiKhoan = :id) order by p.Ma")
+                .SetGuid("id", tk.IDTaiKhoan).List<DMS_TinhChatTaiKhoan>());
+        }
+
+        public IList<DM_TaiKhoan> getTaiKhoanDuaVaoID(Guid id)
+        {
+            return session.CreateQuery("from DM_TaiKhoan where IDTaiKhoan = :id").SetGuid("id", id).List<DM_TaiKhoan>();
+        }
+
+        public IList<DM_TaiKhoan> GetListTaiKhoanNotID(Guid id)
+        {
+            return session.CreateQuery("from DM_TaiKhoan where IDTaiKhoan <> :id order by Ma").SetGuid("id", id).List<DM_TaiKhoan>();
+        }
+
+        /// <summary>The accounts with these IDs, in code order.</summary>
+        public IList<DM_TaiKhoan> GetList(List<Guid> ids)
+        {
+            return session.CreateCriteria<DM_TaiKhoan>().Add(NHibernate.Criterion.Restrictions.In("IDTaiKhoan", ids.ToArray()))
+                .AddOrder(NHibernate.Criterion.Order.Asc("Ma")).List<DM_TaiKhoan>();
+        }
+
+        /// <summary>The accounts registered to the property with this code.</summary>
+        public List<DM_TaiKhoan> GetAccountByMa(string ma)
+        {
+            return new List<DM_TaiKhoan>(session.CreateQuery(
+                "from DM_TaiKhoan a where exists (from TB_DangKyTaiKhoan r, DMS_TinhChatTaiKhoan p where r.DM_TaiKhoan = a and r.IDTinhChat = p.ID and p.Ma = :ma) order by a.Ma")
+                .SetString("ma", ma).List<DM_TaiKhoan>());
+        }
+
+        /// <summary>The accounts linked to the voucher type with this code on one side (heso 1 debit, -1 credit).</summary>
+        public IList<DM_TaiKhoan> GetAccountByLCT(string ma, int heso)
+        {
+            return session.CreateQuery(
+                "from DM_TaiKhoan a where exists (from DM_LoaiChungTuTK l, DM_LoaiChungTu t where l.IDTaiKhoan = a.IDTaiKhoan and l.IDLoaiChungTu = t.ID and t.Ma = :ma and l.HeSo = :heso) order by a.Ma")
+                .SetString("ma", ma).SetInt32("heso", heso).List<DM_TaiKhoan>();
+        }
+
+        /// <summary>Every account, in code order.</summary>
+        public IList<DM_TaiKhoan> ListAccount()
+        {
+            return GetAllTaiKhoan();
+        }
+
+        /// <summary>The accounts that carry detail groups, in code order.</summary>
+        public IList<DM_TaiKhoan> ListDetail()
+        {
+            return session.CreateQuery(
+                "from DM_TaiKhoan a where exists (from DM_TaiKhoanChiTiet l where l.IDTaiKhoan = a.IDTaiKhoan) order by a.Ma")
+                .List<DM_TaiKhoan>();
+        }
+
+        /// <summary>The accounts that carry a registration with this property flag, such as "IsTaiSan".</summary>
+        public IList<DM_TaiKhoan> ListAccountByOption(string flag)
+        {
+            return session.CreateQuery(
+                "from DM_TaiKhoan a where exists (from TB_DangKyTaiKhoan r where r.DM_TaiKhoan = a and r.Flag = :flag) order by a.Ma")
+                .SetString("flag", flag).List<DM_TaiKhoan>();
+        }
+
+        /// <summary>The accounts that have postings, in code order.</summary>
+        public IList<DM_TaiKhoan> ListBiAccount()
+        {
+            return session.CreateQuery(
+                "from DM_TaiKhoan a where exists (from TB_DinhKhoan d where d.DM_TaiKhoan = a) order by a.Ma")
+                .List<DM_TaiKhoan>();
+        }
+
+        /// <summary>The accounts with these codes, in code order.</summary>
+        public IList<DM_TaiKhoan> ListReload(string[] codes)
+        {
+            return session.CreateCriteria<DM_TaiKhoan>().Add(NHibernate.Criterion.Restrictions.In("Ma", codes))
+                .AddOrder(NHibernate.Criterion.Order.Asc("Ma")).List<DM_TaiKhoan>();
+        }
     }
 }

@@ -9,5 +9,22 @@ namespace Daldadex.DAL
     {
         public TB_DangKyTaiKhoanDao(ISession session) : base(session) { }
         public TB_DangKyTaiKhoanDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The property registrations of the account.</summary>
+        public IList<TB_DangKyTaiKhoan> GetDangKyTK(DM_TaiKhoan tk)
+        {
+            return session.CreateQuery("from TB_DangKyTaiKhoan where DM_TaiKhoan.IDTaiKhoan = :id")
+                .SetGuid("id", tk.IDTaiKhoan).List<TB_DangKyTaiKhoan>();
+        }
+
+        public void SaveSelectDangKyTaiKhoan(IList<TB_DangKyTaiKhoan> items)
+        {
+            Write(() => { foreach (TB_DangKyTaiKhoan item in items) Store(item); });
+        }
+
+        public void SaveDangKyTaiKhoan(List<TB_DangKyTaiKhoan> items)
+        {
+            SaveSelectDangKyTaiKhoan(items);
+        }
     }
 }

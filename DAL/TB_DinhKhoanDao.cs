@@ -9,5 +9,12 @@ namespace Daldadex.DAL
     {
         public TB_DinhKhoanDao(ISession session) : base(session) { }
         public TB_DinhKhoanDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
+
+        /// <summary>The postings on the accounts with these codes.</summary>
+        public IList<TB_DinhKhoan> ListReflect(string[] codes)
+        {
+            return session.CreateQuery("select d from TB_DinhKhoan d join d.DM_TaiKhoan a where a.Ma in (:codes)")
+                .SetParameterList("codes", codes).List<TB_DinhKhoan>();
+        }
     }
 }
