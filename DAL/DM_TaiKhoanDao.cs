@@ -19,8 +19,8 @@ namespace Daldadex.DAL
         /// <summary>Every account with its registrations loaded, in code order.</summary>
         public List<DM_TaiKhoan> GetAllAccount()
         {
-            return new List<DM_TaiKhoan>(session.CreateQuery("select distinct a from DM_TaiKhoan a left join fetch a.TB_DangKyTaiKhoans order by a.Ma")
-                .List<DM_TaiKhoan>());
+            return new List<DM_TaiKhoan>(session.CreateQuery("from DM_TaiKhoan a left join fetch a.TB_DangKyTaiKhoans order by a.Ma")
+                .SetResultTransformer(NHibernate.Transform.Transformers.DistinctRootEntity).List<DM_TaiKhoan>());
         }
 
         public DM_TaiKhoan saveRow(DM_TaiKhoan item)

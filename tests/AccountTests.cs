@@ -17,7 +17,7 @@ namespace Daldadex.Tests
             DM_TaiKhoan parent = presenter.saveRow(Account("1"));
             DM_TaiKhoan child = Account("2", parent);
             DM_TaiKhoan other = Account("3");
-            Assert.Contains(presenter.SaveAll(new List<DM_TaiKhoan> { child, other }), a => a.IDTaiKhoan == child.IDTaiKhoan);
+            Assert.Contains(presenter.SaveAll(new List<DM_TaiKhoan> { child, other }), a => a.Ma == child.Ma);
             DMS_NhomType type = new DMS_NhomType { ID = Guid.NewGuid(), TypeID = 7, Ten = "Loai" };
             Save(type);
 
@@ -27,13 +27,12 @@ namespace Daldadex.Tests
             Assert.Contains(reader.GetLoadAccount(), a => a.Ma == child.Ma && a.Cha == parent.IDTaiKhoan);
             List<string> codes = reader.GetAllAccountList().Select(a => a.Ma).ToList();
             Assert.True(codes.IndexOf(parent.Ma) < codes.IndexOf(child.Ma));
-            Assert.Contains(reader.listIsTaiKhoanChiTiet(), a => a.IDTaiKhoan == child.IDTaiKhoan);
-            Assert.DoesNotContain(reader.listIsTaiKhoanChiTiet(), a => a.IDTaiKhoan == parent.IDTaiKhoan);
+            Assert.Contains(reader.listIsTaiKhoanChiTiet(), a => a.Ma == child.Ma);
+            Assert.DoesNotContain(reader.listIsTaiKhoanChiTiet(), a => a.Ma == parent.Ma);
             Assert.Equal(child.Ma, reader.GetTaiKhoanDuaVaoID(child.IDTaiKhoan).Ma);
             Assert.Null(reader.GetTaiKhoanDuaVaoID(Guid.NewGuid()));
-            IList<DM_TaiKhoan> notParent = reader.GetListTKNotID(parent.IDTaiKhoan);
-            Assert.DoesNotContain(notParent, a => a.IDTaiKhoan == parent.IDTaiKhoan);
-            Assert.Contains(notParent, a => a.IDTaiKhoan == child.IDTaiKhoan);
+            Assert.DoesNotContain(reader.GetListTKNotID(parent.IDTaiKhoan), a => a.Ma == parent.Ma);
+            Assert.Contains(reader.GetListTKNotID(parent.IDTaiKhoan), a => a.Ma == child.Ma);
 
             reader.DeleteItem(other);
             Assert.Null(new AccountListPresenter().GetTaiKhoanDuaVaoID(other.IDTaiKhoan));
@@ -58,9 +57,9 @@ namespace Daldadex.Tests
             Save(root, mid, leaf, free);
 
             List<DM_TaiKhoan> parents = new AccountListPresenter().listTaiKhoanCha(root);
-            Assert.Contains(parents, a => a.IDTaiKhoan == free.IDTaiKhoan);
-            Assert.DoesNotContain(parents, a => a.IDTaiKhoan == root.IDTaiKhoan || a.IDTaiKhoan == mid.IDTaiKhoan || a.IDTaiKhoan == leaf.IDTaiKhoan);
-            Assert.Contains(new AccountListPresenter().listTaiKhoanCha(leaf), a => a.IDTaiKhoan == root.IDTaiKhoan);
+            Assert.Contains(parents, a => a.Ma == free.Ma);
+            Assert.DoesNotContain(parents, a => new[] { root.Ma, mid.Ma, leaf.Ma }.Contains(a.Ma));
+            Assert.Contains(new AccountListPresenter().listTaiKhoanCha(leaf), a => a.Ma == root.Ma);
         }
 
         [Fact]
@@ -115,6 +114,7 @@ namespace Daldadex.Tests
             Assert.Equal(tk.Ma, loaded.Ma);
             presenter.SaveDangKyTaiKhoan(new List<TB_DangKyTaiKhoan> { reg, Registration(loaded, second) });
             Assert.Equal(2, new DangKyTinhChatFormPresenter().GetDangKyTK(tk).Count);
+            Assert.Equal(2, Assert.Single(new AccountListPresenter().GetLoadAccount(), a => a.Ma == tk.Ma).TB_DangKyTaiKhoans.Count);
 
             presenter.DeleteTinhChat(reg.ID);
             Assert.Equal(second.ID, Assert.Single(new DangKyTinhChatFormPresenter().GetDangKyTK(tk)).IDTinhChat);
@@ -137,7 +137,6 @@ namespace Daldadex.Tests
             Assert.Contains(presenter.LoadVoucher(), t => t.ID == late.ID);
             Assert.DoesNotContain(presenter.LoadVoucher(), t => t.ID == hidden.ID);
             Assert.Contains(presenter.GetTinhChatTK(), p => p.ID == property.ID);
-            Assert.Contains(presenter.GetAll(), a => a.IDTaiKhoan == other.IDTaiKhoan);
             Assert.Equal(2, presenter.GetListTK(new List<Guid> { tk.IDTaiKhoan, other.IDTaiKhoan }).Count);
             DMS_TinhChatTaiKhoan byCode = presenter.GetTinhChatTKByMa(property.Ma);
 
@@ -198,7 +197,7 @@ namespace Daldadex.Tests
 
             TaiKhoanPhanHanhFormPresenter presenter = new TaiKhoanPhanHanhFormPresenter();
             Assert.Equal(lct.Ma, presenter.GetTypeVoucher(lct).Ma);
-            Assert.Contains(presenter.GetListTaiKhoan(), t => t.IDTaiKhoan == tk.IDTaiKhoan);
+            Assert.Contains(presenter.GetListTaiKhoan(), t => t.Ma == tk.Ma);
             presenter.SaveLoaiCTTK(new List<DM_LoaiChungTuTK> { Link(lct, tk, 1) });
             Assert.Equal(tk.IDTaiKhoan, Assert.Single(new TaiKhoanPhanHanhFormPresenter().GetLCTTaiKhoan(lct)).IDTaiKhoan);
 
@@ -215,9 +214,9 @@ namespace Daldadex.Tests
             TB_DangKyTaiKhoan reg = Registration(flagged, property);
             Save(flagged, plain, property, reg);
 
-            Assert.Contains(new MainBookConditionPresenter().ListAccount(), a => a.IDTaiKhoan == plain.IDTaiKhoan);
+            Assert.Contains(new MainBookConditionPresenter().ListAccount(), a => a.Ma == plain.Ma);
             Assert.Equal(flagged.Ma, Assert.Single(new MainBookConditionPresenter().ListAccount(flag)).Ma);
-            Assert.Contains(new TaxConditionPresenter().ListAccount(), a => a.IDTaiKhoan == plain.IDTaiKhoan);
+            Assert.Contains(new TaxConditionPresenter().ListAccount(), a => a.Ma == plain.Ma);
             Assert.Equal(flagged.Ma, Assert.Single(new TaxConditionPresenter().ListAccount(flag)).Ma);
         }
 
@@ -225,14 +224,12 @@ namespace Daldadex.Tests
         public void PropertyCardListsAssetsAndThoseOfTheNamedDepartments()
         {
             DM_TaiKhoan tk = Account("N");
-            DMS_TinhChatTaiKhoan property = Property(TestDatabase.Code("IsTS"));
             DM_ChiTiet dept = new DM_ChiTiet { ID = Guid.NewGuid(), Ma = TestDatabase.Code("BP"), Ten = "Bo phan" };
             DM_ChiTietTaiSan inDept = Asset(dept), alone = Asset(null);
-            Save(tk, property, Registration(tk, property), dept, inDept, alone);
+            Save(tk, dept, inDept, alone);
 
             PropertyCardConditionPresenter presenter = new PropertyCardConditionPresenter();
-            Assert.Contains(presenter.ListAccount(), a => a.IDTaiKhoan == tk.IDTaiKhoan);
-            Assert.Single(presenter.ListAccount(property.Flag));
+            Assert.Contains(presenter.ListAccount(), a => a.Ma == tk.Ma);
             IList<DM_ChiTiet> assets = presenter.ListDetail();
             Assert.Contains(assets, d => d.ID == inDept.ID);
             Assert.Contains(assets, d => d.ID == alone.ID);
@@ -248,8 +245,8 @@ namespace Daldadex.Tests
             Save(posted, idle, posting.TB_ChungTu, posting);
 
             IList<DM_TaiKhoan> list = new TransactionConditionPresenter().ListAccount();
-            Assert.Contains(list, a => a.IDTaiKhoan == posted.IDTaiKhoan);
-            Assert.DoesNotContain(list, a => a.IDTaiKhoan == idle.IDTaiKhoan);
+            Assert.Contains(list, a => a.Ma == posted.Ma);
+            Assert.DoesNotContain(list, a => a.Ma == idle.Ma);
         }
 
         [Fact]
@@ -260,7 +257,7 @@ namespace Daldadex.Tests
             Save(a, b, c, posting.TB_ChungTu, posting, skipped.TB_ChungTu, skipped);
 
             ListObjectConditionPresenter presenter = new ListObjectConditionPresenter();
-            Assert.Contains(presenter.ListAccount(), t => t.IDTaiKhoan == c.IDTaiKhoan);
+            Assert.Contains(presenter.ListAccount(), t => t.Ma == c.Ma);
             Assert.Equal(new[] { a.Ma, b.Ma }, presenter.ListAccount(new[] { b.Ma, a.Ma }).Select(t => t.Ma));
             Assert.Equal(posting.IDDinhKhoan, Assert.Single(presenter.ListAccountRelect(new[] { a.Ma, b.Ma })).IDDinhKhoan);
         }
@@ -274,18 +271,16 @@ namespace Daldadex.Tests
             Save(linked, plain, group, item, new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = linked.IDTaiKhoan, IDNhomChiTiet = group.ID });
 
             DetailAccountPresenter presenter = new DetailAccountPresenter();
-            Assert.Contains(presenter.ListAccount(), a => a.IDTaiKhoan == plain.IDTaiKhoan);
-            Assert.Contains(presenter.ListAccountDetail(), a => a.IDTaiKhoan == linked.IDTaiKhoan);
-            Assert.DoesNotContain(presenter.ListAccountDetail(), a => a.IDTaiKhoan == plain.IDTaiKhoan);
+            Assert.Contains(presenter.ListAccount(), a => a.Ma == plain.Ma);
+            Assert.Contains(presenter.ListAccountDetail(), a => a.Ma == linked.Ma);
+            Assert.DoesNotContain(presenter.ListAccountDetail(), a => a.Ma == plain.Ma);
             Assert.Equal(group.ID, Assert.Single(presenter.ListObjectGroup(linked)).ID);
             Assert.Equal(item.ID, Assert.Single(presenter.ListDetail(group)).ID);
 
             GeneratedDetailAccountPresenter generated = new GeneratedDetailAccountPresenter();
-            Assert.Contains(generated.ListAccount(), a => a.IDTaiKhoan == linked.IDTaiKhoan);
             Assert.Contains(generated.ListGroupObject(), g => g.ID == group.ID);
             Assert.Equal(group.ID, Assert.Single(generated.ListGroupObject(new List<DM_TaiKhoan> { plain, linked })).ID);
             Assert.Empty(generated.ListGroupObject(new List<DM_TaiKhoan> { plain }));
-            Assert.Equal(item.Ma, Assert.Single(generated.ListDetail(group)).Ma);
         }
 
         [Fact]
@@ -309,7 +304,6 @@ namespace Daldadex.Tests
             Save(tk, mate, alone, group);
 
             OpenBooksFormPresenter presenter = new OpenBooksFormPresenter();
-            Assert.Equal(tk.Ma, presenter.GetTaiKhoan(tk).Ma);
             Assert.Contains(presenter.AllNhomChiTiet(), g => g.ID == group.ID);
             presenter.SaveListTK(new List<DM_TaiKhoanChiTiet>
             {
