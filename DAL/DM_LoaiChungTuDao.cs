@@ -125,12 +125,6 @@ namespace Daldadex.DAL
             Write(() => session.CreateQuery("delete from " + entity + " where IDLoaiChungTu = :id").SetParameter("id", lct.ID).ExecuteUpdate());
         }
 
-        /// <summary>The voucher types of the menu, in their order.</summary>
-        public IList<DM_LoaiChungTu> ListVoucherKind()
-        {
-            return session.CreateQuery("from DM_LoaiChungTu l order by l.STT, l.Ma").List<DM_LoaiChungTu>();
-        }
-
         /// <summary>How many vouchers use the voucher type.</summary>
         public int CountTBChungTu(DM_LoaiChungTu lct)
         {
@@ -187,18 +181,61 @@ namespace Daldadex.DAL
                 .AddOrder(Order.Asc("STT")).SetMaxResults(1).UniqueResult<DM_LoaiChungTu>();
         }
 
-        /// <summary>The voucher types with this code.</summary>
-        public IList<DM_LoaiChungTu> GetLoaiCTByMa(string ma)
-        {
-            return session.CreateQuery("from DM_LoaiChungTu l where l.Ma = :ma")
-                .SetParameter("ma", ma).List<DM_LoaiChungTu>();
-        }
-
         /// <summary>The reports attached to the voucher type.</summary>
         public IList<DMS_ChungTuReport> ListDMSChungTuReport(DM_LoaiChungTu lct)
         {
             return session.CreateQuery("from DMS_ChungTuReport r where r.ID in (select l.IDReport from DM_LoaiChungTuReport l where l.IDLoaiChungTu = :loai) order by r.STT")
                 .SetGuid("loai", lct.ID).List<DMS_ChungTuReport>();
+        }
+
+        /// <summary>Every voucher type, in its order.</summary>
+        public List<DM_LoaiChungTu> GetSortTypeVourcher()
+        {
+            return new List<DM_LoaiChungTu>(session.CreateQuery("from DM_LoaiChungTu order by STT").List<DM_LoaiChungTu>());
+        }
+
+        /// <summary>The voucher types that are not hidden, in their order.</summary>
+        public IList<DM_LoaiChungTu> ListVoucherKind()
+        {
+            return session.CreateQuery("from DM_LoaiChungTu where An = :an order by STT").SetBoolean("an", false).List<DM_LoaiChungTu>();
+        }
+
+        public IList<DM_LoaiChungTu> GetLoaiCTByMa(string ma)
+        {
+            return session.CreateQuery("from DM_LoaiChungTu where Ma = :ma").SetString("ma", ma).List<DM_LoaiChungTu>();
+        }
+
+        /// <summary>The voucher-type links of the account.</summary>
+        public List<DM_LoaiChungTuTK> ListDetailAccount(DM_TaiKhoan tk)
+        {
+            return new List<DM_LoaiChungTuTK>(session.CreateQuery("from DM_LoaiChungTuTK where IDTaiKhoan = :id")
+                .SetGuid("id", tk.IDTaiKhoan).List<DM_LoaiChungTuTK>());
+        }
+
+        /// <summary>The account links of the voucher type.</summary>
+        public List<DM_LoaiChungTuTK> ListDetailChungTu(DM_LoaiChungTu lct)
+        {
+            return new List<DM_LoaiChungTuTK>(session.CreateQuery("from DM_LoaiChungTuTK where IDLoaiChungTu = :id")
+                .SetGuid("id", lct.ID).List<DM_LoaiChungTuTK>());
+        }
+
+        public void SaveLoaiCTTK(List<DM_LoaiChungTuTK> items)
+        {
+            Write(() => { foreach (DM_LoaiChungTuTK item in items) Store(item); });
+        }
+
+        /// <summary>Deletes every voucher-type link of the account or voucher type with this ID.</summary>
+        public void DelAll(Guid id)
+        {
+            Write(() => session.CreateQuery("delete from DM_LoaiChungTuTK where IDTaiKhoan = :id or IDLoaiChungTu = :id")
+                .SetGuid("id", id).ExecuteUpdate());
+        }
+
+        /// <summary>Deletes the account links of the voucher type on one side (heso 1 debit, -1 credit).</summary>
+        public void DeleteChungTuTKByLCT(DM_LoaiChungTu lct, int heso)
+        {
+            Write(() => session.CreateQuery("delete from DM_LoaiChungTuTK where IDLoaiChungTu = :id and HeSo = :heso")
+                .SetGuid("id", lct.ID).SetInt32("heso", heso).ExecuteUpdate());
         }
     }
 }

@@ -15,5 +15,22 @@ namespace Daldadex.DAL
         {
             return session.CreateQuery("from TB_DangKyTaiKhoan where DM_TaiKhoan.IDTaiKhoan = :id").SetGuid("id", tk.IDTaiKhoan).List<TB_DangKyTaiKhoan>();
         }
+
+        /// <summary>The property registrations of the account.</summary>
+        public IList<TB_DangKyTaiKhoan> GetDangKyTK(DM_TaiKhoan tk)
+        {
+            return session.CreateQuery("from TB_DangKyTaiKhoan where DM_TaiKhoan.IDTaiKhoan = :id")
+                .SetGuid("id", tk.IDTaiKhoan).List<TB_DangKyTaiKhoan>();
+        }
+
+        public void SaveSelectDangKyTaiKhoan(IList<TB_DangKyTaiKhoan> items)
+        {
+            Write(() => { foreach (TB_DangKyTaiKhoan item in items) Store(item); });
+        }
+
+        public void SaveDangKyTaiKhoan(List<TB_DangKyTaiKhoan> items)
+        {
+            SaveSelectDangKyTaiKhoan(items);
+        }
     }
 }

@@ -86,5 +86,12 @@ namespace Daldadex.DAL
             return session.CreateQuery("from TB_ChungTu c where c.IDChungTu in (select d.TB_ChungTu.IDChungTu from TB_DinhKhoan d where d.DM_TaiKhoan.IDTaiKhoan in (select tc.IDTaiKhoan from DM_TaiKhoanChiTiet tc) and not exists (from TB_ChiTietRow r where r.TB_DinhKhoan = d)) order by c.NgayChungTu")
                 .List<TB_ChungTu>();
         }
+
+        /// <summary>The postings on the accounts with these codes.</summary>
+        public IList<TB_DinhKhoan> ListReflect(string[] codes)
+        {
+            return session.CreateQuery("select d from TB_DinhKhoan d join d.DM_TaiKhoan a where a.Ma in (:codes)")
+                .SetParameterList("codes", codes).List<TB_DinhKhoan>();
+        }
     }
 }

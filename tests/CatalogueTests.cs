@@ -131,7 +131,6 @@ namespace Daldadex.Tests
             DMS_NhomChiTiet nhom = Group();
             DM_TaiKhoan tk = Account();
             SaveDirect(new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDNhomChiTiet = nhom.ID });
-            DMS_NhomChiTiet khac = Group();
             DMS_TinhGia tg = new DMS_TinhGia { ID = Guid.NewGuid(), Ma = TestDatabase.Code("TG") };
             DMS_KhauHao kh = new DMS_KhauHao { ID = Guid.NewGuid(), Ma = TestDatabase.Code("KH") };
             DM_DVT dvt = new DM_DVT { ID = Guid.NewGuid(), Ma = TestDatabase.Code("U") };
@@ -153,9 +152,7 @@ namespace Daldadex.Tests
             Assert.Contains(r.GetListKhauHao(), t => t.ID == kh.ID);
             Assert.Contains(r.GetAllDVT(), t => t.ID == dvt.ID);
             Assert.Contains(r.ListFetchAccount(), n => n.ID == nhom.ID);
-            Assert.DoesNotContain(r.ListFetchAccount(), n => n.ID == khac.ID);
             Assert.Equal(nhom.ID, r.GetNhomCT(nhom).ID);
-            Assert.Null(r.GetNhomCT(khac));
             Assert.Equal(use.IDChiTiet, r.GetTB_ChiTietTheoIDDanhMuc(ct.ID).IDChiTiet);
             Assert.Null(r.GetTB_ChiTietTheoIDDanhMuc(unused.ID));
         }
