@@ -19,7 +19,7 @@ namespace Daldadex.Tests
             DM_TaiKhoan other = Account("3");
             Assert.Contains(presenter.SaveAll(new List<DM_TaiKhoan> { child, other }), a => a.Ma == child.Ma);
             DMS_NhomType type = new DMS_NhomType { ID = Guid.NewGuid(), TypeID = 7, Ten = "Loai" };
-            Save(type);
+            TestDatabase.Save(type);
 
             AccountListPresenter reader = new AccountListPresenter();
             Assert.Contains(reader.typeGroup(), t => t.ID == type.ID);
@@ -54,7 +54,7 @@ namespace Daldadex.Tests
         public void CandidateParentsLeaveOutTheAccountAndItsDescendants()
         {
             DM_TaiKhoan root = Account("5"), mid = Account("6", root), leaf = Account("7", mid), free = Account("8");
-            Save(root, mid, leaf, free);
+            TestDatabase.Save(root, mid, leaf, free);
 
             List<DM_TaiKhoan> parents = new AccountListPresenter().listTaiKhoanCha(root);
             Assert.Contains(parents, a => a.Ma == free.Ma);
@@ -69,7 +69,7 @@ namespace Daldadex.Tests
             DMS_TinhChatTaiKhoan property = Property("IsTest");
             DMS_NhomChiTiet group = Group();
             DM_LoaiChungTu lct = VoucherType(1);
-            Save(tk, property, group, lct, Registration(tk, property),
+            TestDatabase.Save(tk, property, group, lct, Registration(tk, property),
                 new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDNhomChiTiet = group.ID },
                 Link(lct, tk, 1));
 
@@ -92,7 +92,7 @@ namespace Daldadex.Tests
         {
             DM_TaiKhoan tk = Account("A"), kept = Account("B");
             TB_DinhKhoan posting = Posting(tk), other = Posting(kept);
-            Save(tk, kept, posting.TB_ChungTu, posting, other.TB_ChungTu, other,
+            TestDatabase.Save(tk, kept, posting.TB_ChungTu, posting, other.TB_ChungTu, other,
                 new TB_ChiTietRow { IDChiTietRow = Guid.NewGuid(), TB_DinhKhoan = posting, SoTien = 5 });
 
             new AccountListPresenter().DeleteDinhKhoan(tk);
@@ -105,7 +105,7 @@ namespace Daldadex.Tests
         {
             DM_TaiKhoan tk = Account("C");
             DMS_TinhChatTaiKhoan first = Property("F1"), second = Property("F2");
-            Save(tk, first, second);
+            TestDatabase.Save(tk, first, second);
             TB_DangKyTaiKhoan reg = Registration(tk, first);
 
             DangKyTinhChatFormPresenter presenter = new DangKyTinhChatFormPresenter();
@@ -129,7 +129,7 @@ namespace Daldadex.Tests
             DMS_TinhChatTaiKhoan property = Property("R");
             DM_LoaiChungTu late = VoucherType(900), early = VoucherType(899), hidden = VoucherType(901);
             hidden.An = true;
-            Save(tk, other, property, late, early, hidden);
+            TestDatabase.Save(tk, other, property, late, early, hidden);
 
             RegisterAccountPresenter presenter = new RegisterAccountPresenter();
             List<Guid> order = presenter.GetTypeVocher().Select(t => t.ID).ToList();
@@ -152,7 +152,7 @@ namespace Daldadex.Tests
             DM_TaiKhoan debit = Account("G"), credit = Account("H");
             DM_LoaiChungTu lct = VoucherType(2);
             DMS_TinhChatTaiKhoan property = Property("S");
-            Save(debit, credit, lct, property);
+            TestDatabase.Save(debit, credit, lct, property);
 
             SelectAccountFormPresenter presenter = new SelectAccountFormPresenter();
             DM_LoaiChungTu byCode = presenter.GetLoaiChungTuByMa(lct.Ma);
@@ -176,7 +176,7 @@ namespace Daldadex.Tests
         {
             DM_TaiKhoan tk = Account("J");
             DM_LoaiChungTu a = VoucherType(3), b = VoucherType(4);
-            Save(tk, a, b);
+            TestDatabase.Save(tk, a, b);
 
             DangKyPhanHanhFormPresenter presenter = new DangKyPhanHanhFormPresenter();
             Assert.Contains(presenter.GetTypeVocher(), t => t.ID == b.ID);
@@ -193,7 +193,7 @@ namespace Daldadex.Tests
         {
             DM_TaiKhoan tk = Account("K");
             DM_LoaiChungTu lct = VoucherType(5);
-            Save(tk, lct);
+            TestDatabase.Save(tk, lct);
 
             TaiKhoanPhanHanhFormPresenter presenter = new TaiKhoanPhanHanhFormPresenter();
             Assert.Equal(lct.Ma, presenter.GetTypeVoucher(lct).Ma);
@@ -212,7 +212,7 @@ namespace Daldadex.Tests
             DM_TaiKhoan flagged = Account("L"), plain = Account("M");
             DMS_TinhChatTaiKhoan property = Property(flag);
             TB_DangKyTaiKhoan reg = Registration(flagged, property);
-            Save(flagged, plain, property, reg);
+            TestDatabase.Save(flagged, plain, property, reg);
 
             Assert.Contains(new MainBookConditionPresenter().ListAccount(), a => a.Ma == plain.Ma);
             Assert.Equal(flagged.Ma, Assert.Single(new MainBookConditionPresenter().ListAccount(flag)).Ma);
@@ -226,7 +226,7 @@ namespace Daldadex.Tests
             DM_TaiKhoan tk = Account("N");
             DM_ChiTiet dept = new DM_ChiTiet { ID = Guid.NewGuid(), Ma = TestDatabase.Code("BP"), Ten = "Bo phan" };
             DM_ChiTietTaiSan inDept = Asset(dept), alone = Asset(null);
-            Save(tk, dept, inDept, alone);
+            TestDatabase.Save(tk, dept, inDept, alone);
 
             PropertyCardConditionPresenter presenter = new PropertyCardConditionPresenter();
             Assert.Contains(presenter.ListAccount(), a => a.Ma == tk.Ma);
@@ -242,7 +242,7 @@ namespace Daldadex.Tests
         {
             DM_TaiKhoan posted = Account("P"), idle = Account("Q");
             TB_DinhKhoan posting = Posting(posted);
-            Save(posted, idle, posting.TB_ChungTu, posting);
+            TestDatabase.Save(posted, idle, posting.TB_ChungTu, posting);
 
             IList<DM_TaiKhoan> list = new TransactionConditionPresenter().ListAccount();
             Assert.Contains(list, a => a.Ma == posted.Ma);
@@ -254,7 +254,7 @@ namespace Daldadex.Tests
         {
             DM_TaiKhoan a = Account("R"), b = Account("S"), c = Account("T");
             TB_DinhKhoan posting = Posting(a), skipped = Posting(c);
-            Save(a, b, c, posting.TB_ChungTu, posting, skipped.TB_ChungTu, skipped);
+            TestDatabase.Save(a, b, c, posting.TB_ChungTu, posting, skipped.TB_ChungTu, skipped);
 
             ListObjectConditionPresenter presenter = new ListObjectConditionPresenter();
             Assert.Contains(presenter.ListAccount(), t => t.Ma == c.Ma);
@@ -268,7 +268,7 @@ namespace Daldadex.Tests
             DM_TaiKhoan linked = Account("U"), plain = Account("V");
             DMS_NhomChiTiet group = Group();
             DM_ChiTiet item = new DM_ChiTiet { ID = Guid.NewGuid(), IDNhom = group.ID, Ma = TestDatabase.Code("CT"), Ten = "Muc" };
-            Save(linked, plain, group, item, new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = linked.IDTaiKhoan, IDNhomChiTiet = group.ID });
+            TestDatabase.Save(linked, plain, group, item, new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = linked.IDTaiKhoan, IDNhomChiTiet = group.ID });
 
             DetailAccountPresenter presenter = new DetailAccountPresenter();
             Assert.Contains(presenter.ListAccount(), a => a.Ma == plain.Ma);
@@ -287,7 +287,7 @@ namespace Daldadex.Tests
         public void EntireDetailSavesAGroupAndListsItWithItsType()
         {
             DMS_NhomType type = new DMS_NhomType { ID = Guid.NewGuid(), TypeID = 3, Ten = "Kho" };
-            Save(type);
+            TestDatabase.Save(type);
             DMS_NhomChiTiet group = Group();
             group.DMS_NhomType = type;
 
@@ -301,7 +301,7 @@ namespace Daldadex.Tests
         {
             DM_TaiKhoan tk = Account("W"), mate = Account("X"), alone = Account("Y");
             DMS_NhomChiTiet group = Group();
-            Save(tk, mate, alone, group);
+            TestDatabase.Save(tk, mate, alone, group);
 
             OpenBooksFormPresenter presenter = new OpenBooksFormPresenter();
             Assert.Contains(presenter.AllNhomChiTiet(), g => g.ID == group.ID);
@@ -372,17 +372,6 @@ namespace Daldadex.Tests
         {
             TB_ChungTu ct = new TB_ChungTu { IDChungTu = Guid.NewGuid(), SoChungTu = TestDatabase.Code("CT"), NgayChungTu = DateTime.Today, NgayGhiSo = DateTime.Today };
             return new TB_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TB_ChungTu = ct, DM_TaiKhoan = tk, HeSo = 1, SoTien = 10 };
-        }
-
-        private static void Save(params object[] entities)
-        {
-            using (var session = SupportMethod.OpenISession())
-            using (var trans = session.BeginTransaction())
-            {
-                foreach (object entity in entities)
-                    session.Save(entity);
-                trans.Commit();
-            }
         }
     }
 }

@@ -130,14 +130,14 @@ namespace Daldadex.Tests
         {
             DMS_NhomChiTiet nhom = Group();
             DM_TaiKhoan tk = Account();
-            SaveDirect(new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDNhomChiTiet = nhom.ID });
+            TestDatabase.Save(new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDNhomChiTiet = nhom.ID });
             DMS_TinhGia tg = new DMS_TinhGia { ID = Guid.NewGuid(), Ma = TestDatabase.Code("TG") };
             DMS_KhauHao kh = new DMS_KhauHao { ID = Guid.NewGuid(), Ma = TestDatabase.Code("KH") };
             DM_DVT dvt = new DM_DVT { ID = Guid.NewGuid(), Ma = TestDatabase.Code("U") };
             DM_ChiTiet ct = Item<DM_ChiTiet>(nhom, "X", null, 1), unused = Item<DM_ChiTiet>(nhom, "Y", null, 2);
             TB_ChiTiet use = new TB_ChiTiet { IDChiTiet = Guid.NewGuid(), DM_ChiTiet = ct };
             foreach (object o in new object[] { tg, kh, dvt, ct, unused, use })
-                SaveDirect(o);
+                TestDatabase.Save(o);
             Guid layout = Guid.NewGuid();
             ListDanhMucFormPresenter p = new ListDanhMucFormPresenter();
             p.SaveLayoutGrid(new List<DMS_TuyChon>
@@ -162,7 +162,7 @@ namespace Daldadex.Tests
         {
             DMS_NhomChiTiet nhom = Group();
             DM_TaiKhoan linked = Account();
-            SaveDirect(new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = linked.IDTaiKhoan, IDNhomChiTiet = nhom.ID });
+            TestDatabase.Save(new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = linked.IDTaiKhoan, IDNhomChiTiet = nhom.ID });
             InportDanhMucFormPresenter p = new InportDanhMucFormPresenter();
             Assert.Equal(nhom.Ma, p.LoadDMS_NhomType(nhom.ID).Ma);
             Assert.Contains(p.ListFetchAccount(), n => n.ID == nhom.ID);
@@ -207,7 +207,7 @@ namespace Daldadex.Tests
             DMS_NhomChiTiet nhom = Group(), khac = Group();
             DM_ChiTiet a = Item<DM_ChiTiet>(nhom, "A", null, 1), b = Item<DM_ChiTiet>(nhom, "B", null, 2);
             foreach (DM_ChiTiet c in new[] { a, b, Item<DM_ChiTiet>(khac, "A", null, 1) })
-                SaveDirect(c);
+                TestDatabase.Save(c);
             Assert.Equal(new[] { a.ID, b.ID }, new ListItemPresenter().ListNghiepVu(nhom).Select(c => c.ID));
         }
 
@@ -216,14 +216,14 @@ namespace Daldadex.Tests
         {
             DMS_NhomChiTiet nhom = Group(), khac = Group();
             DM_TaiKhoan tk = Account();
-            SaveDirect(new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDNhomChiTiet = nhom.ID });
+            TestDatabase.Save(new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDNhomChiTiet = nhom.ID });
             DM_ChiTietVatTu vt = Item<DM_ChiTietVatTu>(nhom, "VT", null, 1);
             vt.DVT = "hop";
             string flag = TestDatabase.Code("F");
             TB_ExtRow vao = new TB_ExtRow { IDExtRow = Guid.NewGuid(), Flag = flag, SoHoaDon = "1", NgayHoaDon = DateTime.Today, NgayGhiSo = DateTime.Today };
             TB_ExtRow ra = new TB_ExtRow { IDExtRow = Guid.NewGuid(), Flag = flag + "R", SoHoaDon = "2", NgayHoaDon = DateTime.Today, NgayGhiSo = DateTime.Today };
             foreach (object o in new object[] { vt, vao, ra })
-                SaveDirect(o);
+                TestDatabase.Save(o);
 
             TaxDetailsFormPresenter p = new TaxDetailsFormPresenter();
             Assert.Equal("hop", p.DVT(vt.ID));
@@ -242,8 +242,8 @@ namespace Daldadex.Tests
             DMS_NhomChiTiet nhom = Group(), khac = Group();
             DM_ChiTiet ct = Item<DM_ChiTiet>(nhom, "A", null, 1);
             DM_ChiTietLai lai = Item<DM_ChiTietLai>(nhom, "L", null, 2);
-            SaveDirect(ct);
-            SaveDirect(lai);
+            TestDatabase.Save(ct);
+            TestDatabase.Save(lai);
             ListDanhMucFormPresenter p = new ListDanhMucFormPresenter();
 
             Assert.Empty(p.getDanhMucByMa("A", nhom.ID, ct.ID));
@@ -287,8 +287,8 @@ namespace Daldadex.Tests
             DM_ChiTietVatTu vt = Item<DM_ChiTietVatTu>(nhom, "VT", null, 1);
             vt.DVT = "cai";
             DM_ChiTiet plain = Item<DM_ChiTiet>(nhom, "P", null, 2);
-            SaveDirect(vt);
-            SaveDirect(plain);
+            TestDatabase.Save(vt);
+            TestDatabase.Save(plain);
 
             DM_ChiTiet asItem = new ListItemPresenter().ListNghiepVu(nhom).Single(c => c.Ma == "VT");
             Assert.Equal("cai", new TaxDetailsFormPresenter().DVT(asItem.ID));
@@ -304,30 +304,20 @@ namespace Daldadex.Tests
         private static DMS_NhomChiTiet Group()
         {
             DMS_NhomChiTiet nhom = new DMS_NhomChiTiet { ID = Guid.NewGuid(), Ma = TestDatabase.Code("N"), Ten = "Nhom" };
-            SaveDirect(nhom);
+            TestDatabase.Save(nhom);
             return nhom;
         }
 
         private static DM_TaiKhoan Account()
         {
             DM_TaiKhoan tk = new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = TestDatabase.Code("T"), Ten = "Tai khoan" };
-            SaveDirect(tk);
+            TestDatabase.Save(tk);
             return tk;
         }
 
         private static T Item<T>(DMS_NhomChiTiet nhom, string ma, Guid? cha, int stt) where T : DM_ChiTiet, new()
         {
             return new T { ID = Guid.NewGuid(), IDNhom = nhom.ID, Ma = ma, Ten = ma, Cha = cha, STT = stt };
-        }
-
-        private static void SaveDirect(object entity)
-        {
-            using (var session = SupportMethod.OpenISession())
-            using (var trans = session.BeginTransaction())
-            {
-                session.Save(entity);
-                trans.Commit();
-            }
         }
     }
 }

@@ -19,8 +19,8 @@ namespace Daldadex.Tests
 
         public static IEnumerable<object[]> Services()
         {
-            yield return new object[] { new EmployeeService(), 1 };
-            yield return new object[] { new EmployeeServiceViaBLL(), 2 };
+            yield return new object[] { new EmployeeService() };
+            yield return new object[] { new EmployeeServiceViaBLL() };
         }
 
         private static T Scalar<T>(string sql, int id)
@@ -33,8 +33,9 @@ namespace Daldadex.Tests
 
         [Theory]
         [MemberData(nameof(Services))]
-        public void SaveInsertsThenUpdatesAndDeleteRemoves(IEmployeeService service, int id)
+        public void SaveInsertsThenUpdatesAndDeleteRemoves(IEmployeeService service)
         {
+            int id = service is EmployeeServiceViaBLL ? 2 : 1;
             Assert.True(service.Save(new Employee { EmployeeID = id, Name = "An", EmployeeType = EnumEmployeeType.Contract, Salary = 5000 }));
             Assert.Equal("An", Scalar<string>("select NAME from EMPLOYEE where EMPLOYEEID = :id", id));
 
@@ -48,7 +49,7 @@ namespace Daldadex.Tests
 
         [Theory]
         [MemberData(nameof(Services))]
-        public void TypesAndSalaryRangesAreReadFromTheDatabase(IEmployeeService service, int unused)
+        public void TypesAndSalaryRangesAreReadFromTheDatabase(IEmployeeService service)
         {
             using (ISession session = SupportMethod.OpenISession())
             {
@@ -67,7 +68,7 @@ namespace Daldadex.Tests
 
         [Theory]
         [MemberData(nameof(Services))]
-        public void TaxFollowsTheHalfOpenBands(IEmployeeService service, int unused)
+        public void TaxFollowsTheHalfOpenBands(IEmployeeService service)
         {
             Assert.Equal(0.1f, service.GetTax(3999.99));
             Assert.Equal(0.15f, service.GetTax(4000));

@@ -73,7 +73,7 @@ namespace Daldadex.Tests
             string ma = TestDatabase.Code("KH");
             Catalogue cat = SaveCatalogue(ma);
             DM_LoaiChungTu loai = new DM_LoaiChungTu { ID = Guid.NewGuid(), Ma = ma, Ten = "Khau hao" };
-            SaveDirect(loai);
+            TestDatabase.Save(loai);
             DM_ChiTietTaiSan ts = Asset(cat, ma, 600m, 6, new DateTime(2092, 1, 1));
             new ListTaiSanPresenter().SaveTaiSan(ts);
 
@@ -176,7 +176,7 @@ namespace Daldadex.Tests
             };
             cat.DangKy = new TB_DangKyTaiKhoan { ID = Guid.NewGuid(), DM_TaiKhoan = cat.TaiKhoan, IDTinhChat = tc.ID };
             cat.Link = new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = cat.TaiKhoan.IDTaiKhoan, IDNhomChiTiet = cat.Nhom.ID };
-            SaveDirect(type, tc, cat.Nhom, cat.TaiKhoan, cat.DangKy, cat.Link);
+            TestDatabase.Save(type, tc, cat.Nhom, cat.TaiKhoan, cat.DangKy, cat.Link);
             return cat;
         }
 
@@ -192,17 +192,6 @@ namespace Daldadex.Tests
         private static TB_DinhKhoan Posting(TB_ChungTu ct, DM_TaiKhoan tk, int heSo, decimal soTien)
         {
             return new TB_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TB_ChungTu = ct, DM_TaiKhoan = tk, HeSo = heSo, SoTien = soTien };
-        }
-
-        private static void SaveDirect(params object[] entities)
-        {
-            using (var session = SupportMethod.OpenISession())
-            using (var trans = session.BeginTransaction())
-            {
-                foreach (object entity in entities)
-                    session.Save(entity);
-                trans.Commit();
-            }
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Daldadex.Tests
                 KhoB = new DM_ChiTiet { ID = Guid.NewGuid(), IDNhom = NhomKho.ID, Ma = TestDatabase.Code("B") };
                 Nhom.DMS_NhomType = new DMS_NhomType { ID = Guid.NewGuid(), TypeID = 2 };
                 NhomKho.DMS_NhomType = new DMS_NhomType { ID = Guid.NewGuid(), TypeID = DMS_NhomChiTietDao.LoaiKho };
-                Save(Tk, Contra, Nhom.DMS_NhomType, NhomKho.DMS_NhomType, Nhom, NhomKho, VatTu, KhoA, KhoB,
+                TestDatabase.Save(Tk, Contra, Nhom.DMS_NhomType, NhomKho.DMS_NhomType, Nhom, NhomKho, VatTu, KhoA, KhoB,
                     new TB_DangKyTaiKhoan { ID = Guid.NewGuid(), DM_TaiKhoan = Tk, Flag = "IsVatTu" },
                     new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = Tk.IDTaiKhoan, IDNhomChiTiet = Nhom.ID },
                     new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = Tk.IDTaiKhoan, IDNhomChiTiet = NhomKho.ID });
@@ -45,7 +45,7 @@ namespace Daldadex.Tests
                 TB_ChungTu ct = new TB_ChungTu { IDChungTu = Guid.NewGuid(), SoChungTu = TestDatabase.Code("CT"), NgayChungTu = date, NgayGhiSo = date };
                 TB_DinhKhoan dk = Posting(ct, Tk, heSo, soTien);
                 TB_ChiTietRow row = new TB_ChiTietRow { IDChiTietRow = Guid.NewGuid(), TB_DinhKhoan = dk, HeSo = heSo, SoLuong = soLuong, SoTien = soTien, DonGia = soLuong == 0 ? 0 : soTien / soLuong };
-                Save(ct, dk, Posting(ct, Contra, -heSo, soTien), row,
+                TestDatabase.Save(ct, dk, Posting(ct, Contra, -heSo, soTien), row,
                     new TB_ChiTiet { IDChiTiet = Guid.NewGuid(), TB_ChiTietRow = row, DM_ChiTiet = VatTu },
                     new TB_ChiTiet { IDChiTiet = Guid.NewGuid(), TB_ChiTietRow = row, DM_ChiTiet = kho });
                 return row;
@@ -54,17 +54,6 @@ namespace Daldadex.Tests
             private static TB_DinhKhoan Posting(TB_ChungTu ct, DM_TaiKhoan tk, int heSo, decimal soTien)
             {
                 return new TB_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TB_ChungTu = ct, DM_TaiKhoan = tk, HeSo = heSo, SoTien = soTien, Flag = "PS", STT = heSo > 0 ? 1 : 2, DoiUngOrder = 1 };
-            }
-        }
-
-        private static void Save(params object[] entities)
-        {
-            using (ISession session = SupportMethod.OpenISession())
-            using (ITransaction trans = session.BeginTransaction())
-            {
-                foreach (object entity in entities)
-                    session.Save(entity);
-                trans.Commit();
             }
         }
 
@@ -86,7 +75,7 @@ namespace Daldadex.Tests
         {
             Stock s = new Stock();
             DM_TaiKhoan child = new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = s.Tk.Ma + "1", Cha = s.Tk.IDTaiKhoan };
-            Save(child);
+            TestDatabase.Save(child);
             s.Voucher(new DateTime(2025, 1, 5), 1, 10, 1000, s.KhoA);
             s.Voucher(new DateTime(2025, 1, 10), 1, 10, 1200, s.KhoA);
             TB_ChiTietRow issue = s.Voucher(new DateTime(2025, 1, 20), -1, 5, 0, s.KhoA);
@@ -173,7 +162,7 @@ namespace Daldadex.Tests
             TB_ChiTietRow issue = s.Voucher(new DateTime(2025, 1, 7), -1, 3, 300, s.KhoA);
             TB_DinhKhoan contra = Contra(issue);
             TB_ChiTietRow expense = new TB_ChiTietRow { IDChiTietRow = Guid.NewGuid(), TB_DinhKhoan = contra, HeSo = 1, SoLuong = 3, SoTien = 300 };
-            Save(expense, new TB_ChiTiet { IDChiTiet = Guid.NewGuid(), TB_ChiTietRow = expense, DM_ChiTiet = s.VatTu });
+            TestDatabase.Save(expense, new TB_ChiTiet { IDChiTiet = Guid.NewGuid(), TB_ChiTietRow = expense, DM_ChiTiet = s.VatTu });
 
             VoucherDetailsFormPresenter presenter = new VoucherDetailsFormPresenter();
             Assert.Equal(7m, presenter.TonKho(s.KhoA, s.VatTu));

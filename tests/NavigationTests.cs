@@ -29,7 +29,7 @@ namespace Daldadex.Tests
             Assert.Equal(child.Ma, reader.LoadDMS_NhomCT(child.ID).Ma);
 
             DM_TaiKhoan tk = Account(TestDatabase.Code("A"));
-            Save(new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDNhomChiTiet = child.ID });
+            TestDatabase.Save(new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDNhomChiTiet = child.ID });
             Assert.Contains(reader.LoadListAccount(), t => t.IDTaiKhoan == tk.IDTaiKhoan);
             Assert.Equal(tk.IDTaiKhoan, Assert.Single(reader.GetTKChiTietDVIdChiTiet(child.ID)).IDTaiKhoan);
             reader.DeleteTKCT(child);
@@ -103,7 +103,7 @@ namespace Daldadex.Tests
         public void UpdateOnlineStampsTheUserAsOnlineNow()
         {
             string ma = TestDatabase.Code("U");
-            Save(new TB_User { IDUser = Guid.NewGuid(), Ma = ma, DateOnline = new DateTime(2000, 1, 1) });
+            TestDatabase.Save(new TB_User { IDUser = Guid.NewGuid(), Ma = ma, DateOnline = new DateTime(2000, 1, 1) });
             Assert.Equal(0, CountOnline(ma));
             new LeftNavPresenter().UpdateOnline(ma);
             Assert.Equal(1, CountOnline(ma));
@@ -115,10 +115,10 @@ namespace Daldadex.Tests
             DM_LoaiChungTu lct = new DM_LoaiChungTu { ID = Guid.NewGuid(), Ma = TestDatabase.Code("L") };
             DM_LoaiChungTu other = new DM_LoaiChungTu { ID = Guid.NewGuid(), Ma = TestDatabase.Code("L") };
             TB_ChungTu voucher = new TB_ChungTu { IDChungTu = Guid.NewGuid(), IDLoaiChungTu = lct.ID, NgayChungTu = DateTime.Today, NgayGhiSo = DateTime.Today };
-            Save(lct, other, voucher);
+            TestDatabase.Save(lct, other, voucher);
             foreach (DM_LoaiChungTu type in new[] { lct, other })
             {
-                Save(new DM_LoaiChungTuTK { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID },
+                TestDatabase.Save(new DM_LoaiChungTuTK { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID },
                     new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID },
                     new DM_LoaiChungTuChiTiet { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID });
             }
@@ -143,7 +143,7 @@ namespace Daldadex.Tests
         {
             string code = TestDatabase.Code("G");
             DMS_NhomType type = new DMS_NhomType { ID = Guid.NewGuid(), TypeID = 7, Ma = code };
-            Save(type);
+            TestDatabase.Save(type);
             ListGroupPresenter presenter = new ListGroupPresenter();
             DMS_NhomChiTiet parent = new DMS_NhomChiTiet { ID = Guid.NewGuid(), Ma = code, DMS_NhomType = type, TrangThai = 1, STT = 100000 };
             presenter.SaveRow(parent);
@@ -196,7 +196,7 @@ namespace Daldadex.Tests
             string code = TestDatabase.Code("V");
             DM_LoaiChungTu shown = new DM_LoaiChungTu { ID = Guid.NewGuid(), Ma = code, STT = 1 };
             DM_LoaiChungTu hidden = new DM_LoaiChungTu { ID = Guid.NewGuid(), Ma = code + "H", An = true, STT = 2 };
-            Save(shown, hidden);
+            TestDatabase.Save(shown, hidden);
             ListGroupPresenter presenter = new ListGroupPresenter();
             presenter.SaveAllChungTuChiTiet(new List<DM_LoaiChungTuChiTiet> { new DM_LoaiChungTuChiTiet { IDLoaiChungTu = shown.ID, IDNhomChiTiet = group } });
 
@@ -253,7 +253,7 @@ namespace Daldadex.Tests
             DM_HeThongHinhAnh kind = new DM_HeThongHinhAnh { ID = Guid.NewGuid(), Ma = TestDatabase.Code("K") };
             DM_HeThongHinhAnh item = new DM_HeThongHinhAnh { ID = Guid.NewGuid(), Ma = TestDatabase.Code("O"), Cha = kind.ID };
             DM_LoaiChungTu lct = new DM_LoaiChungTu { ID = Guid.NewGuid(), Ma = TestDatabase.Code("L") };
-            Save(kind, item, lct);
+            TestDatabase.Save(kind, item, lct);
             ThuVienHinhAnhPresenter presenter = new ThuVienHinhAnhPresenter();
             presenter.SaveAll(new List<DMS_ThuVienAnh> { kept, dropped });
             presenter.DeleteById(dropped.ID);
@@ -272,7 +272,7 @@ namespace Daldadex.Tests
         public void ClosingTransferSettingsAreListedSavedAndDeleted()
         {
             DMS_NhomChiTiet group = new DMS_NhomChiTiet { ID = Guid.NewGuid(), Ma = TestDatabase.Code("G") };
-            Save(group);
+            TestDatabase.Save(group);
             TB_CauHinhKetChuyen item = new TB_CauHinhKetChuyen { TaiKhoanNo = "911", TaiKhoanCo = "511", IDNhomChiTiet = group.ID };
             CauHinhKetChuyenPresenter presenter = new CauHinhKetChuyenPresenter();
             Assert.Contains(presenter.SaveRow(item), k => k.IDKetChuyen == item.IDKetChuyen && k.TaiKhoanCo == "511");
@@ -287,21 +287,8 @@ namespace Daldadex.Tests
         private static DM_TaiKhoan Account(string ma)
         {
             DM_TaiKhoan tk = new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = ma };
-            Save(tk);
+            TestDatabase.Save(tk);
             return tk;
-        }
-
-        private static void Save(params object[] entities)
-        {
-            using (var session = SupportMethod.OpenISession())
-            using (var trans = session.BeginTransaction())
-            {
-                foreach (object entity in entities)
-                {
-                    session.Save(entity);
-                }
-                trans.Commit();
-            }
         }
 
         private static void Execute(string hql, object id = null)

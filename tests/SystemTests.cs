@@ -74,18 +74,8 @@ namespace Daldadex.Tests
         public void GroupTypesAreListed()
         {
             DMS_NhomType type = new DMS_NhomType { ID = Guid.NewGuid(), TypeID = 2, Ten = "Vat tu" };
-            SaveDirect(type);
+            TestDatabase.Save(type);
             Assert.Contains(new Class1().GetAllNhomtype(), t => t.ID == type.ID && t.TypeID == 2);
-        }
-
-        private static void SaveDirect(object entity)
-        {
-            using (var session = Daldadex.Common.Utils.SupportMethod.OpenISession())
-            using (var trans = session.BeginTransaction())
-            {
-                session.Save(entity);
-                trans.Commit();
-            }
         }
     }
 }

@@ -16,18 +16,6 @@ namespace Daldadex.Tests
     {
         private const int Year = 2093;
 
-        /// <summary>Saves the objects in one transaction.</summary>
-        private static void Put(params object[] items)
-        {
-            using (ISession session = SupportMethod.OpenISession())
-            using (ITransaction tx = session.BeginTransaction())
-            {
-                foreach (object item in items)
-                    session.Save(item);
-                tx.Commit();
-            }
-        }
-
         private static long Count(string hql, Guid id)
         {
             using (ISession session = SupportMethod.OpenISession())
@@ -37,7 +25,7 @@ namespace Daldadex.Tests
         private static DM_TaiKhoan Account(string flag)
         {
             DM_TaiKhoan tk = new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = TestDatabase.Code("TK"), Ten = "TK" };
-            Put(tk, new TB_DangKyTaiKhoan { ID = Guid.NewGuid(), DM_TaiKhoan = tk, Flag = flag });
+            TestDatabase.Save(tk, new TB_DangKyTaiKhoan { ID = Guid.NewGuid(), DM_TaiKhoan = tk, Flag = flag });
             return tk;
         }
 
@@ -47,7 +35,7 @@ namespace Daldadex.Tests
             TB_ChungTu ct = new TB_ChungTu { IDChungTu = Guid.NewGuid(), SoChungTu = TestDatabase.Code("CT"), NgayChungTu = day, NgayGhiSo = day };
             TB_DinhKhoan dk = new TB_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TB_ChungTu = ct, DM_TaiKhoan = Account(flag), SoTien = tax };
             TB_ChiTietRow row = new TB_ChiTietRow { IDChiTietRow = Guid.NewGuid(), TB_DinhKhoan = dk, SoTien = tax };
-            Put(ct, dk, row, new TB_ExtRow { IDExtRow = Guid.NewGuid(), TB_ChiTietRow = row, Flag = flag, ThueSuat = rate, SoTienVND = value, TienThue = tax, NgayHoaDon = day, NgayGhiSo = day });
+            TestDatabase.Save(ct, dk, row, new TB_ExtRow { IDExtRow = Guid.NewGuid(), TB_ChiTietRow = row, Flag = flag, ThueSuat = rate, SoTienVND = value, TienThue = tax, NgayHoaDon = day, NgayGhiSo = day });
         }
 
         /// <summary>Deletes the tax lines and saved returns of the months, so their sums are exact.</summary>
@@ -109,7 +97,7 @@ namespace Daldadex.Tests
             TB_ChiTietRow openRow = new TB_ChiTietRow { IDChiTietRow = Guid.NewGuid(), TB_DinhKhoan = open };
             TB_ChiTietRow stockRow = new TB_ChiTietRow { IDChiTietRow = Guid.NewGuid(), TB_DinhKhoan = stock };
             TB_ExtRow line = new TB_ExtRow { IDExtRow = Guid.NewGuid(), TB_ChiTietRow = taxedRow, Flag = "IsThueVao", NgayGhiSo = ct.NgayGhiSo, NgayHoaDon = ct.NgayGhiSo };
-            Put(nhom, khach, hang, ct, taxed, open, stock, taxedRow, openRow, stockRow, line);
+            TestDatabase.Save(nhom, khach, hang, ct, taxed, open, stock, taxedRow, openRow, stockRow, line);
 
             DetailTaxPresenter p = new DetailTaxPresenter();
             Assert.Equal(new[] { khach.ID, hang.ID }.OrderBy(g => g), p.GetListTax(nhom.Ma).Select(c => c.ID).OrderBy(g => g));
@@ -141,7 +129,7 @@ namespace Daldadex.Tests
             DM_ChiTietVatTu hang = new DM_ChiTietVatTu { ID = Guid.NewGuid(), Ma = TestDatabase.Code("VT") };
             TB_ChungTu ct = new TB_ChungTu { IDChungTu = Guid.NewGuid(), SoChungTu = TestDatabase.Code("PN"), NgayGhiSo = new DateTime(2094, 5, 2) };
             TB_DinhKhoan dk = new TB_DinhKhoan { IDDinhKhoan = Guid.NewGuid(), TB_ChungTu = ct, DM_TaiKhoan = Account("IsThueVao") };
-            Put(khach, hang, ct, dk);
+            TestDatabase.Save(khach, hang, ct, dk);
             Func<TB_ChiTietRow> newRow = () => new TB_ChiTietRow { IDChiTietRow = Guid.NewGuid(), TB_DinhKhoan = dk };
             Func<TB_ChiTietRow, TB_ExtRow> newLine = r => new TB_ExtRow { IDExtRow = Guid.NewGuid(), TB_ChiTietRow = r, Flag = "IsThueVao", NgayGhiSo = ct.NgayGhiSo, NgayHoaDon = ct.NgayGhiSo };
             const string items = "select count(*) from TB_ChiTiet t where t.TB_ChiTietRow.IDChiTietRow = :id";

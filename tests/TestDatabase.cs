@@ -20,6 +20,18 @@ namespace Daldadex.Tests
             File.Delete(Path.Combine(AppContext.BaseDirectory, "daldadex.fdb"));
         }
 
+        /// <summary>Stores the entities as they are, in one transaction of their own.</summary>
+        internal static void Save(params object[] entities)
+        {
+            using (var session = Daldadex.Common.Utils.SupportMethod.OpenISession())
+            using (var trans = session.BeginTransaction())
+            {
+                foreach (object entity in entities)
+                    session.Save(entity);
+                trans.Commit();
+            }
+        }
+
         /// <summary>Deletes every row of an entity, for a test that needs the table to itself.</summary>
         internal static void Clear(string entity)
         {

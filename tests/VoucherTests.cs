@@ -53,12 +53,7 @@ namespace Daldadex.Tests
 
         private static T Save<T>(T entity)
         {
-            using (var session = SupportMethod.OpenISession())
-            using (var trans = session.BeginTransaction())
-            {
-                session.Save(entity);
-                trans.Commit();
-            }
+            TestDatabase.Save(entity);
             return entity;
         }
 

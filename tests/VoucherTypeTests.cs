@@ -39,7 +39,7 @@ namespace Daldadex.Tests
             DM_LoaiChungTu lct = Type(null);
             DMS_Forms form = new DMS_Forms { ID = Guid.NewGuid(), Ma = TestDatabase.Code("F"), Ten = "Phieu" };
             DMS_ThuVienAnh image = new DMS_ThuVienAnh { ID = Guid.NewGuid(), Ma = TestDatabase.Code("A"), HinhAnh = new byte[] { 1, 2, 3 } };
-            SaveDirect(lct, form, image,
+            TestDatabase.Save(lct, form, image,
                 new DM_LoaiChungTuTK { ID = Guid.NewGuid(), IDLoaiChungTu = lct.ID, IDTaiKhoan = Guid.NewGuid(), HeSo = -1 },
                 new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = lct.ID, IDReport = Guid.NewGuid() },
                 new DM_LoaiChungTuChiTiet { ID = Guid.NewGuid(), IDLoaiChungTu = lct.ID, IDNhomChiTiet = Guid.NewGuid() });
@@ -57,7 +57,7 @@ namespace Daldadex.Tests
         public void ReportsAreLinkedToVoucherTypesFromEitherSide()
         {
             DM_LoaiChungTu lct = Type(null);
-            SaveDirect(lct);
+            TestDatabase.Save(lct);
             DMS_ChungTuReport report = new DMS_ChungTuReport { ID = Guid.NewGuid(), Ma = TestDatabase.Code("R"), Ten = "So cai", Loai = 1 };
             AttachReportsFormPresenter attach = new AttachReportsFormPresenter();
             attach.SaveAccountReportCT(report);
@@ -83,7 +83,7 @@ namespace Daldadex.Tests
             Assert.Empty(new ResgisterVoucherFormPresenter().GetReport(report));
 
             string ma = TestDatabase.Code("L");
-            SaveDirect(new DMS_TuyChon { IDTuyChon = Guid.NewGuid(), ID = new Guid("ebb37b68-fd9e-4230-a07e-825f5f315c56"), Ma = ma, GiaTri = "<grid/>" });
+            TestDatabase.Save(new DMS_TuyChon { IDTuyChon = Guid.NewGuid(), ID = new Guid("ebb37b68-fd9e-4230-a07e-825f5f315c56"), Ma = ma, GiaTri = "<grid/>" });
             Assert.Equal("<grid/>", Assert.Single(attach.LoadLayoutGrid(), o => o.Ma == ma).GiaTri);
         }
 
@@ -98,7 +98,7 @@ namespace Daldadex.Tests
             DMS_ChungTuReport ofShown = Report(1, null);
             DM_TaiKhoan account = new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = TestDatabase.Code("T"), Ten = "Tien mat" };
             DMS_ThuVienAnh image = new DMS_ThuVienAnh { ID = Guid.NewGuid(), Ma = TestDatabase.Code("A") };
-            SaveDirect(hidden, shown, under, ofHidden, ofShown, account, image,
+            TestDatabase.Save(hidden, shown, under, ofHidden, ofShown, account, image,
                 new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = hidden.ID, IDReport = ofHidden.ID },
                 new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = shown.ID, IDReport = ofShown.ID });
 
@@ -133,7 +133,7 @@ namespace Daldadex.Tests
             DMS_NhomChiTiet later = Group(null, 2);
             DMS_NhomChiTiet first = Group(null, 1);
             DMS_NhomChiTiet sub = Group(first.ID, 1);
-            SaveDirect(lct, later, first, sub);
+            TestDatabase.Save(lct, later, first, sub);
 
             LoaiChungTuChiTietFormPresenter presenter = new LoaiChungTuChiTietFormPresenter();
             Assert.Equal(lct.Ma, presenter.GetTypeVoucher(lct).Ma);
@@ -156,7 +156,7 @@ namespace Daldadex.Tests
             DM_LoaiChungTu child = Type(parent.ID);
             DMS_ChungTuReport ofParent = Report(1, null), ofChild = Report(1, null), otherKind = Report(2, null);
             DM_TaiKhoan account = new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = TestDatabase.Code("T"), Ten = "Ngan hang" };
-            SaveDirect(parent, child, ofParent, ofChild, otherKind, account,
+            TestDatabase.Save(parent, child, ofParent, ofChild, otherKind, account,
                 new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = parent.ID, IDReport = ofParent.ID },
                 new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = child.ID, IDReport = ofChild.ID },
                 new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = child.ID, IDReport = otherKind.ID });
@@ -181,7 +181,7 @@ namespace Daldadex.Tests
             DM_ChiTiet item = new DM_ChiTiet { ID = Guid.NewGuid(), IDNhom = group.ID, Ma = TestDatabase.Code("K"), Ten = "Khach" };
             TBS_TCReportCols col = new TBS_TCReportCols { ID = Guid.NewGuid(), MaReport = ma, Ma = "C1", STT = n };
             TBS_TCCachTinh method = new TBS_TCCachTinh { ID = Guid.NewGuid(), Ma = TestDatabase.Code("CT"), Ten = "Du no" };
-            SaveDirect(new DMS_ChungTuReport { ID = Guid.NewGuid(), Ma = ma, Ten = "Bang" }, account, accountLink, group, item, col, method);
+            TestDatabase.Save(new DMS_ChungTuReport { ID = Guid.NewGuid(), Ma = ma, Ten = "Bang" }, account, accountLink, group, item, col, method);
 
             ReportChiTietFormPresenter presenter = new ReportChiTietFormPresenter();
             TBS_TCReportChiTieus line = new TBS_TCReportChiTieus { ID = Guid.NewGuid(), MaReport = ma, Ma = "01", STT = n };
@@ -234,7 +234,7 @@ namespace Daldadex.Tests
             });
             DM_LoaiChungTu lct = Type(null);
             TB_ChungTu voucher = new TB_ChungTu { IDChungTu = Guid.NewGuid(), IDLoaiChungTu = lct.ID, SoChungTu = TestDatabase.Code("PT"), NgayChungTu = DateTime.Today, NgayGhiSo = DateTime.Today };
-            SaveDirect(lct, voucher);
+            TestDatabase.Save(lct, voucher);
 
             GridReportFormPresenter reader = new GridReportFormPresenter();
             Assert.Equal(new[] { "A", "B" }, reader.LoadLayoutGrid(layout.ToString()).Select(o => o.Ma));
@@ -248,10 +248,10 @@ namespace Daldadex.Tests
         {
             DM_LoaiChungTu lct = Type(null);
             DM_LoaiChungTu other = Type(null);
-            SaveDirect(lct, other);
+            TestDatabase.Save(lct, other);
             foreach (DM_LoaiChungTu t in new[] { lct, other })
             {
-                SaveDirect(new DM_LoaiChungTuTK { ID = Guid.NewGuid(), IDLoaiChungTu = t.ID, IDTaiKhoan = Guid.NewGuid() },
+                TestDatabase.Save(new DM_LoaiChungTuTK { ID = Guid.NewGuid(), IDLoaiChungTu = t.ID, IDTaiKhoan = Guid.NewGuid() },
                     new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = t.ID, IDReport = Guid.NewGuid() },
                     new TB_NghiepVu { ID = Guid.NewGuid(), IDLoaiChungTu = t.ID },
                     new TB_DinhKhoanMau { ID = Guid.NewGuid(), IDLoaiChungTu = t.ID },
@@ -276,7 +276,7 @@ namespace Daldadex.Tests
             DM_LoaiChungTu b2 = Type(a.ID);
             DM_LoaiChungTu c = Type(b.ID);
             DM_LoaiChungTu d = Type(c.ID);
-            SaveDirect(d, c, b2, b, a);
+            TestDatabase.Save(d, c, b2, b, a);
 
             ActionAccountingPresenter presenter = new ActionAccountingPresenter();
             List<DM_LoaiChungTu> types = presenter.GetTypeVocher();
@@ -305,17 +305,6 @@ namespace Daldadex.Tests
         private static DMS_NhomChiTiet Group(Guid? cha, int trangThai)
         {
             return new DMS_NhomChiTiet { ID = Guid.NewGuid(), Ma = TestDatabase.Code("N"), Ten = "Nhom", Cha = cha, TrangThai = trangThai };
-        }
-
-        private static void SaveDirect(params object[] entities)
-        {
-            using (var session = SupportMethod.OpenISession())
-            using (var trans = session.BeginTransaction())
-            {
-                foreach (object entity in entities)
-                    session.Save(entity);
-                trans.Commit();
-            }
         }
 
         private static int Count(string entity, Guid idLoaiChungTu)
