@@ -212,10 +212,10 @@ namespace Daldadex.DAL
             Execute("delete from TB_DangKyTaiKhoan where DM_TaiKhoan.IDTaiKhoan = :id", tk.IDTaiKhoan);
         }
 
-        /// <summary>Deletes the account's links to detail groups.</summary>
+        /// <summary>Deletes the account's business entries.</summary>
         public void DeleteTB_NghiepVu(DM_TaiKhoan tk)
         {
-            Execute("delete from DM_TaiKhoanChiTiet where IDTaiKhoan = :id", tk.IDTaiKhoan);
+            Execute("delete from TB_NghiepVu where IDTaiKhoan = :id", tk.IDTaiKhoan);
         }
 
         /// <summary>Deletes the account's voucher-type links.</summary>

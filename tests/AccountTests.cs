@@ -71,6 +71,7 @@ namespace Daldadex.Tests
             DM_LoaiChungTu lct = VoucherType(1);
             TestDatabase.Save(tk, property, group, lct, Registration(tk, property),
                 new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDNhomChiTiet = group.ID },
+                new TB_NghiepVu { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDLoaiChungTu = lct.ID },
                 Link(lct, tk, 1));
 
             AccountListPresenter presenter = new AccountListPresenter();
@@ -83,8 +84,12 @@ namespace Daldadex.Tests
             AccountListPresenter reader = new AccountListPresenter();
             Assert.Null(reader.GetTaiKhoanDuaVaoID(tk.IDTaiKhoan));
             Assert.Empty(reader.lisTinhChatTK(tk));
-            Assert.Empty(reader.listTKCT(tk));
             Assert.Empty(reader.lisChungTuTK(tk));
+            using (var session = SupportMethod.OpenISession())
+            {
+                Assert.Equal(0L, session.CreateQuery("select count(*) from TB_NghiepVu where IDTaiKhoan = :id")
+                    .SetGuid("id", tk.IDTaiKhoan).UniqueResult<long>());
+            }
         }
 
         [Fact]

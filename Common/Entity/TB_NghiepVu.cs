@@ -7,5 +7,6 @@ namespace Daldadex.Common.Entity
     {
         public virtual Guid ID { get; set; }
         public virtual Guid IDLoaiChungTu { get; set; }
+        public virtual Guid IDTaiKhoan { get; set; }
     }
 }
