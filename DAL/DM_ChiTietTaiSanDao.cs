@@ -74,10 +74,10 @@ namespace Daldadex.DAL
                 .SetParameter("ky", ky).SetParameter("thang", thang).ExecuteUpdate());
         }
 
-        /// <summary>The assets of group IdNhom managed on the account whose code is TKQL.</summary>
+        /// <summary>The assets of group IdNhom that depreciate (months to depreciate over), managed on the account whose code is TKQL.</summary>
         public IList<DM_ChiTietTaiSan> ListTaiSanPS(string TKQL, Guid IdNhom)
         {
-            return session.CreateQuery("select ts from DM_ChiTietTaiSan ts, DM_TaiKhoan tk where ts.IDTaiKhoan = tk.IDTaiKhoan and tk.Ma = :ma and ts.IDNhom = :nhom order by ts.Ma")
+            return session.CreateQuery("select ts from DM_ChiTietTaiSan ts, DM_TaiKhoan tk where ts.IDTaiKhoan = tk.IDTaiKhoan and tk.Ma = :ma and ts.IDNhom = :nhom and ts.SoThang > 0 order by ts.Ma")
                 .SetParameter("ma", TKQL).SetParameter("nhom", IdNhom).List<DM_ChiTietTaiSan>();
         }
 

@@ -25,6 +25,8 @@ namespace Daldadex.Tests
             DM_ChiTietTaiSan ts2 = Asset(cat, ma + "B", 500m, 5, new DateTime(ky, 1, 1));
             presenter.SaveTaiSan(ts);
             presenter.SaveTS(ts2);
+            DM_ChiTietTaiSan dat = Asset(cat, ma + "D", 800m, 0, new DateTime(ky, 1, 1));
+            presenter.SaveTS(dat);
             DM_ChiTiet item = new DM_ChiTiet { ID = Guid.NewGuid(), IDNhom = cat.Nhom.ID, Ma = ma + "C", Ten = "Hang" };
             presenter.Save(item);
             presenter.SaveCauHinh(new List<DM_TaiSanCauHinh> { new DM_TaiSanCauHinh { ID = Guid.NewGuid(), Loai = 7, GiaTri = ma } });
@@ -34,11 +36,13 @@ namespace Daldadex.Tests
             Assert.Null(presenter.GetNhomCT(new DMS_NhomChiTiet { ID = Guid.NewGuid() }));
             Assert.Contains(presenter.List(), l => l.ID == cat.Link.ID);
             Assert.Equal(cat.DangKy.ID, Assert.Single(presenter.ListAccount(ma)).ID);
-            Assert.Equal(new[] { ma, ma + "B", ma + "C" }, presenter.ListDetail(ma).Select(c => c.Ma));
-            Assert.Equal(new[] { ts.ID, ts2.ID }, presenter.ListTaiSan(cat.Nhom).Select(t => t.ID));
-            Assert.Equal(2, presenter.getDMChiTaiSan(cat.Nhom).Count);
-            Assert.Equal(2, presenter.ListTaiSanPS(ma, cat.Nhom.ID).Count);
+            Assert.Equal(new[] { ma, ma + "B", ma + "C", ma + "D" }, presenter.ListDetail(ma).Select(c => c.Ma));
+            Assert.Equal(new[] { ts.ID, ts2.ID, dat.ID }, presenter.ListTaiSan(cat.Nhom).Select(t => t.ID));
+            Assert.Equal(new[] { ts.ID, ts2.ID, dat.ID }, presenter.getDMChiTaiSan(cat.Nhom).Select(t => t.ID));
+            // dat (no months) does not depreciate.
+            Assert.Equal(new[] { ts.ID, ts2.ID }, presenter.ListTaiSanPS(ma, cat.Nhom.ID).Select(t => t.ID));
             Assert.Empty(presenter.ListTaiSanPS(ma, Guid.NewGuid()));
+            Assert.Empty(presenter.ListTaiSanPS(ma + "X", cat.Nhom.ID));
 
             // March: 1,200,000 over 12 months for ts, 500 over 5 for ts2.
             List<DM_TaiSanKhauHao> thang3 = presenter.ListKhauHao(ky, 3, true).Where(k => k.IDTaiSan == ts.ID || k.IDTaiSan == ts2.ID).ToList();
@@ -57,6 +61,7 @@ namespace Daldadex.Tests
             Assert.Equal(ct.IDChungTu, Assert.Single(reader.ListTSKhauHao(ts)).IDChungTu);
             Assert.Equal(100m, Assert.Single(reader.ListTS(ts2)).SoTien);
             Assert.Contains(reader.GetAllTB_ChiTietRows(), r => r.IDChiTietRow == row.IDChiTietRow && r.TB_DinhKhoan.TB_ChungTu.IDChungTu == ct.IDChungTu);
+            Assert.Equal(ts.ID, Assert.Single(new KhauHaoTaiSanPresenter().GetTb_ChiTietDVIdRow(row.IDChiTietRow)).DM_ChiTiet.ID);
             Assert.Equal(ma + "C", new KhauHaoTaiSanPresenter().getDanhMucTheoID(item.ID).Ma);
             Assert.Contains(new KhauHaoTaiSanPresenter().GetTaiSanCauHinh("7"), c => c.GiaTri == ma);
 
@@ -64,7 +69,7 @@ namespace Daldadex.Tests
             reader.Delete(ts2);
             ListTaiSanPresenter after = new ListTaiSanPresenter();
             Assert.Empty(after.ListTS(ts));
-            Assert.Equal(ts.ID, Assert.Single(after.ListTaiSan(cat.Nhom)).ID);
+            Assert.Equal(new[] { ts.ID, dat.ID }, after.ListTaiSan(cat.Nhom).Select(t => t.ID));
         }
 
         [Fact]
@@ -73,22 +78,30 @@ namespace Daldadex.Tests
             string ma = TestDatabase.Code("KH");
             Catalogue cat = SaveCatalogue(ma);
             DM_LoaiChungTu loai = new DM_LoaiChungTu { ID = Guid.NewGuid(), Ma = ma, Ten = "Khau hao" };
-            TestDatabase.Save(loai);
+            // An account and a group with no link between them, and an asset with no months.
+            DM_TaiKhoan khac = new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = ma + "K", Ten = "Khac" };
+            DMS_NhomChiTiet rieng = new DMS_NhomChiTiet { ID = Guid.NewGuid(), Ma = ma + "R", Ten = "Rieng", DMS_NhomType = cat.Nhom.DMS_NhomType };
+            TestDatabase.Save(loai, khac, rieng);
             DM_ChiTietTaiSan ts = Asset(cat, ma, 600m, 6, new DateTime(2092, 1, 1));
+            DM_ChiTietTaiSan dat = Asset(cat, ma + "D", 800m, 0, new DateTime(2092, 1, 1));
             new ListTaiSanPresenter().SaveTaiSan(ts);
+            new ListTaiSanPresenter().SaveTaiSan(dat);
 
             KhauHaoTaiSanPresenter presenter = new KhauHaoTaiSanPresenter();
             Assert.Contains(presenter.GetAllTaiKhoan(), t => t.IDTaiKhoan == cat.TaiKhoan.IDTaiKhoan);
             Assert.Equal(cat.DangKy.ID, Assert.Single(presenter.ListAccount(ma)).ID);
             Assert.Contains(presenter.List(), l => l.ID == cat.Link.ID);
             Assert.Contains(presenter.GetTaiKhoanDVTaiSan(), t => t.IDTaiKhoan == cat.TaiKhoan.IDTaiKhoan);
+            Assert.DoesNotContain(presenter.GetTaiKhoanDVTaiSan(), t => t.IDTaiKhoan == khac.IDTaiKhoan);
             Assert.Contains(presenter.LoadNhomDVTaiKhoan(), n => n.ID == cat.Nhom.ID);
+            Assert.DoesNotContain(presenter.LoadNhomDVTaiKhoan(), n => n.ID == rieng.ID);
             Assert.Equal(loai.ID, presenter.GetLoaiChungTuTheoMa(ma).ID);
             Assert.Equal(ma, presenter.GetDM_TaiKhoanTheoID(cat.TaiKhoan.IDTaiKhoan).Ma);
             Assert.Equal(cat.TaiKhoan.IDTaiKhoan, presenter.GetDM_TaiKhoanTheoMa(ma).IDTaiKhoan);
             Assert.Equal(600m, presenter.getDMChiTietTaiSanByTypeID(ts.ID).NguyenGia);
             Assert.Equal(cat.Nhom.ID, presenter.LoadNhomDVDanhMucCon(ts.ID).ID);
             Assert.Contains(presenter.GetChiTietTaiSanKhauHao(), t => t.ID == ts.ID);
+            Assert.DoesNotContain(presenter.GetChiTietTaiSanKhauHao(), t => t.ID == dat.ID);
             Assert.Contains(presenter.getDanhMucChiTiet(), c => c.ID == ts.ID);
 
             // A voucher with two debit postings on the account and one credit posting.
