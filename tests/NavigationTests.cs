@@ -60,6 +60,7 @@ namespace Daldadex.Tests
 
             LeftNavPresenter reader = new LeftNavPresenter();
             Assert.Contains(reader.LoadVoucher(), l => l.ID == root.ID);
+            Assert.DoesNotContain(reader.LoadVoucher(), l => l.ID == leaf.ID);
             Assert.True(reader.GetLoaiChungTuDVID(leaf.ID).An);
             Assert.Equal(root.ID, reader.GetLoaiChungTuDVMaTongHop().ID);
             Assert.Equal(mid.Ma, reader.GetLoaiChungTuDVID(mid.ID).Ma);
@@ -103,10 +104,12 @@ namespace Daldadex.Tests
         public void UpdateOnlineStampsTheUserAsOnlineNow()
         {
             string ma = TestDatabase.Code("U");
-            TestDatabase.Save(new TB_User { IDUser = Guid.NewGuid(), Ma = ma, DateOnline = new DateTime(2000, 1, 1) });
-            Assert.Equal(0, CountOnline(ma));
+            TestDatabase.Clear("TB_User");
+            TestDatabase.Save(new TB_User { IDUser = Guid.NewGuid(), Ma = ma, DateOnline = new DateTime(2000, 1, 1) },
+                new TB_User { IDUser = Guid.NewGuid(), Ma = TestDatabase.Code("U"), DateOnline = new DateTime(2000, 1, 1) });
+            Assert.Equal(0, new UsersListPresenter(null, null).NumberOnline());
             new LeftNavPresenter().UpdateOnline(ma);
-            Assert.Equal(1, CountOnline(ma));
+            Assert.Equal(1, new UsersListPresenter(null, null).NumberOnline());
         }
 
         [Fact]
@@ -120,7 +123,9 @@ namespace Daldadex.Tests
             {
                 TestDatabase.Save(new DM_LoaiChungTuTK { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID },
                     new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID },
-                    new DM_LoaiChungTuChiTiet { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID });
+                    new DM_LoaiChungTuChiTiet { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID },
+                    new TB_NghiepVu { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID },
+                    new TB_DinhKhoanMau { ID = Guid.NewGuid(), IDLoaiChungTu = type.ID });
             }
 
             LeftNavPresenter presenter = new LeftNavPresenter();
@@ -131,7 +136,7 @@ namespace Daldadex.Tests
             Assert.Equal(1, presenter.DeleteItem(lct));
 
             Assert.Null(new LeftNavPresenter().GetLoaiChungTuDVID(lct.ID));
-            foreach (string entity in new[] { "DM_LoaiChungTuTK", "DM_LoaiChungTuReport", "DM_LoaiChungTuChiTiet" })
+            foreach (string entity in new[] { "DM_LoaiChungTuTK", "DM_LoaiChungTuReport", "DM_LoaiChungTuChiTiet", "TB_NghiepVu", "TB_DinhKhoanMau" })
             {
                 Assert.Equal(0, CountOf(entity, lct.ID));
                 Assert.Equal(1, CountOf(entity, other.ID));
@@ -162,6 +167,7 @@ namespace Daldadex.Tests
             Assert.DoesNotContain(reader.GetNhomCtKacID(parent.ID), n => n.ID == parent.ID);
             Assert.Contains(reader.GetNhomCtKacID(parent.ID), n => n.ID == child.ID);
             Assert.All(reader.GetNhomCha(), n => Assert.Null(n.Cha));
+            Assert.Contains(reader.GetNhomCha(), n => n.ID == parent.ID);
             Assert.DoesNotContain(reader.GetNhomCha(), n => n.ID == child.ID);
             Assert.Equal(code, reader.GetNhomCTTheoID(parent.ID).Ma);
             Assert.Equal(type.ID, reader.GetNhomCT(parent).DMS_NhomType.ID);
@@ -312,16 +318,6 @@ namespace Daldadex.Tests
             {
                 return Convert.ToInt32(session.CreateQuery("select count(*) from " + entity + " x where x.IDLoaiChungTu = :id")
                     .SetParameter("id", idLoaiChungTu).UniqueResult<object>());
-            }
-        }
-
-        /// <summary>The count UsersListPresenter.NumberOnline makes, for one user.</summary>
-        private static int CountOnline(string ma)
-        {
-            using (var session = SupportMethod.OpenISession())
-            {
-                return Convert.ToInt32(session.CreateSQLQuery("select count(IDUSER) from TB_USER where dateadd (1 MINUTE  to DATEONLINE) > CURRENT_TIMESTAMP and MA = :ma")
-                    .SetParameter("ma", ma).UniqueResult<object>());
             }
         }
     }
