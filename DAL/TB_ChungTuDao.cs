@@ -42,8 +42,7 @@ namespace Daldadex.DAL
         /// <summary>
         /// Stock of a material: the quantity received less the quantity issued on the rows of
         /// inventory accounts, in the warehouse given or in all when it is null. The ids come as
-        /// ToFireBird() bytes (Guid.ToByteArray order); FirebirdClient stores a Guid in RFC order, so
-        /// they are passed back as the Guids they were made from.
+        /// ToFireBird() bytes, in the order in which FirebirdClient stores a Guid.
         /// </summary>
         public decimal TonKho(byte[] kho, byte[] hh)
         {

@@ -179,6 +179,9 @@ namespace Daldadex.Tests
             TB_ChiTietRow inA = s.Voucher(new DateTime(2025, 1, 20), -1, 5, 0, s.KhoA);
             TB_ChiTietRow inB = s.Voucher(new DateTime(2025, 1, 20), -1, 2, 0, s.KhoB);
             TB_ChiTietRow later = s.Voucher(new DateTime(2025, 2, 1), -1, 5, 0, s.KhoA);
+            using (ISession session = SupportMethod.OpenISession())
+                session.CreateQuery("update TB_DinhKhoan set SoTien = 1 where IDDinhKhoan in (:ids)")
+                    .SetParameterList("ids", new[] { inB.TB_DinhKhoan.IDDinhKhoan, later.TB_DinhKhoan.IDDinhKhoan }).ExecuteUpdate();
 
             CostInventoryPresenter presenter = new CostInventoryPresenter();
             DM_VatTuXuatModel sum = Assert.Single(presenter.GetSumKhoHang(From, To, s.Tk.Ma, s.Nhom.ID, s.KhoA));
@@ -188,9 +191,8 @@ namespace Daldadex.Tests
 
             Assert.Equal(550m, Read<TB_ChiTietRow>(inA.IDChiTietRow).SoTien);
             Assert.Equal(550m, Read<TB_DinhKhoan>(inA.TB_DinhKhoan.IDDinhKhoan).SoTien);
-            Assert.Equal(0m, Read<TB_ChiTietRow>(inB.IDChiTietRow).SoTien);
-            Assert.Equal(0m, Read<TB_ChiTietRow>(later.IDChiTietRow).SoTien);
-            Assert.Equal(0m, Read<TB_DinhKhoan>(later.TB_DinhKhoan.IDDinhKhoan).SoTien);
+            Assert.Equal((0m, 0m), (Read<TB_ChiTietRow>(inB.IDChiTietRow).SoTien, Read<TB_ChiTietRow>(later.IDChiTietRow).SoTien));
+            Assert.Equal((1m, 1m), (Read<TB_DinhKhoan>(inB.TB_DinhKhoan.IDDinhKhoan).SoTien, Read<TB_DinhKhoan>(later.TB_DinhKhoan.IDDinhKhoan).SoTien));
         }
     }
 }
