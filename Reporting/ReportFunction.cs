@@ -85,7 +85,8 @@ namespace Daldadex.Reporting
                         sheet.Cells[r + 1, columns[i]].NumberFormat = "#,##0";
                 }
             }
-            string path = Path.Combine(Path.GetTempPath(), "ToKhai_Thue.xlsx");
+            // A name of its own per call, so two returns computed at once do not write one file.
+            string path = Path.Combine(Path.GetTempPath(), "ToKhai_Thue_" + Guid.NewGuid().ToString("N") + ".xlsx");
             workbook.SaveAs(path, FileFormat.OpenXMLWorkbook);
             return path;
         }

@@ -119,7 +119,7 @@ namespace Daldadex.Tests
             Assert.Equal(openRow.IDChiTietRow, Assert.Single(p.AccountNotVat(ct.SoChungTu, "IsThueVao")).IDChiTietRow);
             Assert.Equal(open.IDDinhKhoan, Assert.Single(p.ChungTuDinhKhoan(ct.SoChungTu, "IsThueVao")).IDDinhKhoan);
             Assert.Equal(new[] { taxed.IDDinhKhoan, open.IDDinhKhoan, stock.IDDinhKhoan }, p.ChungTuTaiKhoan(taxedRow).Select(d => d.IDDinhKhoan));
-            Assert.Equal(3, p.ListChungTuTaiKhoan(stockRow).Count);
+            Assert.Equal(new[] { taxed.IDDinhKhoan, open.IDDinhKhoan, stock.IDDinhKhoan }, p.ListChungTuTaiKhoan(stockRow).Select(d => d.IDDinhKhoan));
         }
 
         [Fact]
@@ -237,6 +237,8 @@ namespace Daldadex.Tests
             };
             Assert.Equal(expected.OrderBy(e => e.Key), f.OrderBy(e => e.Key));
             Assert.Equal(expected.OrderBy(e => e.Key), Figures(new ExportHTKKPresenter().Export(start, end)).OrderBy(e => e.Key));
+            // Each return is written to a workbook of its own, so two computed at once do not collide.
+            Assert.NotEqual(new Daldadex.Reporting.ReportFunction().ToKhai_Thue(start, end), new Daldadex.Reporting.ReportFunction().ToKhai_Thue(start, end));
 
             string one = Folder(), two = Folder();
             toKhai.ExportToKhaiThue(one, 2, start, end);

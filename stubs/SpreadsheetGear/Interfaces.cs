@@ -25,7 +25,7 @@ namespace SpreadsheetGear
 
     public interface IWorksheet
     {
-        string Name { get; set; }
+        string Name { set; }
         IRange Cells { get; }
     }
 
@@ -42,8 +42,7 @@ namespace SpreadsheetGear.Data
 {
     public enum GetDataFlags
     {
-        None = 0,
         /// <summary>Cells come back as the text they display.</summary>
-        FormattedText = 1
+        FormattedText
     }
 }

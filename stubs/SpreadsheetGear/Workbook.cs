@@ -34,7 +34,7 @@ namespace SpreadsheetGear
             foreach (IXLCell cell in used.FirstRow().Cells())
                 table.Columns.Add(cell.GetString());
             foreach (IXLRangeRow row in used.Rows().Skip(1))
-                table.Rows.Add(row.Cells(1, table.Columns.Count).Select(c => (flags & GetDataFlags.FormattedText) != 0 ? c.GetFormattedString(CultureInfo.InvariantCulture) : c.GetString()).ToArray<object>());
+                table.Rows.Add(row.Cells(1, table.Columns.Count).Select(c => c.GetFormattedString(CultureInfo.InvariantCulture)).ToArray<object>());
             DataSet dataSet = new DataSet();
             dataSet.Tables.Add(table);
             return dataSet;
@@ -57,7 +57,6 @@ namespace SpreadsheetGear
 
         public string Name
         {
-            get { return sheet.Name; }
             set { sheet.Name = value; }
         }
 
