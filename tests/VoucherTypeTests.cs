@@ -30,7 +30,9 @@ namespace Daldadex.Tests
             Assert.Equal(parent.ID, Assert.Single(reader.GetLoaiCTByMa(ma, child.ID)).ID);
 
             reader.DeleteItem(child);
-            Assert.DoesNotContain(new ActionAccountingPresenter().GetTypeVocher(), t => t.ID == child.ID);
+            List<DM_LoaiChungTu> left = new ActionAccountingPresenter().GetTypeVocher();
+            Assert.DoesNotContain(left, t => t.ID == child.ID);
+            Assert.Contains(left, t => t.ID == parent.ID);
         }
 
         [Fact]
@@ -39,10 +41,11 @@ namespace Daldadex.Tests
             DM_LoaiChungTu lct = Type(null);
             DMS_Forms form = new DMS_Forms { ID = Guid.NewGuid(), Ma = TestDatabase.Code("F"), Ten = "Phieu" };
             DMS_ThuVienAnh image = new DMS_ThuVienAnh { ID = Guid.NewGuid(), Ma = TestDatabase.Code("A"), HinhAnh = new byte[] { 1, 2, 3 } };
-            TestDatabase.Save(lct, form, image,
-                new DM_LoaiChungTuTK { ID = Guid.NewGuid(), IDLoaiChungTu = lct.ID, IDTaiKhoan = Guid.NewGuid(), HeSo = -1 },
-                new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = lct.ID, IDReport = Guid.NewGuid() },
-                new DM_LoaiChungTuChiTiet { ID = Guid.NewGuid(), IDLoaiChungTu = lct.ID, IDNhomChiTiet = Guid.NewGuid() });
+            TestDatabase.Save(lct, form, image);
+            foreach (Guid id in new[] { lct.ID, Guid.NewGuid() })
+                TestDatabase.Save(new DM_LoaiChungTuTK { ID = Guid.NewGuid(), IDLoaiChungTu = id, IDTaiKhoan = Guid.NewGuid(), HeSo = -1 },
+                    new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = id, IDReport = Guid.NewGuid() },
+                    new DM_LoaiChungTuChiTiet { ID = Guid.NewGuid(), IDLoaiChungTu = id, IDNhomChiTiet = Guid.NewGuid() });
 
             ActionAccountingPresenter presenter = new ActionAccountingPresenter();
             Assert.Contains(presenter.listForms(), f => f.ID == form.ID);
@@ -63,8 +66,11 @@ namespace Daldadex.Tests
             attach.SaveAccountReportCT(report);
             DM_LoaiChungTuReport link = new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = lct.ID, IDReport = report.ID };
             attach.SaveListReportCT(new List<DM_LoaiChungTuReport> { link });
-
             ResgisterVoucherFormPresenter register = new ResgisterVoucherFormPresenter();
+            DM_LoaiChungTuReport second = new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = Guid.NewGuid(), IDReport = Guid.NewGuid() };
+            register.SaveListReportCT(new List<DM_LoaiChungTuReport> { second });
+            DMS_ChungTuReport other = new DMS_ChungTuReport { ID = second.IDReport };
+
             Assert.Contains(register.GetAllReport(), r => r.ID == report.ID);
             Assert.Contains(attach.GetAllReport(), r => r.ID == report.ID);
             Assert.Contains(register.GetTypeVocher(), t => t.ID == lct.ID);
@@ -75,12 +81,11 @@ namespace Daldadex.Tests
             report.Ten = "So nhat ky";
             register.SaveRow(report);
             Assert.Equal("So nhat ky", new ResgisterVoucherFormPresenter().GetTypeReport(new DMS_ChungTuReport { ID = report.ID }).Ten);
-            DM_LoaiChungTuReport second = new DM_LoaiChungTuReport { ID = Guid.NewGuid(), IDLoaiChungTu = Guid.NewGuid(), IDReport = report.ID };
-            register.SaveListReportCT(new List<DM_LoaiChungTuReport> { second });
             attach.DeleteLCTReport(link.ID);
             Assert.Empty(new AttachReportsFormPresenter().GetDetailReport(lct));
+            Assert.Single(new ResgisterVoucherFormPresenter().GetReport(other));
             register.DeleteLCTReport(second.ID);
-            Assert.Empty(new ResgisterVoucherFormPresenter().GetReport(report));
+            Assert.Empty(new ResgisterVoucherFormPresenter().GetReport(other));
 
             string ma = TestDatabase.Code("L");
             TestDatabase.Save(new DMS_TuyChon { IDTuyChon = Guid.NewGuid(), ID = new Guid("ebb37b68-fd9e-4230-a07e-825f5f315c56"), Ma = ma, GiaTri = "<grid/>" });
@@ -143,10 +148,12 @@ namespace Daldadex.Tests
             Assert.True(parents.IndexOf(first.ID) >= 0 && parents.IndexOf(first.ID) < parents.IndexOf(later.ID));
 
             DM_LoaiChungTuChiTiet link = new DM_LoaiChungTuChiTiet { ID = Guid.NewGuid(), IDLoaiChungTu = lct.ID, IDNhomChiTiet = first.ID };
-            presenter.SaveListReportCT(new List<DM_LoaiChungTuChiTiet> { link });
+            DM_LoaiChungTu other = Type(null);
+            presenter.SaveListReportCT(new List<DM_LoaiChungTuChiTiet> { link, new DM_LoaiChungTuChiTiet { ID = Guid.NewGuid(), IDLoaiChungTu = other.ID, IDNhomChiTiet = later.ID } });
             Assert.Equal(first.ID, Assert.Single(new LoaiChungTuChiTietFormPresenter().GetListCTChiTiet(lct)).IDNhomChiTiet);
             presenter.DeleteLCTReport(link.ID);
             Assert.Empty(new LoaiChungTuChiTietFormPresenter().GetListCTChiTiet(lct));
+            Assert.Equal(later.ID, Assert.Single(new LoaiChungTuChiTietFormPresenter().GetListCTChiTiet(other)).IDNhomChiTiet);
         }
 
         [Fact]
@@ -184,7 +191,7 @@ namespace Daldadex.Tests
             TestDatabase.Save(new DMS_ChungTuReport { ID = Guid.NewGuid(), Ma = ma, Ten = "Bang" }, account, accountLink, group, item, col, method);
 
             ReportChiTietFormPresenter presenter = new ReportChiTietFormPresenter();
-            TBS_TCReportChiTieus line = new TBS_TCReportChiTieus { ID = Guid.NewGuid(), MaReport = ma, Ma = "01", STT = n };
+            TBS_TCReportChiTieus line = new TBS_TCReportChiTieus { ID = Guid.NewGuid(), MaReport = ma, Ma = "01", STT = n + 1 };
             presenter.SaveTBS_TCReportChiTieu(line);
             TBS_TCReportColValues value = new TBS_TCReportColValues { IDCol = col.ID, IDChiTieu = line.ID, GiaTri = "x" };
             presenter.SaveTBS_TCReportColValue(value);
@@ -196,13 +203,13 @@ namespace Daldadex.Tests
             Assert.Equal("Bang", reader.GetReportDVMa(ma).Ten);
             Assert.Equal(line.ID, Assert.Single(reader.GetReportChiTieusDVMaReport(ma)).ID);
             Assert.Equal(col.ID, Assert.Single(reader.GetReportReportCol(ma)).ID);
-            Assert.Equal("x", reader.ReportChiTieuGroup(n).GiaTri);
+            Assert.Equal("x", reader.ReportChiTieuGroup(n + 1).GiaTri);
             Assert.Equal(col.ID, reader.GetReportReportColDVIDCol(n).ID);
-            Assert.Equal("x", reader.GetTBS_TCReportColValuedvColRepCT(n, n, ma).GiaTri);
+            Assert.Equal("x", reader.GetTBS_TCReportColValuedvColRepCT(n, n + 1, ma).GiaTri);
             Assert.Contains(reader.GetallTBS_TCReportColValues(), v => v.IDVL == value.IDVL);
             Assert.Contains(reader.GetallTBS_TCReportDefinitions(), d => d.ID == definition.ID);
             Assert.Equal(method.ID, reader.GetallTBS_TCReportDefinition(definition.ID).IDCachTinh);
-            Assert.Equal(definition.ID, Assert.Single(reader.GetallTBS_TCReportDefinitions(n, n, ma)).ID);
+            Assert.Equal(definition.ID, Assert.Single(reader.GetallTBS_TCReportDefinitions(n + 1, n, ma)).ID);
             Assert.Contains(reader.GetDaTa(), c => c.ID == method.ID);
             Assert.Contains(reader.GetTaiKhoan(), t => t.IDTaiKhoan == account.IDTaiKhoan);
             Assert.Contains(reader.GetTaiKhoanChiTiet(), l => l.ID == accountLink.ID);
@@ -210,16 +217,17 @@ namespace Daldadex.Tests
             Assert.Equal(group.Ma, reader.GetNhomChiTietDVID(group.ID).Ma);
             Assert.Equal(item.ID, Assert.Single(reader.getDanhMucByIDNhom(group)).ID);
 
+            Assert.Equal("g", Assert.Single(reader.GetDaTaNctColVaLue(definition.ID)).GiaTri);
             reader.DeleteNCTColValueTC(reader.GetDaTaNctColVaLue(definition.ID));
             reader.DeLeTeTBS_TCReportColValue(new TBS_TCReportColValues { IDCol = col.ID, IDChiTieu = line.ID });
-            Assert.NotNull(new ReportChiTietFormPresenter().GetTBS_TCReportColValuedvColRepCT(n, n, ma));
-            reader.DeLeTeTBS_TCReportColValue(reader.GetTBS_TCReportColValuedvColRepCT(n, n, ma));
+            Assert.NotNull(new ReportChiTietFormPresenter().GetTBS_TCReportColValuedvColRepCT(n, n + 1, ma));
+            reader.DeLeTeTBS_TCReportColValue(reader.GetTBS_TCReportColValuedvColRepCT(n, n + 1, ma));
             reader.DeleteTBS_TCReportDefinition(reader.GetallTBS_TCReportDefinition(definition.ID));
 
             ReportChiTietFormPresenter after = new ReportChiTietFormPresenter();
             Assert.Empty(after.GetDaTaNctColVaLue(definition.ID));
-            Assert.Null(after.GetTBS_TCReportColValuedvColRepCT(n, n, ma));
-            Assert.Empty(after.GetallTBS_TCReportDefinitions(n, n, ma));
+            Assert.Null(after.GetTBS_TCReportColValuedvColRepCT(n, n + 1, ma));
+            Assert.Empty(after.GetallTBS_TCReportDefinitions(n + 1, n, ma));
         }
 
         [Fact]
