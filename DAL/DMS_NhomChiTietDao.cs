@@ -198,9 +198,10 @@ namespace Daldadex.DAL
             return session.CreateQuery("from DM_ChiTietTaiSan order by Ma").List<DM_ChiTiet>();
         }
 
-        /// <summary>The asset catalogue items under the departments (parent items) with these codes.</summary>
+        /// <summary>The asset catalogue items under the departments (parent items) with these codes; empty when none is named.</summary>
         public IList<DM_ChiTiet> ListObjectDepartment(List<string> codes)
         {
+            if (codes.Count == 0) return new List<DM_ChiTiet>();
             return session.CreateQuery(
                 "from DM_ChiTietTaiSan t where t.Cha in (select d.ID from DM_ChiTiet d where d.Ma in (:codes)) order by t.Ma")
                 .SetParameterList("codes", codes).List<DM_ChiTiet>();

@@ -87,9 +87,10 @@ namespace Daldadex.DAL
                 .List<TB_ChungTu>();
         }
 
-        /// <summary>The postings on the accounts with these codes.</summary>
+        /// <summary>The postings on the accounts with these codes; empty when no code is given.</summary>
         public IList<TB_DinhKhoan> ListReflect(string[] codes)
         {
+            if (codes.Length == 0) return new List<TB_DinhKhoan>();
             return session.CreateQuery("select d from TB_DinhKhoan d join d.DM_TaiKhoan a where a.Ma in (:codes)")
                 .SetParameterList("codes", codes).List<TB_DinhKhoan>();
         }

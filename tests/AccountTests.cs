@@ -65,11 +65,12 @@ namespace Daldadex.Tests
         [Fact]
         public void DeletingAnAccountLeavesNoRegistrationsOrLinksBehind()
         {
-            DM_TaiKhoan tk = Account("9");
+            DM_TaiKhoan tk = Account("9"), posted = Account("9");
             DMS_TinhChatTaiKhoan property = Property("IsTest");
             DMS_NhomChiTiet group = Group();
             DM_LoaiChungTu lct = VoucherType(1);
-            TestDatabase.Save(tk, property, group, lct, Registration(tk, property),
+            TB_DinhKhoan posting = Posting(posted);
+            TestDatabase.Save(tk, posted, property, group, lct, Registration(tk, property), Registration(posted, property), posting.TB_ChungTu, posting,
                 new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDNhomChiTiet = group.ID },
                 new TB_NghiepVu { ID = Guid.NewGuid(), IDTaiKhoan = tk.IDTaiKhoan, IDLoaiChungTu = lct.ID },
                 Link(lct, tk, 1));
@@ -90,6 +91,9 @@ namespace Daldadex.Tests
                 Assert.Equal(0L, session.CreateQuery("select count(*) from TB_NghiepVu where IDTaiKhoan = :id")
                     .SetGuid("id", tk.IDTaiKhoan).UniqueResult<long>());
             }
+            // An account with postings cannot go, and then none of its rows go either.
+            Assert.ThrowsAny<Exception>(() => new AccountListPresenter().DeleteTK(posted));
+            Assert.Single(reader.lisTinhChatTK(posted));
         }
 
         [Fact]
@@ -97,8 +101,9 @@ namespace Daldadex.Tests
         {
             DM_TaiKhoan tk = Account("A"), kept = Account("B");
             TB_DinhKhoan posting = Posting(tk), other = Posting(kept);
-            TestDatabase.Save(tk, kept, posting.TB_ChungTu, posting, other.TB_ChungTu, other,
-                new TB_ChiTietRow { IDChiTietRow = Guid.NewGuid(), TB_DinhKhoan = posting, SoTien = 5 });
+            TB_ChiTietRow row = new TB_ChiTietRow { IDChiTietRow = Guid.NewGuid(), TB_DinhKhoan = posting, SoTien = 5 };
+            TestDatabase.Save(tk, kept, posting.TB_ChungTu, posting, other.TB_ChungTu, other, row,
+                new TB_ChiTiet { IDChiTiet = Guid.NewGuid(), TB_ChiTietRow = row }, new TB_ExtRow { IDExtRow = Guid.NewGuid(), TB_ChiTietRow = row });
 
             new AccountListPresenter().DeleteDinhKhoan(tk);
             IList<TB_DinhKhoan> left = new ListObjectConditionPresenter().ListAccountRelect(new[] { tk.Ma, kept.Ma });
@@ -240,6 +245,7 @@ namespace Daldadex.Tests
             Assert.Contains(assets, d => d.ID == alone.ID);
             Assert.DoesNotContain(assets, d => d.ID == dept.ID);
             Assert.Equal(inDept.ID, Assert.Single(presenter.ListDetailDepartment(new List<string> { dept.Ma })).ID);
+            Assert.Empty(presenter.ListDetailDepartment(new List<string>()));
         }
 
         [Fact]
@@ -265,6 +271,7 @@ namespace Daldadex.Tests
             Assert.Contains(presenter.ListAccount(), t => t.Ma == c.Ma);
             Assert.Equal(new[] { a.Ma, b.Ma }, presenter.ListAccount(new[] { b.Ma, a.Ma }).Select(t => t.Ma));
             Assert.Equal(posting.IDDinhKhoan, Assert.Single(presenter.ListAccountRelect(new[] { a.Ma, b.Ma })).IDDinhKhoan);
+            Assert.Empty(presenter.ListAccountRelect(new string[0]));
         }
 
         [Fact]
