@@ -773,13 +773,13 @@ namespace Daldadex.MVP
             }
 
             // Items the view held that are no longer on the form are added back with the catalogue
-            // link cleared, so saving them detaches them. A copy skips this to leave the source
-            // voucher intact.
+            // link cleared, so saving them detaches them; those of removed rows went with their rows.
+            // A copy skips this to leave the source voucher intact.
             if (!isCopy)
             {
                 foreach (TB_ChiTiet obj in _view.LtChiTiet)
                 {
-                    if (!list.Any(tt => tt.IDChiTiet == obj.IDChiTiet))
+                    if (!list.Any(tt => tt.IDChiTiet == obj.IDChiTiet) && htDetailRow.ContainsKey(obj.TB_ChiTietRow.IDChiTietRow))
                     {
                         obj.DM_ChiTiet = null;
                         list.Add(obj);

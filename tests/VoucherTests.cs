@@ -5,6 +5,7 @@ using System.Data;
 using System.Linq;
 using Daldadex.Common.Entity;
 using Daldadex.Common.Utils;
+using Daldadex.DAL;
 using Daldadex.MVP;
 using Xunit;
 
@@ -157,8 +158,8 @@ namespace Daldadex.Tests
         {
             Entry e = NewEntry();
             VoucherFormPresenter p = new VoucherFormPresenter(e.Form, e.ChungTu);
-            // The form shows the stored items and tax line; the user removes row R2 and edits the tax.
-            e.Form.ChiTiet.AddRange(p.ListCT(Row(e.R1)));
+            // The form holds the stored items and tax line; the user removes row R2 and edits the tax.
+            e.Form.ChiTiet.AddRange(p.ListCT(Row(e.R1)).Concat(p.ListCT(Row(e.R2))));
             e.Tax.Rows[0]["IDExtRow"] = p.ListExtRow(Row(e.R3))[0].IDExtRow;
             e.Tax.Rows[0]["TienThue"] = 33;
             e.Detail.Rows.RemoveAt(1);
@@ -212,12 +213,13 @@ namespace Daldadex.Tests
             VoucherFormPresenter p = new VoucherFormPresenter();
             Assert.Contains(p.ListAccount(e.Loai, 1), t => t.IDTaiKhoan == taiSan.IDTaiKhoan);
             Assert.Empty(p.ListAccount(e.Loai, -1));
-            Assert.Contains(p.ListTaiSanPS(), t => t.IDTaiKhoan == taiSan.IDTaiKhoan);
+            Assert.Equal(new[] { taiSan.IDTaiKhoan }, p.ListTaiSanPS().Select(t => t.IDTaiKhoan).Intersect(new[] { taiSan.IDTaiKhoan, e.No.IDTaiKhoan }));
             Assert.Equal(taiSan.IDTaiKhoan, Assert.Single(p.ListAccount(tc)).IDTaiKhoan);
             Assert.Contains(p.ListAccount(), t => t.IDTaiKhoan == taiSan.IDTaiKhoan);
-            Assert.Contains(p.ListAccountRecord(), t => t.IDTaiKhoan == e.Co.IDTaiKhoan);
+            Assert.Equal(new[] { e.Co.IDTaiKhoan }, p.ListAccountRecord().Select(t => t.IDTaiKhoan).Intersect(new[] { e.Co.IDTaiKhoan, taiSan.IDTaiKhoan }));
             Assert.Contains(p.ListChiTietPS(), c => c.ID == e.A.ID);
             Assert.Equal(e.Nhom.ID, Assert.Single(p.ListDetailAccount(e.No)).ID);
+            Assert.Equal(e.Nhom.ID, Assert.Single(p.ListDetailAccount(e.Nhom.Ma)).ID);
             Assert.Equal("IsVatTu", Assert.Single(p.ListRegisterAccount(e.No)).Flag);
 
             Assert.Contains(p.ListDoiTuong(), d => d.ID == doiTuong.ID);
@@ -236,11 +238,13 @@ namespace Daldadex.Tests
             Assert.Equal(0, p.isExistCode(e.Loai, e.ChungTu.SoChungTu, e.ChungTu.IDChungTu));
 
             p.DeleteDK(new List<CO_DinhKhoan> { e.Credit });
-            Assert.Single(new VoucherFormPresenter().ListDK(e.ChungTu.IDChungTu));
-            Assert.Empty(new VoucherFormPresenter().ListExtRow(Row(e.R3)));
+            VoucherFormPresenter r = new VoucherFormPresenter();
+            Assert.Single(r.ListDK(e.ChungTu.IDChungTu));
+            Assert.Empty(r.ListExtRow(Row(e.R3)));
 
-            new VoucherFormPresenter().Delete(e.ChungTu);
-            Assert.Throws<ArgumentOutOfRangeException>(() => new VoucherFormPresenter().GetChungTu(e.ChungTu.IDChungTu));
+            p.Delete(e.ChungTu);
+            Assert.Throws<ArgumentOutOfRangeException>(() => r.GetChungTu(e.ChungTu.IDChungTu));
+            Assert.DoesNotContain(r.ListChiTietPS(), c => c.ID == e.A.ID);
         }
 
         [Fact]
@@ -304,7 +308,7 @@ namespace Daldadex.Tests
             Assert.Equal(rp.ID, Assert.Single(p.ListReport(e.Loai, 3)).ID);
             Assert.Equal(new[] { rp }, p.RemoveDistinct(new[] { rp, rp }));
 
-            List<DM_LoaiChungTu> types = new Daldadex.DAL.DM_LoaiChungTuDao(SupportMethod.OpenISession()).GetAll();
+            List<DM_LoaiChungTu> types = new DM_LoaiChungTuDao(SupportMethod.OpenISession()).GetAll();
             DM_LoaiChungTu dbCon = types.Single(t => t.ID == con.ID);
             Assert.Equal(new[] { con.ID, chau.ID }, p.RecurseVoucherBack(types, dbCon, 0).Select(t => t.ID));
             Assert.Equal(new[] { chau.ID }, p.RecurseReport(types, dbCon, 0).Select(t => t.ID));
@@ -331,15 +335,12 @@ namespace Daldadex.Tests
             Posting(noDetail, sound.Co, -1, 10);
 
             CheckDatabasePresenter p = new CheckDatabasePresenter();
-            Func<IList<TB_ChungTu>, IEnumerable<Guid>> ids = l => l.Select(c => c.IDChungTu);
-            Guid[] mine = { unbalanced.IDChungTu, sound.ChungTu.IDChungTu, noDetail.IDChungTu };
-            Assert.Contains(lastYear.IDChungTu, ids(p.GetListVoucherDate()));
-            Assert.DoesNotContain(sound.ChungTu.IDChungTu, ids(p.GetListVoucherDate()));
-            Assert.Contains(twin1.IDChungTu, ids(p.GetListDoubleVoucher()));
-            Assert.DoesNotContain(sound.ChungTu.IDChungTu, ids(p.GetListDoubleVoucher()));
-            Assert.DoesNotContain(otherType.IDChungTu, ids(p.GetListDoubleVoucher()));
-            Assert.Equal(new[] { unbalanced.IDChungTu }, ids(p.GetListNotBalance()).Intersect(mine));
-            Assert.Equal(new[] { noDetail.IDChungTu }, ids(p.GetListNotDetail()).Intersect(mine));
+            Guid[] mine = new[] { lastYear, twin1, otherType, unbalanced, sound.ChungTu, noDetail }.Select(c => c.IDChungTu).ToArray();
+            Func<IList<TB_ChungTu>, IEnumerable<Guid>> ids = l => l.Select(c => c.IDChungTu).Intersect(mine);
+            Assert.Equal(new[] { lastYear.IDChungTu }, ids(p.GetListVoucherDate()));
+            Assert.Equal(new[] { twin1.IDChungTu }, ids(p.GetListDoubleVoucher()));
+            Assert.Equal(new[] { unbalanced.IDChungTu }, ids(p.GetListNotBalance()));
+            Assert.Equal(new[] { noDetail.IDChungTu }, ids(p.GetListNotDetail()));
 
             p.DeleteRow(sound.ChungTu);
             VoucherFormPresenter r = new VoucherFormPresenter();
@@ -362,42 +363,41 @@ namespace Daldadex.Tests
             TB_ChiTietRow row = new TB_ChiTietRow { IDChiTietRow = Id(), TB_DinhKhoan = dk, HeSo = 1, SoTien = 500 };
             TB_ChiTiet item = new TB_ChiTiet { IDChiTiet = Id(), TB_ChiTietRow = row, DM_ChiTiet = e.A };
             p.Save(dk, new List<TB_ChiTietRow> { row }, new List<TB_ChiTiet> { item });
+            VoucherFormPresenter v = new VoucherFormPresenter();
+            Assert.Equal(e.A.ID, Assert.Single(v.ListCT(row)).DM_ChiTiet.ID);
             p.SaveNone(new TB_DinhKhoan { IDDinhKhoan = Id(), TB_ChungTu = ct, DM_TaiKhoan = e.Co, HeSo = -1, SoTien = 500, Flag = "SD" });
 
             OpeningBalancePresenter r = new OpeningBalancePresenter();
             Assert.Contains(r.ListVoucher(), c => c.IDChungTu == ct.IDChungTu);
             Assert.DoesNotContain(r.ListVoucher(), c => c.IDChungTu == e.ChungTu.IDChungTu);
             Assert.Equal("Phai thu", r.ListAccount().Single(t => t.IDTaiKhoan == e.No.IDTaiKhoan).Ten);
-            Assert.Contains(r.ListAccountDetail(), t => t.IDTaiKhoan == e.No.IDTaiKhoan);
+            Assert.Equal(new[] { e.No.IDTaiKhoan }, r.ListAccountDetail().Select(t => t.IDTaiKhoan).Intersect(new[] { e.No.IDTaiKhoan, e.Co.IDTaiKhoan }));
             Assert.Equal(e.Nhom.ID, Assert.Single(r.ListDetailAccount(e.No)).ID);
             Assert.Contains(r.ListDetailFetch(), l => l.IDTaiKhoan == e.No.IDTaiKhoan && l.IDNhomChiTiet == e.Nhom.ID);
             Assert.Equal(2, r.ListDetail(new List<Guid> { e.A.ID, e.B.ID, Id() }).Count);
-            Assert.Equal(800, new VoucherFormPresenter().SoDuTK(e.No));
-            Assert.Equal(-800, new VoucherFormPresenter().SoDuTK(e.Co));
+            Assert.Equal(800, v.SoDuTK(e.No));
+            Assert.Equal(-800, v.SoDuTK(e.Co));
 
             e.Co.Ten = "Doanh thu";
             r.SaveTK(e.Co);
             Assert.Equal("Doanh thu", new VoucherFormPresenter().GetAccount(e.Co.IDTaiKhoan).Ten);
 
             r.Del(new List<TB_ChiTietRow> { row }, new List<TB_ChiTiet> { item });
-            Assert.Empty(new VoucherFormPresenter().ListCTRow(dk.IDDinhKhoan));
+            Assert.Empty(v.ListCTRow(dk.IDDinhKhoan));
             new OpeningBalancePresenter().DeleteCTRow(new ArrayList { e.R1 });
-            Assert.Equal(e.R2, Assert.Single(new VoucherFormPresenter().ListCTRow(e.Debit.IDDinhKhoan)).IDChiTietRow);
+            Assert.Equal(e.R2, Assert.Single(v.ListCTRow(e.Debit.IDDinhKhoan)).IDChiTietRow);
         }
 
         [Fact]
         public void BackupAndRestoreHistoryAreSavedAndListed()
         {
-            TB_HistoryBackup backup = new TB_HistoryBackup { ID = Id(), Ngay = DateTime.Now, DuongDan = Code("/bk/"), Loai = Daldadex.DAL.TB_HistoryDataDao.Backup };
-            TB_HistoryBackup restore = new TB_HistoryBackup { ID = Id(), Ngay = DateTime.Now, DuongDan = Code("/rs/"), Loai = Daldadex.DAL.TB_HistoryDataDao.Restore };
-            Assert.Contains(new BackUpDataPresenter().SaveRow(backup), h => h.ID == backup.ID);
-            List<TB_HistoryBackup> restores = new RestoreDataPresenter().SaveRow(restore);
-            Assert.Contains(restores, h => h.ID == restore.ID);
-            Assert.DoesNotContain(restores, h => h.ID == backup.ID);
-
-            Assert.Contains(new BackUpDataPresenter().GetList(), h => h.DuongDan == backup.DuongDan);
-            Assert.DoesNotContain(new BackUpDataPresenter().GetList(), h => h.ID == restore.ID);
-            Assert.Contains(new RestoreDataPresenter().GetList(), h => h.DuongDan == restore.DuongDan);
+            TB_HistoryBackup backup = new TB_HistoryBackup { ID = Id(), Ngay = DateTime.Now, Loai = TB_HistoryDataDao.Backup };
+            TB_HistoryBackup restore = new TB_HistoryBackup { ID = Id(), Ngay = DateTime.Now, Loai = TB_HistoryDataDao.Restore };
+            Func<List<TB_HistoryBackup>, IEnumerable<Guid>> ids = l => l.Select(h => h.ID).Intersect(new[] { backup.ID, restore.ID });
+            Assert.Equal(new[] { backup.ID }, ids(new BackUpDataPresenter().SaveRow(backup)));
+            Assert.Equal(new[] { restore.ID }, ids(new RestoreDataPresenter().SaveRow(restore)));
+            Assert.Equal(new[] { backup.ID }, ids(new BackUpDataPresenter().GetList()));
+            Assert.Equal(new[] { restore.ID }, ids(new RestoreDataPresenter().GetList()));
             TB_ChungTu ct = Voucher(Type(), DateTime.Today);
             Assert.Contains(new BackUpDataPresenter().GetAllChungTu(), c => c.IDChungTu == ct.IDChungTu);
         }
