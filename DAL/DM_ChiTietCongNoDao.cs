@@ -60,7 +60,7 @@ namespace Daldadex.DAL
 
         public void SaveRowListCN(IList<DM_ChiTietCongNo> items)
         {
-            SaveAll(items);
+            KindDao().SaveKinds(items);
         }
 
         public void DeleteDMChiTietCN(DM_ChiTietCongNo ctcn)

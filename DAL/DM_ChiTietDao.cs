@@ -167,5 +167,26 @@ namespace Daldadex.DAL
         {
             return session.CreateCriteria(typeof(T)).Add(Restrictions.In("ID", ids)).List<T>();
         }
+
+        /// <summary>
+        /// Stores rows of a kind. The import stores each item first as a plain DM_ChiTiet, to which a
+        /// joined subclass cannot add its row: that plain row is deleted and the item stored again as its kind.
+        /// </summary>
+        public void SaveKinds(IEnumerable<DM_ChiTiet> items)
+        {
+            Write(() =>
+            {
+                foreach (DM_ChiTiet item in items)
+                {
+                    DM_ChiTiet stored = session.Get<DM_ChiTiet>(item.ID);
+                    if (stored != null && stored.GetType() == typeof(DM_ChiTiet))
+                    {
+                        session.Delete(stored);
+                        session.Flush();
+                    }
+                    Store(item);
+                }
+            });
+        }
     }
 }

@@ -60,7 +60,7 @@ namespace Daldadex.DAL
 
         public void SaveListChiTietHopDong(List<DM_ChiTietHopDong> items)
         {
-            SaveAll(items);
+            KindDao().SaveKinds(items);
         }
 
         public void DeleteDMChiTietHopDong(DM_ChiTietHopDong cthd)

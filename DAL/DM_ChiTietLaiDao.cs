@@ -60,7 +60,7 @@ namespace Daldadex.DAL
 
         public void SaveListChiTietLai(List<DM_ChiTietLai> items)
         {
-            SaveAll(items);
+            KindDao().SaveKinds(items);
         }
 
         public void DeleteDMChiTietLai(DM_ChiTietLai ctl)

@@ -150,7 +150,7 @@ namespace Daldadex.DAL
 
         public void SaveListChiTietTaiSan(List<DM_ChiTietTaiSan> items)
         {
-            SaveAll(items);
+            KindDao().SaveKinds(items);
         }
 
         public void DeleteDMChiTietTaiSan(DM_ChiTietTaiSan ctts)

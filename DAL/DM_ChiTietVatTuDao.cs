@@ -60,7 +60,7 @@ namespace Daldadex.DAL
 
         public void SaveListChiTietVatTu(List<DM_ChiTietVatTu> items)
         {
-            SaveAll(items);
+            KindDao().SaveKinds(items);
         }
 
         public void DeleteDMChiTietVatTu(DM_ChiTietVatTu ctvt)

@@ -47,6 +47,7 @@ namespace Daldadex.MVP
             if (ctExists != null)
             {
                 normalSession.Merge(ct);
+                normalSession.Flush();
             }
         }
         public IList<DM_ChiTiet> GetDanhMucByIDNhom(DMS_NhomChiTiet nhomChiTiet)

@@ -121,8 +121,9 @@ namespace Daldadex.Tests
             DM_ChiTietCongNo moi = Item<DM_ChiTietCongNo>(nhom, "NEW", null, 2);
             p.SaveSession(moi);
 
-            Assert.Equal("Hue", p.getDMChiTietCongNoByIDChiTiet(cn.ID).DiaChi);
-            Assert.Null(p.getDMChiTietCongNoByIDChiTiet(moi.ID));
+            ListDanhMucFormPresenter r = new ListDanhMucFormPresenter();
+            Assert.Equal("Hue", r.getDMChiTietCongNoByIDChiTiet(cn.ID).DiaChi);
+            Assert.Null(r.getDMChiTietCongNoByIDChiTiet(moi.ID));
         }
 
         [Fact]
@@ -153,6 +154,7 @@ namespace Daldadex.Tests
             Assert.Contains(r.GetAllDVT(), t => t.ID == dvt.ID);
             Assert.Contains(r.ListFetchAccount(), n => n.ID == nhom.ID);
             Assert.Equal(nhom.ID, r.GetNhomCT(nhom).ID);
+            Assert.Null(r.GetNhomCT(new DMS_NhomChiTiet { ID = Guid.NewGuid() }));
             Assert.Equal(use.IDChiTiet, r.GetTB_ChiTietTheoIDDanhMuc(ct.ID).IDChiTiet);
             Assert.Null(r.GetTB_ChiTietTheoIDDanhMuc(unused.ID));
         }
@@ -167,15 +169,17 @@ namespace Daldadex.Tests
             Assert.Equal(nhom.Ma, p.LoadDMS_NhomType(nhom.ID).Ma);
             Assert.Contains(p.ListFetchAccount(), n => n.ID == nhom.ID);
 
-            List<DM_ChiTiet> items = new List<DM_ChiTiet> { Item<DM_ChiTiet>(nhom, "I1", null, 1), Item<DM_ChiTiet>(nhom, "I2", null, 2) };
-            DM_ChiTietCongNo cn = Item<DM_ChiTietCongNo>(nhom, "CN", null, 3);
-            DM_ChiTietVatTu vt = Item<DM_ChiTietVatTu>(nhom, "VT", null, 4);
-            DM_ChiTietTaiSan ts = Item<DM_ChiTietTaiSan>(nhom, "TS", null, 5);
+            DM_ChiTietCongNo cn = Item<DM_ChiTietCongNo>(nhom, "CN", null, 2);
+            cn.DiaChi = "Hue";
+            DM_ChiTietVatTu vt = Item<DM_ChiTietVatTu>(nhom, "VT", null, 3);
+            DM_ChiTietTaiSan ts = Item<DM_ChiTietTaiSan>(nhom, "TS", null, 4);
             ts.NgaySuDung = new DateTime(2021, 1, 1);
-            DM_ChiTietHopDong hd = Item<DM_ChiTietHopDong>(nhom, "HD", null, 6);
+            DM_ChiTietHopDong hd = Item<DM_ChiTietHopDong>(nhom, "HD", null, 5);
             hd.NgayKy = new DateTime(2021, 1, 1);
-            DM_ChiTietLai lai = Item<DM_ChiTietLai>(nhom, "L", null, 7);
-            p.SavelistDMCT(items);
+            DM_ChiTietLai lai = Item<DM_ChiTietLai>(nhom, "L", null, 6);
+            // The import stores every item first, then the rows of their kinds under the same IDs.
+            p.SavelistDMCT(new DM_ChiTiet[] { cn, vt, ts, hd, lai }.Select(k => new DM_ChiTiet { ID = k.ID, IDNhom = nhom.ID, Ma = k.Ma })
+                .Prepend(Item<DM_ChiTiet>(nhom, "I1", null, 1)).ToList());
             p.SaveRowListCN(new List<DM_ChiTietCongNo> { cn });
             p.SaveListChiTietVatTu(new List<DM_ChiTietVatTu> { vt });
             p.SaveListChiTietTaiSan(new List<DM_ChiTietTaiSan> { ts });
@@ -190,8 +194,8 @@ namespace Daldadex.Tests
 
             InportDanhMucFormPresenter r = new InportDanhMucFormPresenter();
             IList<DM_ChiTiet> all = r.getDanhMucChiTiet();
-            Assert.Equal(7, all.Count(c => c.IDNhom == nhom.ID));
-            Assert.IsType<DM_ChiTietCongNo>(all.Single(c => c.ID == cn.ID));
+            Assert.Equal(6, all.Count(c => c.IDNhom == nhom.ID));
+            Assert.Equal("Hue", Assert.IsType<DM_ChiTietCongNo>(all.Single(c => c.ID == cn.ID)).DiaChi);
             Assert.IsType<DM_ChiTietVatTu>(all.Single(c => c.ID == vt.ID));
             Assert.IsType<DM_ChiTietTaiSan>(all.Single(c => c.ID == ts.ID));
             Assert.IsType<DM_ChiTietHopDong>(all.Single(c => c.ID == hd.ID));
