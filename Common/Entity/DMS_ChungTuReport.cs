@@ -12,6 +12,5 @@ namespace Daldadex.Common.Entity
         public virtual bool An { get; set; }
         public virtual Guid? Nhom { get; set; }
         public virtual int STT { get; set; }
-        public virtual string FileName { get; set; }
     }
 }

@@ -7,6 +7,5 @@ namespace Daldadex.Common.Entity
     {
         public virtual string DiaChi { get; set; }
         public virtual string MaSoThue { get; set; }
-        public virtual string DienThoai { get; set; }
     }
 }

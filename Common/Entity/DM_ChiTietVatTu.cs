@@ -6,6 +6,5 @@ namespace Daldadex.Common.Entity
     public class DM_ChiTietVatTu : DM_ChiTiet
     {
         public virtual string DVT { get; set; }
-        public virtual Guid IDTinhGia { get; set; }
     }
 }

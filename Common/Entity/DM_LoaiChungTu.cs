@@ -12,7 +12,6 @@ namespace Daldadex.Common.Entity
         public virtual int STT { get; set; }
         public virtual bool IsSystem { get; set; }
         public virtual bool An { get; set; }
-        public virtual Guid IDForms { get; set; }
         public virtual Guid IDThuVienAnh { get; set; }
     }
 }

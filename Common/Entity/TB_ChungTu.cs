@@ -10,6 +10,5 @@ namespace Daldadex.Common.Entity
         public virtual string SoChungTu { get; set; }
         public virtual DateTime NgayChungTu { get; set; }
         public virtual DateTime NgayGhiSo { get; set; }
-        public virtual string DienGiai { get; set; }
     }
 }

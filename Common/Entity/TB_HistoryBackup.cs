@@ -7,7 +7,6 @@ namespace Daldadex.Common.Entity
     {
         public virtual Guid ID { get; set; }
         public virtual DateTime Ngay { get; set; }
-        public virtual string DuongDan { get; set; }
         public virtual int Loai { get; set; }
     }
 }
