@@ -31,8 +31,8 @@ namespace Daldadex.DAL
         public List<DM_TaiKhoan> GetTaiKhoanDVTaiSan()
         {
             return session.CreateQuery("from DM_TaiKhoan tk where tk.IDTaiKhoan in (select l.IDTaiKhoan from DM_TaiKhoanChiTiet l, DMS_NhomChiTiet n "
-                + "where l.IDNhomChiTiet = n.ID and n.DMS_NhomType.TypeID = 4) order by tk.Ma")
-                .List<DM_TaiKhoan>().ToList();
+                + "where l.IDNhomChiTiet = n.ID and n.DMS_NhomType.TypeID = :type) order by tk.Ma")
+                .SetInt32("type", 4).List<DM_TaiKhoan>().ToList();
         }
 
         /// <summary>The account with code Ma; null when there is none.</summary>
@@ -146,8 +146,8 @@ namespace Daldadex.DAL
         /// <summary>The accounts registered as asset accounts (Flag "IsTaiSan").</summary>
         public IList<DM_TaiKhoan> ListTSPS()
         {
-            return session.CreateQuery("from DM_TaiKhoan tk where tk.IDTaiKhoan in (select d.DM_TaiKhoan.IDTaiKhoan from TB_DangKyTaiKhoan d where d.Flag = 'IsTaiSan') order by tk.Ma")
-                .List<DM_TaiKhoan>();
+            return session.CreateQuery("from DM_TaiKhoan tk where tk.IDTaiKhoan in (select d.DM_TaiKhoan.IDTaiKhoan from TB_DangKyTaiKhoan d where d.Flag = :flag) order by tk.Ma")
+                .SetString("flag", "IsTaiSan").List<DM_TaiKhoan>();
         }
 
         /// <summary>The accounts registered with the account property of this code.</summary>

@@ -90,8 +90,8 @@ namespace Daldadex.DAL
         /// <summary>The vouchers that hold opening balances: those with a posting that is not an ordinary one (Flag "PS").</summary>
         public IList<TB_ChungTu> ListFetchOpening()
         {
-            return session.CreateQuery("from TB_ChungTu c where c.IDChungTu in (select d.TB_ChungTu.IDChungTu from TB_DinhKhoan d where d.Flag <> 'PS') order by c.NgayChungTu")
-                .List<TB_ChungTu>();
+            return session.CreateQuery("from TB_ChungTu c where c.IDChungTu in (select d.TB_ChungTu.IDChungTu from TB_DinhKhoan d where d.Flag <> :flag) order by c.NgayChungTu")
+                .SetString("flag", "PS").List<TB_ChungTu>();
         }
 
         /// <summary>The balance of the account: the debits less the credits of its postings.</summary>
