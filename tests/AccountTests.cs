@@ -86,11 +86,7 @@ namespace Daldadex.Tests
             Assert.Null(reader.GetTaiKhoanDuaVaoID(tk.IDTaiKhoan));
             Assert.Empty(reader.lisTinhChatTK(tk));
             Assert.Empty(reader.lisChungTuTK(tk));
-            using (var session = SupportMethod.OpenISession())
-            {
-                Assert.Equal(0L, session.CreateQuery("select count(*) from TB_NghiepVu where IDTaiKhoan = :id")
-                    .SetGuid("id", tk.IDTaiKhoan).UniqueResult<long>());
-            }
+            Assert.Equal(0, TestDatabase.Count("select count(*) from TB_NghiepVu where IDTaiKhoan = :id", tk.IDTaiKhoan));
             // An account with postings cannot go, and then none of its rows go either.
             Assert.ThrowsAny<Exception>(() => new AccountListPresenter().DeleteTK(posted));
             Assert.Single(reader.lisTinhChatTK(posted));

@@ -137,8 +137,7 @@ namespace Daldadex.Tests
             DM_DVT dvt = new DM_DVT { ID = Guid.NewGuid(), Ma = TestDatabase.Code("U") };
             DM_ChiTiet ct = Item<DM_ChiTiet>(nhom, "X", null, 1), unused = Item<DM_ChiTiet>(nhom, "Y", null, 2);
             TB_ChiTiet use = new TB_ChiTiet { IDChiTiet = Guid.NewGuid(), DM_ChiTiet = ct };
-            foreach (object o in new object[] { tg, kh, dvt, ct, unused, use })
-                TestDatabase.Save(o);
+            TestDatabase.Save(tg, kh, dvt, ct, unused, use);
             Guid layout = Guid.NewGuid();
             ListDanhMucFormPresenter p = new ListDanhMucFormPresenter();
             p.SaveLayoutGrid(new List<DMS_TuyChon>

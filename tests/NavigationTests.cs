@@ -138,8 +138,8 @@ namespace Daldadex.Tests
             Assert.Null(new LeftNavPresenter().GetLoaiChungTuDVID(lct.ID));
             foreach (string entity in new[] { "DM_LoaiChungTuTK", "DM_LoaiChungTuReport", "DM_LoaiChungTuChiTiet", "TB_NghiepVu", "TB_DinhKhoanMau" })
             {
-                Assert.Equal(0, CountOf(entity, lct.ID));
-                Assert.Equal(1, CountOf(entity, other.ID));
+                Assert.Equal(0, TestDatabase.Count("select count(*) from " + entity + " where IDLoaiChungTu = :id", lct.ID));
+                Assert.Equal(1, TestDatabase.Count("select count(*) from " + entity + " where IDLoaiChungTu = :id", other.ID));
             }
         }
 
@@ -309,15 +309,6 @@ namespace Daldadex.Tests
                 }
                 query.ExecuteUpdate();
                 trans.Commit();
-            }
-        }
-
-        private static int CountOf(string entity, Guid idLoaiChungTu)
-        {
-            using (var session = SupportMethod.OpenISession())
-            {
-                return Convert.ToInt32(session.CreateQuery("select count(*) from " + entity + " x where x.IDLoaiChungTu = :id")
-                    .SetParameter("id", idLoaiChungTu).UniqueResult<object>());
             }
         }
     }

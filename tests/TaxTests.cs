@@ -16,12 +16,6 @@ namespace Daldadex.Tests
     {
         private const int Year = 2093;
 
-        private static long Count(string hql, Guid id)
-        {
-            using (ISession session = SupportMethod.OpenISession())
-                return Convert.ToInt64(session.CreateQuery(hql).SetGuid("id", id).UniqueResult<object>());
-        }
-
         private static DM_TaiKhoan Account(string flag)
         {
             DM_TaiKhoan tk = new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = TestDatabase.Code("TK"), Ten = "TK" };
@@ -154,21 +148,21 @@ namespace Daldadex.Tests
             TB_ExtRow extra = newLine(a);
             p.SaveRow(extra);
             p.DeleteItem(extra);
-            Assert.Equal(1, Count(lines, a.IDChiTietRow));
+            Assert.Equal(1, TestDatabase.Count(lines, a.IDChiTietRow));
 
             p.DeleteTBChiTiet(a, khach);
             Assert.Equal(1, p.isExist(khach, a));
-            Assert.Equal(0, Count(lines, a.IDChiTietRow));
+            Assert.Equal(0, TestDatabase.Count(lines, a.IDChiTietRow));
 
             p.DeleteTBChiTietNotTax(b);
-            Assert.Equal(0, Count(items, b.IDChiTietRow));
-            Assert.Equal(1, Count(lines, b.IDChiTietRow));
+            Assert.Equal(0, TestDatabase.Count(items, b.IDChiTietRow));
+            Assert.Equal(1, TestDatabase.Count(lines, b.IDChiTietRow));
 
             p.DeleteTBChiTietRow(b);
             p.DeleteChiTietRow(c.IDChiTietRow);
             foreach (TB_ChiTietRow r in new[] { b, c })
-                Assert.Equal(0, Count(rows, r.IDChiTietRow) + Count(lines, r.IDChiTietRow) + Count(items, r.IDChiTietRow));
-            Assert.Equal(1, Count(rows, a.IDChiTietRow));
+                Assert.Equal(0, TestDatabase.Count(rows, r.IDChiTietRow) + TestDatabase.Count(lines, r.IDChiTietRow) + TestDatabase.Count(items, r.IDChiTietRow));
+            Assert.Equal(1, TestDatabase.Count(rows, a.IDChiTietRow));
         }
 
         [Fact]

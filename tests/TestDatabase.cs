@@ -32,6 +32,15 @@ namespace Daldadex.Tests
             }
         }
 
+        /// <summary>The count that an HQL count query gives for this id.</summary>
+        internal static long Count(string hql, Guid id)
+        {
+            using (var session = Daldadex.Common.Utils.SupportMethod.OpenISession())
+            {
+                return Convert.ToInt64(session.CreateQuery(hql).SetGuid("id", id).UniqueResult<object>());
+            }
+        }
+
         /// <summary>Deletes every row of an entity, for a test that needs the table to itself.</summary>
         internal static void Clear(string entity)
         {

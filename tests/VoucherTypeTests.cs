@@ -270,8 +270,8 @@ namespace Daldadex.Tests
 
             foreach (string entity in new[] { "DM_LoaiChungTuTK", "DM_LoaiChungTuReport", "TB_NghiepVu", "TB_DinhKhoanMau", "DM_LoaiChungTuChiTiet" })
             {
-                Assert.Equal(0, Count(entity, lct.ID));
-                Assert.Equal(1, Count(entity, other.ID));
+                Assert.Equal(0, TestDatabase.Count("select count(*) from " + entity + " where IDLoaiChungTu = :id", lct.ID));
+                Assert.Equal(1, TestDatabase.Count("select count(*) from " + entity + " where IDLoaiChungTu = :id", other.ID));
             }
             Assert.Contains(new ActionAccountingPresenter().GetTypeVocher(), t => t.ID == lct.ID);
         }
@@ -313,15 +313,6 @@ namespace Daldadex.Tests
         private static DMS_NhomChiTiet Group(Guid? cha, int trangThai)
         {
             return new DMS_NhomChiTiet { ID = Guid.NewGuid(), Ma = TestDatabase.Code("N"), Ten = "Nhom", Cha = cha, TrangThai = trangThai };
-        }
-
-        private static int Count(string entity, Guid idLoaiChungTu)
-        {
-            using (var session = SupportMethod.OpenISession())
-            {
-                return Convert.ToInt32(session.CreateQuery("select count(*) from " + entity + " where IDLoaiChungTu = :id")
-                    .SetParameter("id", idLoaiChungTu).UniqueResult<object>());
-            }
         }
     }
 }
