@@ -42,7 +42,7 @@ namespace Daldadex.DAL
         }
 
         /// <summary>
-        /// Stores a new or detached entity: an empty id gets a new Guid, then the row is
+        /// Stores a new, detached or loaded entity: an empty id gets a new Guid, then the row is
         /// inserted or updated. Returns the instance that the session holds.
         /// </summary>
         protected object Store(object entity)
@@ -52,7 +52,13 @@ namespace Daldadex.DAL
                 meta.SetIdentifier(entity, Guid.NewGuid());
             if (session.Contains(entity))
             {
-                session.Update(entity);
+                // A bulk delete may have removed its row behind the session: then it is inserted again.
+                session.Evict(entity);
+                if (Convert.ToInt64(session.CreateQuery("select count(*) from " + meta.EntityName + " where id = :id")
+                    .SetParameter("id", meta.GetIdentifier(entity)).UniqueResult()) == 0)
+                    session.Save(entity);
+                else
+                    session.Update(entity);
                 return entity;
             }
             return session.Merge(entity);

@@ -55,7 +55,7 @@ namespace Daldadex.DAL
 
         public void SaveRowChiTietCongNo(DM_ChiTietCongNo item)
         {
-            Save(item, true);
+            KindDao().SaveKinds(new[] { item });
         }
 
         public void SaveRowListCN(IList<DM_ChiTietCongNo> items)

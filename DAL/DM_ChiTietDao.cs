@@ -4,6 +4,7 @@ using System.Linq;
 using Daldadex.Common.Entity;
 using NHibernate;
 using NHibernate.Criterion;
+using NHibernate.Metadata;
 
 namespace Daldadex.DAL
 {
@@ -109,12 +110,19 @@ namespace Daldadex.DAL
 
         public void SavelistDMCT(IList<T> items)
         {
-            SaveAll(items);
+            SaveKinds(items.Cast<DM_ChiTiet>());
         }
 
+        public override List<T> SaveRow(T item)
+        {
+            SaveKinds(new[] { (DM_ChiTiet)(object)item });
+            return GetAll();
+        }
+
+        /// <summary>Deletes the stored item with the ID of item, whatever its kind.</summary>
         public void DeleteDanhMuc(T item)
         {
-            Delete(item);
+            DeleteById(((DM_ChiTiet)(object)item).ID);
         }
 
         /// <summary>
@@ -169,8 +177,10 @@ namespace Daldadex.DAL
         }
 
         /// <summary>
-        /// Stores rows of a kind. The import stores each item first as a plain DM_ChiTiet, to which a
-        /// joined subclass cannot add its row: that plain row is deleted and the item stored again as its kind.
+        /// Stores items, plain or of a kind. The presenters store each item first as a plain DM_ChiTiet,
+        /// to which a joined subclass cannot add its row: that plain row is deleted and the item stored
+        /// again as its kind. A plain item saved under the id of an item stored as a kind updates the
+        /// stored item's plain fields.
         /// </summary>
         public void SaveKinds(IEnumerable<DM_ChiTiet> items)
         {
@@ -179,7 +189,13 @@ namespace Daldadex.DAL
                 foreach (DM_ChiTiet item in items)
                 {
                     DM_ChiTiet stored = session.Get<DM_ChiTiet>(item.ID);
-                    if (stored != null && stored.GetType() == typeof(DM_ChiTiet))
+                    if (stored != null && stored.GetType() != typeof(DM_ChiTiet) && item.GetType() == typeof(DM_ChiTiet))
+                    {
+                        IClassMetadata meta = session.SessionFactory.GetClassMetadata(typeof(DM_ChiTiet));
+                        meta.SetPropertyValues(stored, meta.GetPropertyValues(item));
+                        continue;
+                    }
+                    if (stored != null && stored.GetType() == typeof(DM_ChiTiet) && item.GetType() != typeof(DM_ChiTiet))
                     {
                         session.Delete(stored);
                         session.Flush();

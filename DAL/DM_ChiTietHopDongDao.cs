@@ -55,7 +55,7 @@ namespace Daldadex.DAL
 
         public void SaveRowChiTietHopDong(DM_ChiTietHopDong item)
         {
-            Save(item, true);
+            KindDao().SaveKinds(new[] { item });
         }
 
         public void SaveListChiTietHopDong(List<DM_ChiTietHopDong> items)

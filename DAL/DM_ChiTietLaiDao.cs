@@ -55,7 +55,7 @@ namespace Daldadex.DAL
 
         public void SaveRowChiTietLai(DM_ChiTietLai item)
         {
-            Save(item, true);
+            KindDao().SaveKinds(new[] { item });
         }
 
         public void SaveListChiTietLai(List<DM_ChiTietLai> items)

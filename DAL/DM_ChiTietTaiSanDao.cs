@@ -14,7 +14,8 @@ namespace Daldadex.DAL
         /// <summary>
         /// The depreciation of month thang of year ky for each asset in use by then: a row already
         /// stored for that month, else its cost over its months, never more than what the months
-        /// before have left. With isNullCT only the rows not yet posted to a voucher are kept.
+        /// before have left; the last of its months takes all that is left, and no month after it
+        /// gets anything. With isNullCT only the rows not yet posted to a voucher are kept.
         /// </summary>
         public IList<DM_TaiSanKhauHao> ListKhauHao(int ky, int thang, bool isNullCT)
         {
@@ -30,7 +31,9 @@ namespace Daldadex.DAL
                 if (kh == null)
                 {
                     decimal left = ts.NguyenGia - rows.Where(r => r.IDTaiSan == ts.ID && (r.Ky != ky || r.Thang != thang)).Sum(r => r.SoTien);
-                    decimal soTien = Math.Min(Math.Round(ts.NguyenGia / ts.SoThang, 0), left);
+                    int thangThu = (ky - ts.NgaySuDung.Year) * 12 + thang - ts.NgaySuDung.Month + 1;
+                    decimal soTien = thangThu < ts.SoThang ? Math.Min(Math.Round(ts.NguyenGia / ts.SoThang, 0), left)
+                        : thangThu == ts.SoThang ? left : 0;
                     if (soTien <= 0) continue;
                     kh = new DM_TaiSanKhauHao { ID = Guid.NewGuid(), IDTaiSan = ts.ID, Ky = ky, Thang = thang, SoTien = soTien };
                 }
@@ -145,7 +148,7 @@ namespace Daldadex.DAL
 
         public void SaveRowChiTietTaiSan(DM_ChiTietTaiSan item)
         {
-            Save(item, true);
+            KindDao().SaveKinds(new[] { item });
         }
 
         public void SaveListChiTietTaiSan(List<DM_ChiTietTaiSan> items)

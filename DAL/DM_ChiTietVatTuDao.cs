@@ -55,7 +55,7 @@ namespace Daldadex.DAL
 
         public void SaveRowChiTietVatTu(DM_ChiTietVatTu item)
         {
-            Save(item, true);
+            KindDao().SaveKinds(new[] { item });
         }
 
         public void SaveListChiTietVatTu(List<DM_ChiTietVatTu> items)

@@ -10,7 +10,7 @@ namespace Daldadex.DAL
         public DM_DonViDao(ISession session) : base(session) { }
         public DM_DonViDao(ISession session, IStatelessSession statelessSession) : base(session, statelessSession) { }
 
-        /// <summary>The company unit: the first unit stored.</summary>
+        /// <summary>The company unit: the unit with the lowest code.</summary>
         public DM_DonVi getdonvi()
         {
             return session.CreateQuery("from DM_DonVi order by Ma").SetMaxResults(1).UniqueResult<DM_DonVi>();

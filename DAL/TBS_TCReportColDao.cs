@@ -16,17 +16,17 @@ namespace Daldadex.DAL
             return session.CreateQuery("from TBS_TCReportCols where MaReport = :ma order by STT").SetParameter("ma", maReport).List<TBS_TCReportCols>();
         }
 
-        /// <summary>The values of the lines numbered (STT) idChiTieu.</summary>
+        /// <summary>The values of the line with this id.</summary>
         public IList<TBS_TCReportColValues> ReportChiTieuGroup(int idChiTieu)
         {
-            return session.CreateQuery("select v from TBS_TCReportColValues v, TBS_TCReportChiTieus c where v.IDChiTieu = c.ID and c.STT = :stt")
-                .SetParameter("stt", idChiTieu).List<TBS_TCReportColValues>();
+            return session.CreateQuery("from TBS_TCReportColValues where IDChiTieu = :id")
+                .SetParameter("id", idChiTieu).List<TBS_TCReportColValues>();
         }
 
-        /// <summary>The columns numbered (STT) idCol.</summary>
+        /// <summary>The column with this id.</summary>
         public IList<TBS_TCReportCols> GetReportReportColDVIDCol(int idCol)
         {
-            return session.CreateQuery("from TBS_TCReportCols where STT = :stt").SetParameter("stt", idCol).List<TBS_TCReportCols>();
+            return session.CreateQuery("from TBS_TCReportCols where IDCol = :id").SetParameter("id", idCol).List<TBS_TCReportCols>();
         }
 
         public IList<TBS_TCReportColValues> GetallTBS_TCReportColValues()
@@ -44,11 +44,11 @@ namespace Daldadex.DAL
             return session.Get<TBS_TCReportDefinitions>(id);
         }
 
-        /// <summary>The definitions of one cell: line number idChiTieu, column number idCol of the report.</summary>
+        /// <summary>The definitions of one cell: line idChiTieu, column idCol of the report.</summary>
         public IList<TBS_TCReportDefinitions> GetallTBS_TCReportDefinitions(int idChiTieu, int idCol, string maReport)
         {
-            return session.CreateQuery("select d from TBS_TCReportDefinitions d, TBS_TCReportChiTieus c, TBS_TCReportCols k where d.IDChiTieu = c.ID and d.IDCol = k.ID"
-                + " and c.STT = :ct and k.STT = :col and c.MaReport = :ma and k.MaReport = :ma")
+            return session.CreateQuery("select d from TBS_TCReportDefinitions d, TBS_TCReportChiTieus c, TBS_TCReportCols k where d.IDChiTieu = c.IDChiTieu and d.IDCol = k.IDCol"
+                + " and c.IDChiTieu = :ct and k.IDCol = :col and c.MaReport = :ma and k.MaReport = :ma")
                 .SetParameter("ct", idChiTieu).SetParameter("col", idCol).SetParameter("ma", maReport).List<TBS_TCReportDefinitions>();
         }
 
@@ -79,11 +79,11 @@ namespace Daldadex.DAL
             HDelete(new[] { item });
         }
 
-        /// <summary>The value of one cell: column number idCol, line number idChiTieu of the report; null when unset.</summary>
+        /// <summary>The value of one cell: column idCol, line idChiTieu of the report; null when unset.</summary>
         public TBS_TCReportColValues GetTBS_TCReportColValuedvColRepCT(int idCol, int idChiTieu, string maReport)
         {
-            return session.CreateQuery("select v from TBS_TCReportColValues v, TBS_TCReportChiTieus c, TBS_TCReportCols k where v.IDChiTieu = c.ID and v.IDCol = k.ID"
-                + " and c.STT = :ct and k.STT = :col and c.MaReport = :ma and k.MaReport = :ma")
+            return session.CreateQuery("select v from TBS_TCReportColValues v, TBS_TCReportChiTieus c, TBS_TCReportCols k where v.IDChiTieu = c.IDChiTieu and v.IDCol = k.IDCol"
+                + " and c.IDChiTieu = :ct and k.IDCol = :col and c.MaReport = :ma and k.MaReport = :ma")
                 .SetParameter("ct", idChiTieu).SetParameter("col", idCol).SetParameter("ma", maReport).SetMaxResults(1).UniqueResult<TBS_TCReportColValues>();
         }
 

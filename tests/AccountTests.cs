@@ -190,6 +190,13 @@ namespace Daldadex.Tests
             presenter.SaveLoaiCTTK(new List<DM_LoaiChungTuTK> { Link(a, loaded, 1), Link(b, loaded, -1) });
             Assert.Equal(2, new DangKyPhanHanhFormPresenter().ListDetailAccount(tk).Count);
 
+            // The screen loads the links, adds one, deletes all and saves its list back on the same presenter.
+            List<DM_LoaiChungTuTK> links = presenter.ListDetailAccount(tk);
+            links.Add(Link(a, loaded, -1));
+            presenter.DelDetailAccount(tk.IDTaiKhoan);
+            presenter.SaveLoaiCTTK(links);
+            Assert.Equal(3, new DangKyPhanHanhFormPresenter().ListDetailAccount(tk).Count);
+
             presenter.DelDetailAccount(tk.IDTaiKhoan);
             Assert.Empty(new DangKyPhanHanhFormPresenter().ListDetailAccount(tk));
         }

@@ -108,6 +108,36 @@ namespace Daldadex.Tests
         }
 
         [Fact]
+        public void AnItemSavedPlainAndThenAsItsKindIsStoredAsItsKind()
+        {
+            DMS_NhomChiTiet nhom = Group();
+            DM_ChiTietCongNo cn = Item<DM_ChiTietCongNo>(nhom, "KH05", null, 1);
+            cn.DiaChi = "Da Nang";
+            ListDanhMucFormPresenter p = new ListDanhMucFormPresenter();
+            p.SaveRow(new DM_ChiTiet { ID = cn.ID, IDNhom = nhom.ID, Ma = "KH05" });
+            p.SaveRowChiTietCongNo(cn);
+
+            Assert.Equal("Da Nang", new ListDanhMucFormPresenter().getDMChiTietCongNoByIDChiTiet(cn.ID).DiaChi);
+        }
+
+        [Fact]
+        public void ASecondImportUpdatesTheStoredKindAndAPlainDeleteRemovesIt()
+        {
+            DMS_NhomChiTiet nhom = Group();
+            DM_ChiTietCongNo cn = Item<DM_ChiTietCongNo>(nhom, "CN", null, 1);
+            new InportDanhMucFormPresenter().SaveRowListCN(new List<DM_ChiTietCongNo> { cn });
+
+            InportDanhMucFormPresenter p = new InportDanhMucFormPresenter();
+            p.SavelistDMCT(new List<DM_ChiTiet> { new DM_ChiTiet { ID = cn.ID, IDNhom = nhom.ID, Ma = "CN", Ten = "Moi" } });
+            Assert.Equal("Moi", new ListDanhMucFormPresenter().getDMChiTietCongNoByIDChiTiet(cn.ID).Ten);
+            p.SaveRowListCN(new List<DM_ChiTietCongNo> { new DM_ChiTietCongNo { ID = cn.ID, IDNhom = nhom.ID, Ma = "CN", Ten = "Moi", DiaChi = "Hue" } });
+            Assert.Equal("Hue", new ListDanhMucFormPresenter().getDMChiTietCongNoByIDChiTiet(cn.ID).DiaChi);
+
+            new ListDanhMucFormPresenter().DeleteDanhMuc(new DM_ChiTiet { ID = cn.ID, IDNhom = nhom.ID });
+            Assert.Empty(new ListDanhMucFormPresenter().GetDanhMucByIDNhom(nhom));
+        }
+
+        [Fact]
         public void SaveSessionUpdatesOnlyADebtorThatExists()
         {
             DMS_NhomChiTiet nhom = Group();

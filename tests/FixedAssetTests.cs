@@ -149,6 +149,10 @@ namespace Daldadex.Tests
             ListTaiSanPresenter presenter = new ListTaiSanPresenter();
             presenter.SaveTaiSan(a);
             presenter.SaveTaiSan(b);
+            DM_ChiTietTaiSan c = Asset(cat, ma + "C", 10000m, 3, new DateTime(ky, 1, 1));
+            DM_ChiTietTaiSan d = Asset(cat, ma + "D", 300m, 1, new DateTime(ky, 1, 1));
+            presenter.SaveTaiSan(c);
+            presenter.SaveTaiSan(d);
             // January's depreciation of a was raised by hand to 700, leaving 200.
             presenter.SaveKhauHao(new List<DM_TaiSanKhauHao> { new DM_TaiSanKhauHao { IDTaiSan = a.ID, Ky = ky, Thang = 1, SoTien = 700m } });
 
@@ -167,6 +171,17 @@ namespace Daldadex.Tests
             // a is fully depreciated from March on; b starts in June.
             Assert.Empty(mine(3, false));
             Assert.Equal(b.ID, Assert.Single(mine(6, true)).IDTaiSan);
+
+            // The last of c's three months takes what is left; d, never depreciated in its one month, gets nothing after it.
+            List<decimal> months = new List<decimal>();
+            for (int thang = 1; thang <= 4; thang++)
+            {
+                List<DM_TaiSanKhauHao> kh = new ListTaiSanPresenter().ListKhauHao(ky, thang, true).Where(k => k.IDTaiSan == c.ID).ToList();
+                presenter.SaveKhauHao(kh);
+                months.AddRange(kh.Select(k => k.SoTien));
+            }
+            Assert.Equal(new[] { 3333m, 3333m, 3334m }, months);
+            Assert.DoesNotContain(new ListTaiSanPresenter().ListKhauHao(ky, 2, true), k => k.IDTaiSan == d.ID);
         }
 
         private class Catalogue

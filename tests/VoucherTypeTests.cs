@@ -181,21 +181,26 @@ namespace Daldadex.Tests
         public void ReportDefinitionsAreSavedReadAndDeleted()
         {
             string ma = TestDatabase.Code("RP");
+            // Line and column ids are unique across reports; both reports number their first line and column 1.
             int n = new Random().Next(1000, 1000000);
+            string other = TestDatabase.Code("RP");
+            TestDatabase.Save(new TBS_TCReportChiTieus { ID = Guid.NewGuid(), IDChiTieu = n + 3, MaReport = other, Ma = "01", STT = 1 },
+                new TBS_TCReportCols { ID = Guid.NewGuid(), IDCol = n + 2, MaReport = other, Ma = "C1", STT = 1 },
+                new TBS_TCReportColValues { IDVL = Guid.NewGuid(), IDCol = n + 2, IDChiTieu = n + 3, GiaTri = "y" });
             DM_TaiKhoan account = new DM_TaiKhoan { IDTaiKhoan = Guid.NewGuid(), Ma = TestDatabase.Code("T"), Ten = "Phai thu" };
             DM_TaiKhoanChiTiet accountLink = new DM_TaiKhoanChiTiet { ID = Guid.NewGuid(), IDTaiKhoan = account.IDTaiKhoan, IDNhomChiTiet = Guid.NewGuid() };
             DMS_NhomChiTiet group = Group(null, 0);
             DM_ChiTiet item = new DM_ChiTiet { ID = Guid.NewGuid(), IDNhom = group.ID, Ma = TestDatabase.Code("K"), Ten = "Khach" };
-            TBS_TCReportCols col = new TBS_TCReportCols { ID = Guid.NewGuid(), MaReport = ma, Ma = "C1", STT = n };
+            TBS_TCReportCols col = new TBS_TCReportCols { ID = Guid.NewGuid(), IDCol = n, MaReport = ma, Ma = "C1", STT = 1 };
             TBS_TCCachTinh method = new TBS_TCCachTinh { ID = Guid.NewGuid(), Ma = TestDatabase.Code("CT"), Ten = "Du no" };
             TestDatabase.Save(new DMS_ChungTuReport { ID = Guid.NewGuid(), Ma = ma, Ten = "Bang" }, account, accountLink, group, item, col, method);
 
             ReportChiTietFormPresenter presenter = new ReportChiTietFormPresenter();
-            TBS_TCReportChiTieus line = new TBS_TCReportChiTieus { ID = Guid.NewGuid(), MaReport = ma, Ma = "01", STT = n + 1 };
+            TBS_TCReportChiTieus line = new TBS_TCReportChiTieus { ID = Guid.NewGuid(), IDChiTieu = n + 1, MaReport = ma, Ma = "01", STT = 1 };
             presenter.SaveTBS_TCReportChiTieu(line);
-            TBS_TCReportColValues value = new TBS_TCReportColValues { IDCol = col.ID, IDChiTieu = line.ID, GiaTri = "x" };
+            TBS_TCReportColValues value = new TBS_TCReportColValues { IDCol = col.IDCol, IDChiTieu = line.IDChiTieu, GiaTri = "x" };
             presenter.SaveTBS_TCReportColValue(value);
-            TBS_TCReportDefinitions definition = new TBS_TCReportDefinitions { ID = Guid.NewGuid(), IDCol = col.ID, IDChiTieu = line.ID, IDTaiKhoan = account.IDTaiKhoan, IDCachTinh = method.ID };
+            TBS_TCReportDefinitions definition = new TBS_TCReportDefinitions { ID = Guid.NewGuid(), IDCol = col.IDCol, IDChiTieu = line.IDChiTieu, IDTaiKhoan = account.IDTaiKhoan, IDCachTinh = method.ID };
             presenter.SaveRowTion(definition);
             presenter.Savelistrow(new List<TBS_NCTColValue> { new TBS_NCTColValue { ID = Guid.NewGuid(), IDRow = definition.ID, IDCol = col.ID, IDNhomChiTiet = group.ID, GiaTri = "g" } });
 
@@ -219,7 +224,7 @@ namespace Daldadex.Tests
 
             Assert.Equal("g", Assert.Single(reader.GetDaTaNctColVaLue(definition.ID)).GiaTri);
             reader.DeleteNCTColValueTC(reader.GetDaTaNctColVaLue(definition.ID));
-            reader.DeLeTeTBS_TCReportColValue(new TBS_TCReportColValues { IDCol = col.ID, IDChiTieu = line.ID });
+            reader.DeLeTeTBS_TCReportColValue(new TBS_TCReportColValues { IDCol = col.IDCol, IDChiTieu = line.IDChiTieu });
             Assert.NotNull(new ReportChiTietFormPresenter().GetTBS_TCReportColValuedvColRepCT(n, n + 1, ma));
             reader.DeLeTeTBS_TCReportColValue(reader.GetTBS_TCReportColValuedvColRepCT(n, n + 1, ma));
             reader.DeleteTBS_TCReportDefinition(reader.GetallTBS_TCReportDefinition(definition.ID));

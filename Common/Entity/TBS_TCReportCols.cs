@@ -6,6 +6,7 @@ namespace Daldadex.Common.Entity
     public class TBS_TCReportCols
     {
         public virtual Guid ID { get; set; }
+        public virtual int IDCol { get; set; }
         public virtual string MaReport { get; set; }
         public virtual string Ma { get; set; }
         public virtual string Ten { get; set; }
