@@ -178,9 +178,9 @@ namespace Daldadex.DAL
 
         /// <summary>
         /// Stores items, plain or of a kind. The presenters store each item first as a plain DM_ChiTiet,
-        /// to which a joined subclass cannot add its row: that plain row is deleted and the item stored
-        /// again as its kind. A plain item saved under the id of an item stored as a kind updates the
-        /// stored item's plain fields.
+        /// to which a joined subclass cannot add its row: a row stored as another kind is deleted and
+        /// the item stored again as its own. A plain item saved under the id of an item stored as a
+        /// kind updates the stored item's plain fields.
         /// </summary>
         public void SaveKinds(IEnumerable<DM_ChiTiet> items)
         {
@@ -189,14 +189,14 @@ namespace Daldadex.DAL
                 foreach (DM_ChiTiet item in items)
                 {
                     DM_ChiTiet stored = session.Get<DM_ChiTiet>(item.ID);
-                    if (stored != null && stored.GetType() != typeof(DM_ChiTiet) && item.GetType() == typeof(DM_ChiTiet))
+                    if (stored != null && stored.GetType() != item.GetType())
                     {
-                        IClassMetadata meta = session.SessionFactory.GetClassMetadata(typeof(DM_ChiTiet));
-                        meta.SetPropertyValues(stored, meta.GetPropertyValues(item));
-                        continue;
-                    }
-                    if (stored != null && stored.GetType() == typeof(DM_ChiTiet) && item.GetType() != typeof(DM_ChiTiet))
-                    {
+                        if (item.GetType() == typeof(DM_ChiTiet))
+                        {
+                            IClassMetadata meta = session.SessionFactory.GetClassMetadata(typeof(DM_ChiTiet));
+                            meta.SetPropertyValues(stored, meta.GetPropertyValues(item));
+                            continue;
+                        }
                         session.Delete(stored);
                         session.Flush();
                     }
