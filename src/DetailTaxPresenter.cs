@@ -10,6 +10,7 @@ using Daldadex.Common.Utils;
 using System.IO;
 using System.Reflection;
 using System.Data;
+using System.Security;
 
 namespace Daldadex.MVP
 {
@@ -373,15 +374,14 @@ namespace Daldadex.MVP
                                           "\r\n<Cell CellID=\"K_" + COL + "\" CellID2=\"AN_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
                                 // The date is formatted as day/month/year, and a DBNull date gives
-                                // an empty value. In DONVI and MATHANG only "&" is replaced with
-                                // its entity. The other fields are inserted as they are, and
-                                // MASOTHUE is trimmed.
-                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
-                                 "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
+                                // an empty value. The text fields are escaped for the attribute,
+                                // and MASOTHUE is trimmed.
+                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                 "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
                                  "\r\n<Cell CellID=\"E_" + COL + "\" CellID2=\"M_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" +string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) + "\" StatusID=\"0001\"/>" +
-                                 "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
-                                 "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() + "\" StatusID=\"0001\"/>" +
-                                 "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
+                                 "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                 "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) + "\" StatusID=\"0001\"/>" +
+                                 "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) + "\" StatusID=\"0001\"/>" +
                                  "\r\n<Cell CellID=\"I_" + COL + "\" CellID2=\"AF_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() + "\" StatusID=\"0001\"/>" +
                                 str +
                                   "<Cell CellID=\"L_" + COL + "\" CellID2=\"AR_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
@@ -448,12 +448,12 @@ namespace Daldadex.MVP
                                     str2 = "<Cell CellID=\"J_" + COL + "\" CellID2=\"AJ_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>" +
                                           "\r\n<Cell CellID=\"K_" + COL + "\" CellID2=\"AN_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
+                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"E_" + COL + "\" CellID2=\"M_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\""+item["MASOTHUE"].ToString().Trim()+"\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\""+SecurityElement.Escape(item["MASOTHUE"].ToString().Trim())+"\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"I_" + COL + "\" CellID2=\"AF_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() + "\" StatusID=\"0001\"/>" +
                                         str2 +
                                           "<Cell CellID=\"L_" + COL + "\" CellID2=\"AR_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
@@ -521,12 +521,12 @@ namespace Daldadex.MVP
                                     str3 = "<Cell CellID=\"J_" + COL + "\" CellID2=\"AJ_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>" +
                                           "\r\n<Cell CellID=\"K_" + COL + "\" CellID2=\"AN_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
+                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"E_" + COL + "\" CellID2=\"M_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"I_" + COL + "\" CellID2=\"AF_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() + "\" StatusID=\"0001\"/>" +
                                        str3 +
                                           "<Cell CellID=\"L_" + COL + "\" CellID2=\"AR_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
@@ -592,12 +592,12 @@ namespace Daldadex.MVP
                                     str4 = "<Cell CellID=\"J_" + COL + "\" CellID2=\"AJ_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>" +
                                           "\r\n<Cell CellID=\"K_" + COL + "\" CellID2=\"AN_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
+                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"E_" + COL + "\" CellID2=\"M_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"I_" + COL + "\" CellID2=\"AF_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() + "\" StatusID=\"0001\"/>" +
                                        str4 +
                                           "<Cell CellID=\"L_" + COL + "\" CellID2=\"AR_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
@@ -664,12 +664,12 @@ namespace Daldadex.MVP
                                           "\r\n<Cell CellID=\"K_" + COL + "\" CellID2=\"AN_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
                                 
-                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
+                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"E_" + COL + "\" CellID2=\"M_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"I_" + COL + "\" CellID2=\"AF_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() + "\" StatusID=\"0001\"/>" +
                                        str5 +
                                           "<Cell CellID=\"L_" + COL + "\" CellID2=\"AR_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
@@ -834,12 +834,12 @@ namespace Daldadex.MVP
                                     str = "<Cell CellID=\"J_" + COL + "\" CellID2=\"AJ_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>" +
                                           "\r\n<Cell CellID=\"K_" + COL + "\" CellID2=\"AN_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
-                                 "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
+                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                 "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
                                  "\r\n<Cell CellID=\"E_" + COL + "\" CellID2=\"M_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" +string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) + "\" StatusID=\"0001\"/>" +
-                                 "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
-                                 "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() + "\" StatusID=\"0001\"/>" +
-                                 "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
+                                 "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                 "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) + "\" StatusID=\"0001\"/>" +
+                                 "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) + "\" StatusID=\"0001\"/>" +
                                  "\r\n<Cell CellID=\"I_" + COL + "\" CellID2=\"AF_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() + "\" StatusID=\"0001\"/>" +
                                 str +
                                   "<Cell CellID=\"L_" + COL + "\" CellID2=\"AR_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
@@ -904,12 +904,12 @@ namespace Daldadex.MVP
                                     str2 = "<Cell CellID=\"J_" + COL + "\" CellID2=\"AJ_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>" +
                                           "\r\n<Cell CellID=\"K_" + COL + "\" CellID2=\"AN_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
+                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"E_" + COL + "\" CellID2=\"M_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\""+item["MASOTHUE"].ToString().Trim()+"\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\""+SecurityElement.Escape(item["MASOTHUE"].ToString().Trim())+"\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"I_" + COL + "\" CellID2=\"AF_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() + "\" StatusID=\"0001\"/>" +
                                         str2 +
                                           "<Cell CellID=\"L_" + COL + "\" CellID2=\"AR_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
@@ -977,12 +977,12 @@ namespace Daldadex.MVP
                                     str3 = "<Cell CellID=\"J_" + COL + "\" CellID2=\"AJ_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>" +
                                           "\r\n<Cell CellID=\"K_" + COL + "\" CellID2=\"AN_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
+                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"E_" + COL + "\" CellID2=\"M_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"I_" + COL + "\" CellID2=\"AF_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() + "\" StatusID=\"0001\"/>" +
                                        str3 +
                                           "<Cell CellID=\"L_" + COL + "\" CellID2=\"AR_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
@@ -1049,12 +1049,12 @@ namespace Daldadex.MVP
                                     str4 = "<Cell CellID=\"J_" + COL + "\" CellID2=\"AJ_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>" +
                                           "\r\n<Cell CellID=\"K_" + COL + "\" CellID2=\"AN_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
+                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"E_" + COL + "\" CellID2=\"M_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"I_" + COL + "\" CellID2=\"AF_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() + "\" StatusID=\"0001\"/>" +
                                        str4 +
                                           "<Cell CellID=\"L_" + COL + "\" CellID2=\"AR_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
@@ -1124,12 +1124,12 @@ namespace Daldadex.MVP
                                 
                                 // The rows of this section are written out, but their amounts are
                                 // added to none of the three totals.
-                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() + "\" StatusID=\"0001\"/>" +
+                                ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"" + flag2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"D_" + COL + "\" CellID2=\"G_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"E_" + COL + "\" CellID2=\"M_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() + "\" StatusID=\"0001\"/>" +
-                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&","&amp;") + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"R_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"G_" + COL + "\" CellID2=\"X_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) + "\" StatusID=\"0001\"/>" +
+                                       "\r\n<Cell CellID=\"H_" + COL + "\" CellID2=\"AB_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) + "\" StatusID=\"0001\"/>" +
                                        "\r\n<Cell CellID=\"I_" + COL + "\" CellID2=\"AF_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() + "\" StatusID=\"0001\"/>" +
                                        str5 +
                                           "<Cell CellID=\"L_" + COL + "\" CellID2=\"AR_" + COL2 + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");

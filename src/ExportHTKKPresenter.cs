@@ -9,6 +9,7 @@ using Daldadex.Reporting;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Security;
 
 namespace Daldadex.MVP
 {
@@ -235,17 +236,17 @@ namespace Daldadex.MVP
                                     "\" CellID2=\"AN_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
                                 // FirstCell is 0 for the first invoice of the section and 1 for
-                                // the rest. In DONVI and MATHANG, & becomes &amp; so the attribute
-                                // stays well-formed XML. In the custom date format, '/' is the
+                                // the rest. The text fields are escaped so the attribute stays
+                                // well-formed XML. In the custom date format, '/' is the
                                 // current culture's date separator, and a DBNull date gives an
                                 // empty value. The amount cell is written unrounded with ToString
                                 // in the current culture.
-                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() +
+                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"E_" + row.ToString() + "\" CellID2=\"M_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&", "&amp;") +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&", "&amp;") +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"I_" + row.ToString() + "\" CellID2=\"AF_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() +
                                     "\" StatusID=\"0001\"/>\r\n" + temp + "<Cell CellID=\"L_" + row.ToString() + "\" CellID2=\"AR_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n"); 
                                 // Each amount is rounded to a whole number before it is added,
@@ -318,12 +319,12 @@ namespace Daldadex.MVP
                                     temp = "<Cell CellID=\"J_" + row.ToString() + "\" CellID2=\"AJ_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"K_" + row.ToString() +
                                     "\" CellID2=\"AN_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() +
+                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"E_" + row.ToString() + "\" CellID2=\"M_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&", "&amp;") +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&", "&amp;") +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"I_" + row.ToString() + "\" CellID2=\"AF_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() +
                                     "\" StatusID=\"0001\"/>\r\n" + temp + "<Cell CellID=\"L_" + row.ToString() + "\" CellID2=\"AR_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
                                 TongTienVietNam22 += Math.Round(SupportMethod.ToDecimal(item["SOTIENVIETNAM"],0), 0);
@@ -387,12 +388,12 @@ namespace Daldadex.MVP
                                     temp = "<Cell CellID=\"J_" + row.ToString() + "\" CellID2=\"AJ_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"K_" + row.ToString() +
                                     "\" CellID2=\"AN_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() +
+                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"E_" + row.ToString() + "\" CellID2=\"M_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&", "&amp;") +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&", "&amp;") +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"I_" + row.ToString() + "\" CellID2=\"AF_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() +
                                     "\" StatusID=\"0001\"/>\r\n" + temp + "<Cell CellID=\"L_" + row.ToString() + "\" CellID2=\"AR_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
                                 TongTienVietNam22 += Math.Round(SupportMethod.ToDecimal(item["SOTIENVIETNAM"],0), 0);
@@ -456,12 +457,12 @@ namespace Daldadex.MVP
                                     temp = "<Cell CellID=\"J_" + row.ToString() + "\" CellID2=\"AJ_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"K_" + row.ToString() +
                                     "\" CellID2=\"AN_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() +
+                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"E_" + row.ToString() + "\" CellID2=\"M_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&", "&amp;") +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&", "&amp;") +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"I_" + row.ToString() + "\" CellID2=\"AF_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() +
                                     "\" StatusID=\"0001\"/>\r\n" + temp + "<Cell CellID=\"L_" + row.ToString() + "\" CellID2=\"AR_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
                                 TongTienVietNam22 += Math.Round(SupportMethod.ToDecimal(item["SOTIENVIETNAM"], 0), 0);
@@ -528,12 +529,12 @@ namespace Daldadex.MVP
                                     temp = "<Cell CellID=\"J_" + row.ToString() + "\" CellID2=\"AJ_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>\r\n" + "<Cell CellID=\"K_" + row.ToString() +
                                     "\" CellID2=\"AN_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() +
+                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"E_" + row.ToString() + "\" CellID2=\"M_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&", "&amp;") +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&", "&amp;") +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"I_" + row.ToString() + "\" CellID2=\"AF_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() +
                                     "\" StatusID=\"0001\"/>\r\n" + temp + "<Cell CellID=\"L_" + row.ToString() + "\" CellID2=\"AR_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");                               
                                 TongTienVietNam22 += Math.Round(SupportMethod.ToDecimal(item["SOTIENVIETNAM"], 0), 0);
@@ -706,12 +707,12 @@ namespace Daldadex.MVP
                                     temp = "<Cell CellID=\"J_" + row.ToString() + "\" CellID2=\"AJ_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"K_" + row.ToString() +
                                     "\" CellID2=\"AN_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() +
+                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"E_" + row.ToString() + "\" CellID2=\"M_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&", "&amp;") +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&", "&amp;") +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"I_" + row.ToString() + "\" CellID2=\"AF_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() +
                                     "\" StatusID=\"0001\"/>\r\n" + temp + "<Cell CellID=\"L_" + row.ToString() + "\" CellID2=\"AR_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n"); 
                                 TongTienVietNam21 += Math.Round(SupportMethod.ToDecimal(item["SOTIENVIETNAM"],0), 0);
@@ -774,12 +775,12 @@ namespace Daldadex.MVP
                                     temp = "<Cell CellID=\"J_" + row.ToString() + "\" CellID2=\"AJ_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"K_" + row.ToString() +
                                     "\" CellID2=\"AN_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() +
+                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"E_" + row.ToString() + "\" CellID2=\"M_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&", "&amp;") +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&", "&amp;") +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"I_" + row.ToString() + "\" CellID2=\"AF_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() +
                                     "\" StatusID=\"0001\"/>\r\n" + temp + "<Cell CellID=\"L_" + row.ToString() + "\" CellID2=\"AR_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
                                 TongTienVietNam21 += Math.Round(SupportMethod.ToDecimal(item["SOTIENVIETNAM"],0), 0);
@@ -846,12 +847,12 @@ namespace Daldadex.MVP
                                     temp = "<Cell CellID=\"J_" + row.ToString() + "\" CellID2=\"AJ_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"K_" + row.ToString() +
                                     "\" CellID2=\"AN_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() +
+                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"E_" + row.ToString() + "\" CellID2=\"M_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&", "&amp;") +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&", "&amp;") +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"I_" + row.ToString() + "\" CellID2=\"AF_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() +
                                     "\" StatusID=\"0001\"/>\r\n" + temp + "<Cell CellID=\"L_" + row.ToString() + "\" CellID2=\"AR_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
                                 TongTienVietNam21 += Math.Round(SupportMethod.ToDecimal(item["SOTIENVIETNAM"],0), 0);
@@ -916,12 +917,12 @@ namespace Daldadex.MVP
                                     temp = "<Cell CellID=\"J_" + row.ToString() + "\" CellID2=\"AJ_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"K_" + row.ToString() +
                                     "\" CellID2=\"AN_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() +
+                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"E_" + row.ToString() + "\" CellID2=\"M_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&", "&amp;") +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&", "&amp;") +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"I_" + row.ToString() + "\" CellID2=\"AF_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() +
                                     "\" StatusID=\"0001\"/>\r\n" + temp + "<Cell CellID=\"L_" + row.ToString() + "\" CellID2=\"AR_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");
                                 TongTienVietNam21 += Math.Round(SupportMethod.ToDecimal(item["SOTIENVIETNAM"],0), 0);
@@ -989,12 +990,12 @@ namespace Daldadex.MVP
                                     temp = "<Cell CellID=\"J_" + row.ToString() + "\" CellID2=\"AJ_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["THUESUAT"].ToString() + "\" StatusID=\"0001\"/>\r\n" + "<Cell CellID=\"K_" + row.ToString() +
                                     "\" CellID2=\"AN_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["TIENTHUE"].ToString() + "\" StatusID=\"0001\"/>\r\n";
                                 }
-                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["KYHIEUHOADON"].ToString() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOHOADON"].ToString() +
+                                sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"" + IsHoaDon.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["KYHIEUHOADON"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() + "\" CellID2=\"G_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["SOHOADON"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"E_" + row.ToString() + "\" CellID2=\"M_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + string.Format("{0:dd/MM/yyyy}", item["NGAYHOADON"]) +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["DONVI"].ToString().Replace("&", "&amp;") +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MASOTHUE"].ToString().Trim() +
-                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["MATHANG"].ToString().Replace("&", "&amp;") +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"R_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["DONVI"].ToString()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"G_" + row.ToString() + "\" CellID2=\"X_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MASOTHUE"].ToString().Trim()) +
+                                    "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"H_" + row.ToString() + "\" CellID2=\"AB_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + SecurityElement.Escape(item["MATHANG"].ToString()) +
                                     "\" StatusID=\"0001\"/>\r\n<Cell CellID=\"I_" + row.ToString() + "\" CellID2=\"AF_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"" + item["SOTIENVIETNAM"].ToString() +
                                     "\" StatusID=\"0001\"/>\r\n" + temp + "<Cell CellID=\"L_" + row.ToString() + "\" CellID2=\"AR_" + cellId2.ToString() + "\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n</Cells>\r\n");                                
                                 row++;

@@ -174,8 +174,8 @@ namespace Daldadex.Tests
             table.Columns.Add("NGAYHOADON", typeof(DateTime));
             foreach (string name in new[] { "SOTIENVIETNAM", "THUESUAT", "TIENTHUE" })
                 table.Columns.Add(name, typeof(decimal));
-            table.Rows.Add("01", "AA/11P", "0000123", "A & B", " 0101 ", "Thep", new DateTime(Year, 3, 4), 1000m, 10m, 100m);
-            table.Rows.Add("03", "BB/11P", "0000456", "C", "0202", "Xi mang", new DateTime(Year, 3, 9), 2000m, 10m, 200m);
+            table.Rows.Add("01", "AA/11P", "0000123", "Cong ty \"A & B\"", " 0101 ", "Thep <10mm", new DateTime(Year, 3, 4), 1000m, 10m, 100m);
+            table.Rows.Add("03", "BB/11P", "0000456", "C \"Ha Noi\"", "0202", "Xi mang", new DateTime(Year, 3, 9), 2000m, 10m, 200m);
             table.Rows.Add("05", "CC/11P", "0000789", "D", "0303", "Cat", new DateTime(Year, 3, 20), 500m, 10m, 50m);
             DetailTaxPresenter detail = new DetailTaxPresenter();
             ExportHTKKPresenter htkk = new ExportHTKKPresenter();
@@ -195,8 +195,9 @@ namespace Daldadex.Tests
                 List<XElement> sections = root.Elements("Section").ToList();
                 Assert.Equal(6, sections.Count);
                 List<string> first = sections[0].Descendants("Cell").Select(c => (string)c.Attribute("Value")).ToList();
-                Assert.Equal(new[] { "AA/11P", "0000123", "04/03/" + Year, "A & B", "0101", "Thep", "1000", "10", "100", "" }, first);
+                Assert.Equal(new[] { "AA/11P", "0000123", "04/03/" + Year, "Cong ty \"A & B\"", "0101", "Thep <10mm", "1000", "10", "100", "" }, first);
                 Assert.Contains(sections[2].Descendants("Cell"), c => (string)c.Attribute("Value") == "0000456");
+                Assert.Contains(sections[2].Descendants("Cell"), c => (string)c.Attribute("Value") == "C \"Ha Noi\"");
                 Assert.Contains(sections[4].Descendants("Cell"), c => (string)c.Attribute("Value") == "0000789");
                 Assert.Equal(w.totals, sections[5].Descendants("Cell").Select(c => (string)c.Attribute("Value")));
 
