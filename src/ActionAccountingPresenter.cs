@@ -205,13 +205,12 @@ namespace Daldadex.MVP
             return dao.GetAll();
         }
         /// <summary>
-        /// Indexes the first result, so an ID with no match throws. The as cast yields null if that
-        /// element is not a DMS_ThuVienAnh.
+        /// Indexes the first result, so an ID with no match throws.
         /// </summary>
         public DMS_ThuVienAnh SelectItem(Guid ID)
         {
             DMS_ThuVienHinhAnhDao dao = new DMS_ThuVienHinhAnhDao(normalSession, null);
-            return dao.SelectItem(ID)[0] as DMS_ThuVienAnh;
+            return dao.SelectItem(ID)[0];
         }
         #endregion
         

@@ -47,15 +47,12 @@ namespace Daldadex.MVP
         public IList<DM_TaiKhoan> ListAccount()
         {
             DM_TaiKhoanDao tk = new DM_TaiKhoanDao(normalSession, null);
-            IList<DM_TaiKhoan> Ltk = tk.ListAccountDetail();
-            
-            return Ltk;
+            return tk.ListAccountDetail();
         }
         public IList<DM_TaiKhoan> ListAccountAll()
         {
             DM_TaiKhoanDao tk = new DM_TaiKhoanDao(normalSession, null);
-            IList<DM_TaiKhoan> Ltk = tk.GetAll();
-            return Ltk;
+            return tk.GetAll();
         }
         public IList<DM_TaiKhoan> ListChild(DM_TaiKhoan tk)
         {

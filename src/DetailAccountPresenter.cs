@@ -26,9 +26,7 @@ namespace Daldadex.MVP
         {
             DM_TaiKhoanDao dao = new DM_TaiKhoanDao(normalSession, null);
 
-            IList<DM_TaiKhoan> nctIList = dao.ListAccount();
-
-            return nctIList;
+            return dao.ListAccount();
         }
 
         public IList<DM_TaiKhoan> ListAccountDetail()

@@ -41,8 +41,7 @@ namespace Daldadex.MVP
 
         public IList<string> GetSalaryRange(EnumEmployeeType employeeType)
         {
-            IList<string> salaryRange = EmployeeManager.GetSalaryRange(employeeType);
-            return salaryRange;
+            return EmployeeManager.GetSalaryRange(employeeType);
         }
 
         public IList<string> GetEmployeeTypes()

@@ -48,15 +48,15 @@ namespace Daldadex.MVP
             DataTable dtResult = new DataTable();
             DataTable dtTongHop = new DataTable();
             // The returned string is opened below as a workbook file.
-            string reslut = reportFunction.ToKhai_Thue(startDate, endDate);
-            if (reslut.GetType() == typeof(string))
+            string workbookPath = reportFunction.ToKhai_Thue(startDate, endDate);
+            if (workbookPath.GetType() == typeof(string))
             {
-                SpreadsheetGear.IWorkbook wbSheet;
-                wbSheet = SpreadsheetGear.Factory.GetWorkbook((string)reslut);
+                SpreadsheetGear.IWorkbook workbook;
+                workbook = SpreadsheetGear.Factory.GetWorkbook(workbookPath);
                 DataSet mydataset;
                 // With FormattedText, each cell comes back as its displayed text, thousands
                 // separators and signs included; this is why the numeric columns are parsed below.
-                mydataset = wbSheet.GetDataSet("DuLieu", SpreadsheetGear.Data.GetDataFlags.FormattedText);
+                mydataset = workbook.GetDataSet("DuLieu", SpreadsheetGear.Data.GetDataFlags.FormattedText);
                 // en-GB reads "," as the thousands separator and "." as the decimal point:
                 // "1,234.56" gives 1234.56.
                 culture = CultureInfo.CreateSpecificCulture("en-GB");
@@ -95,17 +95,17 @@ namespace Daldadex.MVP
             {
                 foreach (int i in listNumber)
                 {
-                    decimal row1 = 0;                    
+                    decimal value = 0;                    
                     // Interior spaces are removed before parsing; the edge whitespace is already
                     // allowed by the style. Example: "1 234 567" parses as 1234567.
-                    string temp1 = item[i].ToString().Replace(" ", "");
-                    // On failure TryParse sets row1 to 0, so empty cells, text or forms the style
+                    string cellText = item[i].ToString().Replace(" ", "");
+                    // On failure TryParse sets value to 0, so empty cells, text or forms the style
                     // does not accept become 0. "(1,234)" is one such form, because parentheses
                     // are not allowed.
-                    decimal.TryParse(temp1, style, culture, out row1);                    
+                    decimal.TryParse(cellText, style, culture, out value);                    
                     // The parsed value is written back into the source row because the new row is
                     // filled from that row's ItemArray below.
-                    item[i] = row1;
+                    item[i] = value;
                 }
                 DataRow newDataRow = dtResult.NewRow();
                 // ItemArray is copied by position. This relies on the loop above adding exactly
@@ -149,10 +149,10 @@ namespace Daldadex.MVP
             #endregion
             StringBuilder sb = new StringBuilder();
             string exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);//kiem tra thu muc bin
-            string filePath = exePath + "/Layout";
+            string layoutPath = exePath + "/Layout";
             // The template is read from a Layout folder beside the executing assembly; if it is
             // missing, the method throws before anything is written.
-            string[] lines = File.ReadAllLines(filePath + "/01_2_GTGT_032011.xml");
+            string[] lines = File.ReadAllLines(layoutPath + "/01_2_GTGT_032011.xml");
             // Single pass in file order. CurrentIndex, the section flags, both counters and the
             // totals all depend on seeing the template lines in sequence.
             foreach (string s in lines)
@@ -648,8 +648,8 @@ namespace Daldadex.MVP
             #endregion
             StringBuilder sb = new StringBuilder();
             string exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);//kiem tra thu muc bin
-            string filePath = exePath + "/Layout";
-            string[] lines = File.ReadAllLines(filePath + "/01_1_GTGT_032011.xml");
+            string layoutPath = exePath + "/Layout";
+            string[] lines = File.ReadAllLines(layoutPath + "/01_1_GTGT_032011.xml");
             foreach (string s in lines)
             {
                 if (CurrentIndex == 0 || CurrentIndex == 6 && !v5)
@@ -1084,8 +1084,8 @@ namespace Daldadex.MVP
         {
             StringBuilder sb = new StringBuilder();
             string exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);//kiem tra thu muc bin
-            string filePath = exePath + "/Layout";
-            string[] lines = File.ReadAllLines(filePath + "/01_GTGT_032011.xml");
+            string layoutPath = exePath + "/Layout";
+            string[] lines = File.ReadAllLines(layoutPath + "/01_GTGT_032011.xml");
             Hashtable ht = new Hashtable();
             // Reads the spreadsheet again on each call, through Export.
             DataTable _dtTable = Export(startDate, endDate);
@@ -1115,125 +1115,101 @@ namespace Daldadex.MVP
                         // A code missing from the table yields null, which concatenates as an
                         // empty string and leaves Value="". Found values are written with their
                         // ToString in the current culture.
-                        string temp = s.Replace("Value=\"22\"", "Value=\"" + ht["[22]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"22\"", "Value=\"" + ht["[22]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"23\""))
                     {
-                        string temp = s.Replace("Value=\"23\"", "Value=\"" + ht["[23]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"23\"", "Value=\"" + ht["[23]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"24\""))
                     {
-                        string temp = s.Replace("Value=\"24\"", "Value=\"" + ht["[24]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"24\"", "Value=\"" + ht["[24]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"25\""))
                     {
-                        string temp = s.Replace("Value=\"25\"", "Value=\"" + ht["[25]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"25\"", "Value=\"" + ht["[25]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"26\""))
                     {
-                        string temp = s.Replace("Value=\"26\"", "Value=\"" + ht["[26]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"26\"", "Value=\"" + ht["[26]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"27\""))
                     {
-                        string temp = s.Replace("Value=\"27\"", "Value=\"" + ht["[27]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"27\"", "Value=\"" + ht["[27]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"28\""))
                     {
-                        string temp = s.Replace("Value=\"28\"", "Value=\"" + ht["[28]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"28\"", "Value=\"" + ht["[28]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"29\""))
                     {
-                        string temp = s.Replace("Value=\"29\"", "Value=\"" + ht["[29]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"29\"", "Value=\"" + ht["[29]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"30\""))
                     {
-                        string temp = s.Replace("Value=\"30\"", "Value=\"" + ht["[30]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"30\"", "Value=\"" + ht["[30]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"31\""))
                     {
-                        string temp = s.Replace("Value=\"31\"", "Value=\"" + ht["[31]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"31\"", "Value=\"" + ht["[31]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"32\""))
                     {
-                        string temp = s.Replace("Value=\"32\"", "Value=\"" + ht["[32]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"32\"", "Value=\"" + ht["[32]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"33\""))
                     {
-                        string temp = s.Replace("Value=\"33\"", "Value=\"" + ht["[33]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"33\"", "Value=\"" + ht["[33]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"34\""))
                     {
-                        string temp = s.Replace("Value=\"34\"", "Value=\"" + ht["[34]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"34\"", "Value=\"" + ht["[34]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"35\""))
                     {
-                        string temp = s.Replace("Value=\"35\"", "Value=\"" + ht["[35]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"35\"", "Value=\"" + ht["[35]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"36\""))
                     {
-                        string temp = s.Replace("Value=\"36\"", "Value=\"" + ht["[36]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"36\"", "Value=\"" + ht["[36]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"37\""))
                     {
-                        string temp = s.Replace("Value=\"37\"", "Value=\"" + ht["[37]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"37\"", "Value=\"" + ht["[37]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"38\""))
                     {
-                        string temp = s.Replace("Value=\"38\"", "Value=\"" + ht["[38]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"38\"", "Value=\"" + ht["[38]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"39\""))
                     {
-                        string temp = s.Replace("Value=\"39\"", "Value=\"" + ht["[39]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"39\"", "Value=\"" + ht["[39]"] + "\"") + "\r\n");
                     }
                     // The closing quote is part of each match, so the "40" test does not catch 40a
                     // or 40b, and the order of these three tests does not matter.
                     if (s.Contains("Value=\"40a\""))
                     {
-                        string temp = s.Replace("Value=\"40a\"", "Value=\"" + ht["[40a]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"40a\"", "Value=\"" + ht["[40a]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"40b\""))
                     {
-                        string temp = s.Replace("Value=\"40b\"", "Value=\"" + ht["[40b]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"40b\"", "Value=\"" + ht["[40b]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"40\""))
                     {
-                        string temp = s.Replace("Value=\"40\"", "Value=\"" + ht["[40]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"40\"", "Value=\"" + ht["[40]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"41\""))
                     {
-                        string temp = s.Replace("Value=\"41\"", "Value=\"" + ht["[41]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"41\"", "Value=\"" + ht["[41]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"42\""))
                     {
-                        string temp = s.Replace("Value=\"42\"", "Value=\"" + ht["[42]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"42\"", "Value=\"" + ht["[42]"] + "\"") + "\r\n");
                     }
                     if (s.Contains("Value=\"43\""))
                     {
-                        string temp = s.Replace("Value=\"43\"", "Value=\"" + ht["[43]"] + "\"");
-                        sb.Append(temp + "\r\n");
+                        sb.Append(s.Replace("Value=\"43\"", "Value=\"" + ht["[43]"] + "\"") + "\r\n");
                     }
                     // These cells keep the values already in the template; any other template cell
                     // with a Value that is not a placeholder is dropped.

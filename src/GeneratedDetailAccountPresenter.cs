@@ -19,8 +19,7 @@ namespace Daldadex.MVP
 
                 public IList<DM_TaiKhoan> ListAccount() {
                     DM_TaiKhoanDao dao = new DM_TaiKhoanDao(normalSession, null);
-                    IList<DM_TaiKhoan> lv = dao.ListDetail();
-                    return lv;
+                    return dao.ListDetail();
                 }
 
                 public IList<DMS_NhomChiTiet> ListGroupObject() {

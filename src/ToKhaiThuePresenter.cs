@@ -43,14 +43,14 @@ namespace Daldadex.MVP
         /// </summary>
         public DataTable Export(DateTime startDate, DateTime endDate)
         {
-            DataTable dataTable2 = new DataTable();
-            DataTable dataTable = new DataTable();
-            object obj = reportFunction.ToKhai_Thue(startDate, endDate);
+            DataTable dtResult = new DataTable();
+            DataTable dtTongHop = new DataTable();
+            string workbookPath = reportFunction.ToKhai_Thue(startDate, endDate);
             // Only a string result is opened as a workbook; any other result leaves the source
             // table empty, so an empty table comes back.
-            if (obj.GetType() == typeof(string))
+            if (workbookPath.GetType() == typeof(string))
             {
-                IWorkbook workbook = Factory.GetWorkbook(obj as string);
+                IWorkbook workbook = Factory.GetWorkbook(workbookPath);
                 // FormattedText gives every cell as displayed text, so numbers must be parsed back
                 // below.
                 DataSet ds = workbook.GetDataSet("DuLieu", GetDataFlags.FormattedText);
@@ -58,49 +58,49 @@ namespace Daldadex.MVP
                 // 1234.50.
                 culture = CultureInfo.CreateSpecificCulture("en-GB");
                 style = NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowTrailingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowCurrencySymbol;
-                dataTable = ds.Tables[0];
+                dtTongHop = ds.Tables[0];
                 // The field keeps column indexes across calls, so it is cleared before this run
                 // adds its own.
                 listNumber.Clear();
             }
 
             #region Xử lý dữ liệu ko phai bam cong thuc
-            for (int i = 0; i < dataTable.Columns.Count; i++)
+            for (int i = 0; i < dtTongHop.Columns.Count; i++)
             {
                 // A leading "_" marks a numeric column; the marker is dropped from the name, so
                 // "_Tien" becomes "Tien".
-                if (dataTable.Columns[i].ColumnName.StartsWith("_"))
+                if (dtTongHop.Columns[i].ColumnName.StartsWith("_"))
                 {
                     listNumber.Add(i);
-                    dataTable2.Columns.Add(dataTable.Columns[i].ColumnName.Remove(0, 1), typeof(decimal));
+                    dtResult.Columns.Add(dtTongHop.Columns[i].ColumnName.Remove(0, 1), typeof(decimal));
                 }
-                else if (dataTable.Columns[i].ColumnName.ToUpper().StartsWith("DINHDANG"))
+                else if (dtTongHop.Columns[i].ColumnName.ToUpper().StartsWith("DINHDANG"))
                 {
                     listNumber.Add(i);
-                    dataTable2.Columns.Add(dataTable.Columns[i].ColumnName, typeof(decimal));
+                    dtResult.Columns.Add(dtTongHop.Columns[i].ColumnName, typeof(decimal));
                 }
                 else
-                    dataTable2.Columns.Add(dataTable.Columns[i].ColumnName, dataTable.Columns[i].DataType);
+                    dtResult.Columns.Add(dtTongHop.Columns[i].ColumnName, dtTongHop.Columns[i].DataType);
             }
-            foreach (DataRow dataRow in dataTable.Rows)
+            foreach (DataRow dataRow in dtTongHop.Rows)
             {
                 foreach (int index in listNumber)
                 {
-                    decimal d = new decimal(0);
+                    decimal value = 0;
                     // Spaces are stripped first, so "1 234" parses as 1234.
-                    string str = dataRow[index].ToString().Replace(" ", "");
-                    // A failed parse leaves d at 0, so blank or text cells become 0 rather than
+                    string cellText = dataRow[index].ToString().Replace(" ", "");
+                    // A failed parse leaves value at 0, so blank or text cells become 0 rather than
                     // raising.
-                    decimal.TryParse(str, style, culture, out d);
-                    dataRow[index] = d;
+                    decimal.TryParse(cellText, style, culture, out value);
+                    dataRow[index] = value;
                 }
-                DataRow row = dataTable2.NewRow();
+                DataRow row = dtResult.NewRow();
                 // Copying by ItemArray relies on both tables having the same column order.
                 row.ItemArray = dataRow.ItemArray;
-                dataTable2.Rows.Add(row);
+                dtResult.Rows.Add(row);
             }
             #endregion
-            return dataTable2;
+            return dtResult;
         }
 
         public IList<TB_TKThue> SaveRow(TB_TKThue item)

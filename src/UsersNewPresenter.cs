@@ -54,16 +54,12 @@ namespace Daldadex.MVP
         public string MaHoa(string str)
         {
             byte[] b = Encoding.Unicode.GetBytes(str);
-            string d = Convert.ToBase64String(b);
-
-            return d;
+            return Convert.ToBase64String(b);
         }
 
         public string MaHoaNguoc(string str)
         {
-            byte[] b;
-
-            b = Convert.FromBase64String(str);
+            byte[] b = Convert.FromBase64String(str);
 
             return Encoding.Unicode.GetString(b);
         }

@@ -34,12 +34,12 @@ namespace Daldadex.MVP
 
         public VoucherFormPresenter()
         {
-            normalSession = SupportMethod.OpenISession(); ;
+            normalSession = SupportMethod.OpenISession();
         }
 
         public VoucherFormPresenter(IVoucherForm view, TB_ChungTu model)
         {
-            normalSession = SupportMethod.OpenISession(); ;
+            normalSession = SupportMethod.OpenISession();
             _view = view;
             _model = model;
         }
@@ -94,8 +94,7 @@ namespace Daldadex.MVP
 
         public String CreateCode(Guid IDLoaiCT)
         {
-            String code = null;
-            return code;
+            return null;
         }
 
         public List<DMS_NhomChiTiet> ListDetailAccount(DM_TaiKhoan IDTaiKhoan)
@@ -394,8 +393,7 @@ namespace Daldadex.MVP
             dao1.SaveAll(_view.LtChungTu as IList<TB_ChungTu>);
             
             TB_DinhKhoanDao dao = new TB_DinhKhoanDao(normalSession);
-            IList<TB_DinhKhoan> listSave = ConvertToDinhKhoan();
-            dao.SaveAll(listSave);
+            dao.SaveAll(ConvertToDinhKhoan());
 
             TB_ChiTietRowDao dao3 = new TB_ChiTietRowDao(normalSession);
             dao3.SaveAll(ConvertToChiTietRow(listRow, isCopy));
@@ -506,8 +504,8 @@ namespace Daldadex.MVP
                 if (normalSession.Get<TB_DinhKhoan>(dinKhoan.IDDinhKhoan) != null)
                 {
                     //Da ton tai trong doi tuong, update
-                    object dp = normalSession.Merge<TB_DinhKhoan>(dinKhoan);
-                    list.Add((TB_DinhKhoan)dp);
+                    TB_DinhKhoan dp = normalSession.Merge<TB_DinhKhoan>(dinKhoan);
+                    list.Add(dp);
 
                     // Hashtable.Add throws on a duplicate key, so two entries with the same ID
                     // stop the conversion.
@@ -686,8 +684,8 @@ namespace Daldadex.MVP
                     if (normalSession.Get<TB_ChiTietRow>(obj.IDChiTietRow) != null)
                     {
                         //Da ton tai trong doi tuong, update
-                        object dp = normalSession.Merge<TB_ChiTietRow>(obj);
-                        list.Add((TB_ChiTietRow)dp);
+                        TB_ChiTietRow dp = normalSession.Merge<TB_ChiTietRow>(obj);
+                        list.Add(dp);
                         htDetailRow.Add(obj.IDChiTietRow, dp);
                     }
                     else
