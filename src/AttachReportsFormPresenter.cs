@@ -38,8 +38,8 @@ namespace Daldadex.MVP
 
         public IList<DM_LoaiChungTuReport> GetDetailReport(DM_LoaiChungTu loaiCT)
         {
-            DMS_ChungTuReportDao detail = new DMS_ChungTuReportDao(normalSession, null);
-            return detail.GetDetailCTReport(loaiCT);
+            DMS_ChungTuReportDao ctdao = new DMS_ChungTuReportDao(normalSession, null);
+            return ctdao.GetDetailCTReport(loaiCT);
         }
 
         public void SaveListReportCT(IList<DM_LoaiChungTuReport> item)

@@ -49,8 +49,8 @@ namespace Daldadex.MVP
         /// </summary>
         public void DeleteRow(TB_ChungTu item)
         {
-            TB_ChungTuDao tb_CTogdao = new TB_ChungTuDao(normalSession, stateSession);
-            tb_CTogdao.Delete(item);
+            TB_ChungTuDao dao = new TB_ChungTuDao(normalSession, stateSession);
+            dao.Delete(item);
         }
     }
 }

@@ -46,13 +46,13 @@ namespace Daldadex.MVP
 
         public IList<DM_TaiKhoan> ListAccount()
         {
-            DM_TaiKhoanDao tk = new DM_TaiKhoanDao(normalSession, null);
-            return tk.ListAccountDetail();
+            DM_TaiKhoanDao dao = new DM_TaiKhoanDao(normalSession, null);
+            return dao.ListAccountDetail();
         }
         public IList<DM_TaiKhoan> ListAccountAll()
         {
-            DM_TaiKhoanDao tk = new DM_TaiKhoanDao(normalSession, null);
-            return tk.GetAll();
+            DM_TaiKhoanDao dao = new DM_TaiKhoanDao(normalSession, null);
+            return dao.GetAll();
         }
         public IList<DM_TaiKhoan> ListChild(DM_TaiKhoan tk)
         {
@@ -133,8 +133,8 @@ namespace Daldadex.MVP
 
         public void SaveRowDonViChiTiet(DM_DonViChiTiet item)
         {
-           DM_DonViChiTietDao dvtc = new DM_DonViChiTietDao(normalSession, null);
-            dvtc.SaveRowDonViChiTiet(item);
+           DM_DonViChiTietDao dvct = new DM_DonViChiTietDao(normalSession, null);
+            dvct.SaveRowDonViChiTiet(item);
        
         }
 

@@ -200,8 +200,8 @@ namespace Daldadex.MVP
         }
 
         public IList<TB_ChungTu> LsVoucherTax(string flag) {
-            TB_ExtRowDao ext = new TB_ExtRowDao(normalSession, null);
-            return ext.VoucherTax(flag);
+            TB_ExtRowDao thueDAO = new TB_ExtRowDao(normalSession, null);
+            return thueDAO.VoucherTax(flag);
         }
 
         public IList<TB_ChiTietRow> AccountNotVat(string soCT, string flag) { 
@@ -287,14 +287,13 @@ namespace Daldadex.MVP
             // added. For example, 1234.6 and 10.4 add up to 1235 + 10 = 1245, not 1245.0 rounded.
             tong = tongthue = 0;
             // One guard per section, so the rows of a section are written only once, on the first
-            // template line after its opening tag. isFirst4 guards the totals section and isFirst5
-            // guards section 5.
-            bool isFirst = false;
-            bool isFirst1 = false;
-            bool isFirst2 = false;
-            bool isFirst3 = false;
-            bool isFirst4 = false;
-            bool isFirst5 = false;
+            // template line after its opening tag.
+            bool section1Written = false;
+            bool section2Written = false;
+            bool section3Written = false;
+            bool section4Written = false;
+            bool totalsWritten = false;
+            bool section5Written = false;
             StringBuilder ss = new StringBuilder();
             
             // The template is read from the Layout folder next to the executing assembly.
@@ -303,7 +302,7 @@ namespace Daldadex.MVP
             string folderPath = (Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "/Layout");
             string[] lines = File.ReadAllLines(folderPath + "/01_2_GTGT_032011.xml");
             string str, str2, str3, str4, str5;
-            foreach (string url in lines)
+            foreach (string line in lines)
             {
                 // This check runs before flag is updated for the current line. Template lines are
                 // copied only before the first section, and at the totals stage until the totals
@@ -311,32 +310,32 @@ namespace Daldadex.MVP
                 // Section tags, which are appended separately below. A dynamic Section opening is
                 // skipped here because the next block appends it itself, so it is written only
                 // once.
-                if (flag == 0 || (flag == 6 && !isFirst4))
+                if (flag == 0 || (flag == 6 && !totalsWritten))
                 {
-                    if (!url.Contains("<Section Dynamic=\"1\" MaxRows=\"0\">"))
+                    if (!line.Contains("<Section Dynamic=\"1\" MaxRows=\"0\">"))
                     {
-                        ss.Append(url + "\r\n");
+                        ss.Append(line + "\r\n");
                     }
                 }
 
                 // Each opening of a dynamic or static section moves to the next stage and is
                 // copied through.
-                if (url.Contains("<Section Dynamic=\"1\" MaxRows=\"0\">"))
+                if (line.Contains("<Section Dynamic=\"1\" MaxRows=\"0\">"))
                 {
                     flag++;
-                    ss.Append(url + "\r\n");
+                    ss.Append(line + "\r\n");
                 }
-                if (url.Contains("<Section Dynamic=\"0\" MaxRows=\"0\">"))
+                if (line.Contains("<Section Dynamic=\"0\" MaxRows=\"0\">"))
                 {
                     flag++;
-                    ss.Append(url + "\r\n");
+                    ss.Append(line + "\r\n");
                 }
                 // When the table is empty, a single placeholder row is written so the section is
                 // not left without cells. Unlike sections 2 to 5, the placeholder in section 1 has
                 // no J cell.
-                if (flag == 1 && !isFirst)
+                if (flag == 1 && !section1Written)
                 {
-                    isFirst = true;
+                    section1Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         ss.Append("<Cells>\r\n<Cell CellID=\"C_"+COL+"\" CellID2=\"C_"+COL2+"\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>" +
@@ -412,9 +411,9 @@ namespace Daldadex.MVP
                 }
 
                 // Section 2 handles MA "02". Its empty placeholder carries the rate "0%".
-                if (flag == 2 && !isFirst1)
+                if (flag == 2 && !section2Written)
                 {
-                    isFirst1 = true;
+                    section2Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>" +
@@ -485,9 +484,9 @@ namespace Daldadex.MVP
 
                 // Section 3 handles MA "03". Its empty-table placeholder carries the rate "5%",
                 // but the placeholder used when nothing matches carries "0".
-                if (flag == 3 && !isFirst2)
+                if (flag == 3 && !section3Written)
                 {
-                    isFirst2 = true;
+                    section3Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>" +
@@ -556,9 +555,9 @@ namespace Daldadex.MVP
                 }
 
                 // Section 4 handles MA "04".
-                if (flag == 4 && !isFirst3)
+                if (flag == 4 && !section4Written)
                 {
-                    isFirst3 = true;
+                    section4Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>" +
@@ -627,9 +626,9 @@ namespace Daldadex.MVP
                 }
 
                 // Section 5 handles MA "05".
-                if (flag == 5 && !isFirst5)
+                if (flag == 5 && !section5Written)
                 {
-                    isFirst5 = true;
+                    section5Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>" +
@@ -700,9 +699,9 @@ namespace Daldadex.MVP
 
                 // Writes the totals once, as two cells in column F/V. The tax total goes one row
                 // below the amount total in COL but two rows below it in COL2.
-                if (flag == 6 && !isFirst4)
+                if (flag == 6 && !totalsWritten)
                 {
-                    isFirst4 = true;
+                    totalsWritten = true;
                     ss.Append("<Cells>\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"V_" + COL2 + "\" Encode=\"1\" Value=\"" + tong.ToString() + "\"/>\r\n");
                     COL++; COL2 += 2;
                     ss.Append("<Cell CellID=\"F_" + COL + "\" CellID2=\"V_" + COL2 + "\" Encode=\"1\" Value=\"" + tongthue.ToString() + "\"/>\r\n</Cells>\r\n");
@@ -710,16 +709,16 @@ namespace Daldadex.MVP
 
                 // The closing Sections tag is copied even after copying of ordinary lines has
                 // stopped, so the document stays closed.
-                if (url.Contains("</Sections>"))
+                if (line.Contains("</Sections>"))
                 {
-                    ss.Append(url + "\r\n");
+                    ss.Append(line + "\r\n");
                 }
                 // Closing tags are always copied. The gap after a data section (4 rows) differs
                 // from the gap after the later sections (12 rows in COL and 8 in COL2), and these
                 // gaps must match the row numbering of the template.
-                if (url.Contains("</Section>"))
+                if (line.Contains("</Section>"))
                 {
-                    ss.Append(url + "\r\n");
+                    ss.Append(line + "\r\n");
                     if (flag < 5)
                     {
                         COL += 4;
@@ -764,43 +763,43 @@ namespace Daldadex.MVP
             // tongLOT sums only the amounts of the sections with MA "02", "03" and "04".
             decimal tong, tongthue,tongLOT;
             tong = tongthue = tongLOT= 0;
-            bool isFirst = false;
-            bool isFirst1 = false;
-            bool isFirst2 = false;
-            bool isFirst3 = false;
-            bool isFirst4 = false;
-            bool isFirst5 = false;
+            bool section1Written = false;
+            bool section2Written = false;
+            bool section3Written = false;
+            bool section4Written = false;
+            bool totalsWritten = false;
+            bool section5Written = false;
             StringBuilder ss = new StringBuilder();
             
             string folderPath = (Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "/Layout");
             string[] lines = File.ReadAllLines(folderPath + "/01_1_GTGT_032011.xml");
             string str, str2, str3, str4, str5;
-            foreach (string url in lines)
+            foreach (string line in lines)
             {
                 // Same copy rule as in ExportInput: template lines are kept only before the first
                 // section and at the totals stage until the totals are written.
-                if (flag == 0 || (flag == 6 && !isFirst4))
+                if (flag == 0 || (flag == 6 && !totalsWritten))
                 {
-                    if (!url.Contains("<Section Dynamic=\"1\" MaxRows=\"0\">"))
+                    if (!line.Contains("<Section Dynamic=\"1\" MaxRows=\"0\">"))
                     {
-                        ss.Append(url + "\r\n");
+                        ss.Append(line + "\r\n");
                     }
                 }
 
-                if (url.Contains("<Section Dynamic=\"1\" MaxRows=\"0\">"))
+                if (line.Contains("<Section Dynamic=\"1\" MaxRows=\"0\">"))
                 {
                     flag++;
-                    ss.Append(url + "\r\n");
+                    ss.Append(line + "\r\n");
                 }
-                if (url.Contains("<Section Dynamic=\"0\" MaxRows=\"0\">"))
+                if (line.Contains("<Section Dynamic=\"0\" MaxRows=\"0\">"))
                 {
                     flag++;
-                    ss.Append(url + "\r\n");
+                    ss.Append(line + "\r\n");
                 }
                 // Section 1 handles MA "01". Its placeholders omit the J cell.
-                if (flag == 1 && !isFirst)
+                if (flag == 1 && !section1Written)
                 {
-                    isFirst = true;
+                    section1Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>" +
@@ -868,9 +867,9 @@ namespace Daldadex.MVP
                 }
 
                 // Section 2 handles MA "02". The rows here also add to tongLOT.
-                if (flag == 2 && !isFirst1)
+                if (flag == 2 && !section2Written)
                 {
-                    isFirst1 = true;
+                    section2Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>" +
@@ -941,9 +940,9 @@ namespace Daldadex.MVP
                 }
 
                 // Section 3 handles MA "03". The rows here also add to tongLOT.
-                if (flag == 3 && !isFirst2)
+                if (flag == 3 && !section3Written)
                 {
-                    isFirst2 = true;
+                    section3Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>" +
@@ -1013,9 +1012,9 @@ namespace Daldadex.MVP
                 }
 
                 // Section 4 handles MA "04". The rows here also add to tongLOT.
-                if (flag == 4 && !isFirst3)
+                if (flag == 4 && !section4Written)
                 {
-                    isFirst3 = true;
+                    section4Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>" +
@@ -1085,9 +1084,9 @@ namespace Daldadex.MVP
                 }
 
                 // Section 5 handles MA "05".
-                if (flag == 5 && !isFirst5)
+                if (flag == 5 && !section5Written)
                 {
-                    isFirst5 = true;
+                    section5Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         ss.Append("<Cells>\r\n<Cell CellID=\"C_" + COL + "\" CellID2=\"C_" + COL2 + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>" +
@@ -1159,9 +1158,9 @@ namespace Daldadex.MVP
                 // Writes the three totals in column F/V. COL goes up by 1 for each cell. COL2
                 // places the tax total 4 rows below the amount total and tongLOT 2 rows below the
                 // amount total. For example, with COL2 = 40 the cells land at V_40, V_44 and V_42.
-                if (flag == 6 && !isFirst4)
+                if (flag == 6 && !totalsWritten)
                 {
-                    isFirst4 = true;
+                    totalsWritten = true;
                     ss.Append("<Cells>\r\n<Cell CellID=\"F_" + COL + "\" CellID2=\"V_" + COL2 + "\" Encode=\"1\" Value=\"" + tong.ToString() + "\"/>\r\n");
                     COL++; COL2 += 4;
                     ss.Append("<Cell CellID=\"F_" + COL + "\" CellID2=\"V_" + COL2 + "\" Encode=\"1\" Value=\"" + tongthue.ToString() + "\"/>\r\n");
@@ -1169,15 +1168,15 @@ namespace Daldadex.MVP
                     ss.Append("<Cell CellID=\"F_" + COL + "\" CellID2=\"V_" + COL2 + "\" Encode=\"1\" Value=\"" + tongLOT.ToString() + "\"/>\r\n</Cells>\r\n");
                 }
 
-                if (url.Contains("</Sections>"))
+                if (line.Contains("</Sections>"))
                 {
-                    ss.Append(url + "\r\n");
+                    ss.Append(line + "\r\n");
                 }
                 // After the later sections, the gap added here is 3 rows on both counters, not the
                 // 12 and 8 used in ExportInput.
-                if (url.Contains("</Section>"))
+                if (line.Contains("</Section>"))
                 {
-                    ss.Append(url + "\r\n");
+                    ss.Append(line + "\r\n");
                     if (flag < 5)
                     {
                         COL += 4;

@@ -139,12 +139,12 @@ namespace Daldadex.MVP
             // One flag per section. CurrentIndex keeps the same value for every template line
             // inside a section, so without the flag a section's cells would be generated again for
             // each of those lines.
-            bool vinit = false;
-            bool v1 = false;
-            bool v2 = false;
-            bool v3 = false;
-            bool v4 = false;
-            bool v5 = false;
+            bool section1Written = false;
+            bool section2Written = false;
+            bool section3Written = false;
+            bool section4Written = false;
+            bool section5Written = false;
+            bool totalsWritten = false;
 
             #endregion
             StringBuilder sb = new StringBuilder();
@@ -163,7 +163,7 @@ namespace Daldadex.MVP
                 // pass through, via the blocks below. A Dynamic="0" opening, a closing Section or
                 // a closing Sections tag in this header part would be appended twice: once here
                 // and once by its own block.
-                if (CurrentIndex == 0 || CurrentIndex == 6 && !v5)
+                if (CurrentIndex == 0 || CurrentIndex == 6 && !totalsWritten)
                 {
                     if (!s.Contains("<Section Dynamic=\"1\" MaxRows=\"0\">"))
                     {
@@ -188,11 +188,11 @@ namespace Daldadex.MVP
                 #region Xuat du lieu
                 // Runs in the same loop pass that appended the section opening tag, so the
                 // generated cells follow that tag directly. Moving this block above the tag checks
-                // would put them before it. vinit stops it from running again for the section's
-                // remaining lines.
-                if (CurrentIndex == 1 && !vinit)
+                // would put them before it. section1Written stops it from running again for the
+                // section's remaining lines.
+                if (CurrentIndex == 1 && !section1Written)
                 {
-                    vinit = true;
+                    section1Written = true;
                     // With no rows at all, the section still gets one blank row: empty text cells
                     // and "0" in the amount cells. The counters advance as they would for one
                     // invoice.
@@ -283,9 +283,9 @@ namespace Daldadex.MVP
                 }
                 // Section 2: same layout and rules as section 1, for rows with MA "02". The totals
                 // keep accumulating across sections.
-                if (CurrentIndex == 2 && !v1)
+                if (CurrentIndex == 2 && !section2Written)
                 {
-                    v1 = true;
+                    section2Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() +
@@ -352,9 +352,9 @@ namespace Daldadex.MVP
                     }
                 }
                 // Section 3: rows with MA "03", same layout; totals keep accumulating.
-                if (CurrentIndex == 3 && !v2)
+                if (CurrentIndex == 3 && !section3Written)
                 {
-                    v2 = true;
+                    section3Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() +
@@ -421,9 +421,9 @@ namespace Daldadex.MVP
                     }
                 }
                 // Section 4: rows with MA "04", same layout; totals keep accumulating.
-                if (CurrentIndex == 4 && !v3)
+                if (CurrentIndex == 4 && !section4Written)
                 {
-                    v3 = true;
+                    section4Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() +
@@ -493,9 +493,9 @@ namespace Daldadex.MVP
 
                 // Section 5: rows with MA "05". These are the last rows added to the two totals
                 // before section 6 writes them.
-                if (CurrentIndex == 5 && !v4)
+                if (CurrentIndex == 5 && !section5Written)
                 {
-                    v4 = true;
+                    section5Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() +
@@ -564,9 +564,9 @@ namespace Daldadex.MVP
 
                 // Totals section. The two grand totals sum every invoice of sections 1 to 5 and
                 // are written in column F on the CellID grid and column V on the CellID2 grid.
-                if (CurrentIndex == 6 && !v5)
+                if (CurrentIndex == 6 && !totalsWritten)
                 {
-                    v5 = true;
+                    totalsWritten = true;
                     // The totals are sums of values rounded to zero decimals, so they print
                     // without a fractional part.
                     sb.Append("<Cells>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"V_" + cellId2.ToString() + "\" Encode=\"1\" Value=\"" + TongTienVietNam22.ToString() +
@@ -638,12 +638,12 @@ namespace Daldadex.MVP
             decimal TongTienThue21 = 0;
             decimal TongTienVietNamHaoHut24 = 0;
             #region bool
-            bool vinit = false;
-            bool v1 = false;
-            bool v2 = false;
-            bool v3 = false;
-            bool v4 = false;
-            bool v5 = false;
+            bool section1Written = false;
+            bool section2Written = false;
+            bool section3Written = false;
+            bool section4Written = false;
+            bool section5Written = false;
+            bool totalsWritten = false;
 
             #endregion
             StringBuilder sb = new StringBuilder();
@@ -652,7 +652,7 @@ namespace Daldadex.MVP
             string[] lines = File.ReadAllLines(layoutPath + "/01_1_GTGT_032011.xml");
             foreach (string s in lines)
             {
-                if (CurrentIndex == 0 || CurrentIndex == 6 && !v5)
+                if (CurrentIndex == 0 || CurrentIndex == 6 && !totalsWritten)
                 {
                     if (!s.Contains("<Section Dynamic=\"1\" MaxRows=\"0\">"))
                     {
@@ -672,9 +672,9 @@ namespace Daldadex.MVP
                 #region Xuat du lieu
                 // Section 1 (MA "01") is built as in ExportInput, with the same FirstCell,
                 // blank-row and rounding rules.
-                if (CurrentIndex == 1 && !vinit)
+                if (CurrentIndex == 1 && !section1Written)
                 {
-                    vinit = true;
+                    section1Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() +
@@ -739,9 +739,9 @@ namespace Daldadex.MVP
                     }
                 }
                 // Section 2 (MA "02"); same layout as section 1.
-                if (CurrentIndex == 2 && !v1)
+                if (CurrentIndex == 2 && !section2Written)
                 {
-                    v1 = true;
+                    section2Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() +
@@ -811,9 +811,9 @@ namespace Daldadex.MVP
                     }
                 }
                 // Section 3 (MA "03"); same layout, also feeding the third total.
-                if (CurrentIndex == 3 && !v2)
+                if (CurrentIndex == 3 && !section3Written)
                 {
-                    v2 = true;
+                    section3Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() +
@@ -881,9 +881,9 @@ namespace Daldadex.MVP
                     }
                 }
                 // Section 4 (MA "04"), the last section counted in the totals.
-                if (CurrentIndex == 4 && !v3)
+                if (CurrentIndex == 4 && !section4Written)
                 {
-                    v3 = true;
+                    section4Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() +
@@ -952,9 +952,9 @@ namespace Daldadex.MVP
                 }
 
                 // Section 5 (MA "05"); same layout, but with no totals.
-                if (CurrentIndex == 5 && !v4)
+                if (CurrentIndex == 5 && !section5Written)
                 {
-                    v4 = true;
+                    section5Written = true;
                     if (_dtable.Rows.Count <= 0)
                     {
                         sb.Append("<Cells>\r\n<Cell CellID=\"C_" + row.ToString() + "\" CellID2=\"C_" + cellId2.ToString() + "\" FirstCell=\"0\" Encode=\"1\" Receive=\"1\" Value=\"\" StatusID=\"0001\"/>\r\n<Cell CellID=\"D_" + row.ToString() +
@@ -1022,9 +1022,9 @@ namespace Daldadex.MVP
                 }
                 // Totals section: the sums of sections 1 to 4, their tax, and the sums of sections
                 // 2 to 4.
-                if (CurrentIndex == 6 && !v5)
+                if (CurrentIndex == 6 && !totalsWritten)
                 {
-                    v5 = true;
+                    totalsWritten = true;
                     sb.Append("<Cells>\r\n<Cell CellID=\"F_" + row.ToString() + "\" CellID2=\"V_" + cellId2.ToString() + "\" Encode=\"1\" Value=\"" + TongTienVietNam21.ToString() +
                                 "\"/>\r\n");
                     row++;

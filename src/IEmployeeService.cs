@@ -35,11 +35,11 @@ namespace Daldadex.MVP
         /// </summary>
         public bool Save(IEmployee employee)
         {
-            EmployeeDAL emplPL = new EmployeeDAL();
-            if (emplPL.IsExists(employee.EmployeeID))
-                emplPL.Update(employee);
+            EmployeeDAL employeeDAL = new EmployeeDAL();
+            if (employeeDAL.IsExists(employee.EmployeeID))
+                employeeDAL.Update(employee);
             else
-                emplPL.Insert(employee);
+                employeeDAL.Insert(employee);
 
             return true;
         }
@@ -49,8 +49,8 @@ namespace Daldadex.MVP
         /// </summary>
         public void Delete(int id)
         {
-            EmployeeDAL emplPL = new EmployeeDAL();
-            emplPL.Delete(id);
+            EmployeeDAL employeeDAL = new EmployeeDAL();
+            employeeDAL.Delete(id);
         }
 
         public IList<string> GetSalaryRange(EnumEmployeeType employeeType)

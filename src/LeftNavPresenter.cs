@@ -49,8 +49,8 @@ namespace Daldadex.MVP
         }
         public IList<DM_ChiTiet> ListChiTiet()
         {
-            DM_ChiTietDao<DM_ChiTiet> dao1 = new DM_ChiTietDao<DM_ChiTiet>(normalSession, null);
-            return dao1.ListDetail();
+            DM_ChiTietDao<DM_ChiTiet> dao = new DM_ChiTietDao<DM_ChiTiet>(normalSession, null);
+            return dao.ListDetail();
         }
         public void DeleteCT(DM_LoaiChungTu lct)
         {

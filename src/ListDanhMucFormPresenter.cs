@@ -97,10 +97,10 @@ namespace Daldadex.MVP
         /// </summary>
         public DM_ChiTiet GetDMCTByid_MaCha(DM_ChiTiet ct)
         {
-            DM_ChiTietDao<DM_ChiTiet> dt = new DM_ChiTietDao<DM_ChiTiet>(normalSession, null);
-            if (dt.GetDMCTByID_MaCha(ct).Count > 0)
+            DM_ChiTietDao<DM_ChiTiet> dao = new DM_ChiTietDao<DM_ChiTiet>(normalSession, null);
+            if (dao.GetDMCTByID_MaCha(ct).Count > 0)
             {
-                return dt.GetDMCTByID_MaCha(ct)[0];
+                return dao.GetDMCTByID_MaCha(ct)[0];
             }
             return null;
         }
@@ -132,44 +132,44 @@ namespace Daldadex.MVP
         }
         public DM_ChiTietVatTu getDMChiTietVatTuByIDChiTiet(Guid ID)
         {
-            DM_ChiTietVatTuDao ctcndao = new DM_ChiTietVatTuDao(normalSession, null);
+            DM_ChiTietVatTuDao dao = new DM_ChiTietVatTuDao(normalSession, null);
             // Both null and an empty list lead to a null result. The DAO is queried up to three
             // times here.
-            if (ctcndao.getDMChiTietVatTuByIDChiTiet(ID) != null && ctcndao.getDMChiTietVatTuByIDChiTiet(ID).Count > 0)
+            if (dao.getDMChiTietVatTuByIDChiTiet(ID) != null && dao.getDMChiTietVatTuByIDChiTiet(ID).Count > 0)
             {
-                return ctcndao.getDMChiTietVatTuByIDChiTiet(ID)[0];
+                return dao.getDMChiTietVatTuByIDChiTiet(ID)[0];
             }
             return null;
         }
         public DM_ChiTietTaiSan getDMChiTietTaiSanByIDChiTiet(Guid ID)
         {
-            DM_ChiTietTaiSanDao ctcndao = new DM_ChiTietTaiSanDao(normalSession, null);
-            if (ctcndao.getDMChiTietTaiSanByIDChiTiet(ID) != null && ctcndao.getDMChiTietTaiSanByIDChiTiet(ID).Count > 0)
+            DM_ChiTietTaiSanDao dao = new DM_ChiTietTaiSanDao(normalSession, null);
+            if (dao.getDMChiTietTaiSanByIDChiTiet(ID) != null && dao.getDMChiTietTaiSanByIDChiTiet(ID).Count > 0)
             {
-                return ctcndao.getDMChiTietTaiSanByIDChiTiet(ID)[0];
+                return dao.getDMChiTietTaiSanByIDChiTiet(ID)[0];
             }
             return null;
         }
         public IList<DMS_KhauHao> GetListKhauHao()
         {
-            DMS_KhauHaoDao ctcndao = new DMS_KhauHaoDao(normalSession, null);
-            return ctcndao.GetListKhauHao();
+            DMS_KhauHaoDao dao = new DMS_KhauHaoDao(normalSession, null);
+            return dao.GetListKhauHao();
         }
         public DM_ChiTietHopDong getDMChiTietHopDongByIDChiTiet(Guid ID)
         {
-            DM_ChiTietHopDongDao ctcndao = new DM_ChiTietHopDongDao(normalSession, null);
-            if (ctcndao.getDMChiTietHopDongByIDChiTiet(ID) != null && ctcndao.getDMChiTietHopDongByIDChiTiet(ID).Count > 0)
+            DM_ChiTietHopDongDao dao = new DM_ChiTietHopDongDao(normalSession, null);
+            if (dao.getDMChiTietHopDongByIDChiTiet(ID) != null && dao.getDMChiTietHopDongByIDChiTiet(ID).Count > 0)
             {
-                return ctcndao.getDMChiTietHopDongByIDChiTiet(ID)[0];
+                return dao.getDMChiTietHopDongByIDChiTiet(ID)[0];
             }
             return null;
         }
         public DM_ChiTietLai getDMChiTietLaiByIDChiTiet(Guid ID)
         {
-            DM_ChiTietLaiDao ctcndao = new DM_ChiTietLaiDao(normalSession, null);
-            if (ctcndao.getDMChiTietLaiByIDChiTiet(ID) != null && ctcndao.getDMChiTietLaiByIDChiTiet(ID).Count > 0)
+            DM_ChiTietLaiDao dao = new DM_ChiTietLaiDao(normalSession, null);
+            if (dao.getDMChiTietLaiByIDChiTiet(ID) != null && dao.getDMChiTietLaiByIDChiTiet(ID).Count > 0)
             {
-                return ctcndao.getDMChiTietLaiByIDChiTiet(ID)[0];
+                return dao.getDMChiTietLaiByIDChiTiet(ID)[0];
             }
             return null;
         }
@@ -180,27 +180,27 @@ namespace Daldadex.MVP
         /// </summary>
         public DM_ChiTietVatTu getDMChiTietVatTuByID(DM_ChiTietVatTu ctvt)
         {
-            DM_ChiTietVatTuDao ctcndao = new DM_ChiTietVatTuDao(normalSession, null);
+            DM_ChiTietVatTuDao dao = new DM_ChiTietVatTuDao(normalSession, null);
 
         
-                return ctcndao.getDMChiTietVatTuByID(ctvt)[0];
+                return dao.getDMChiTietVatTuByID(ctvt)[0];
             
         }
         public DM_ChiTietTaiSan getDMChiTietTaiSanByID(DM_ChiTietTaiSan ctts)
         {
-            DM_ChiTietTaiSanDao ctcndao = new DM_ChiTietTaiSanDao(normalSession, null);
-                return ctcndao.getDMChiTietTaiSanByID(ctts)[0];
+            DM_ChiTietTaiSanDao dao = new DM_ChiTietTaiSanDao(normalSession, null);
+                return dao.getDMChiTietTaiSanByID(ctts)[0];
            
         }
         public DM_ChiTietHopDong getDMChiTietHopDongByID(DM_ChiTietHopDong cthd)
         {
-            DM_ChiTietHopDongDao ctcndao = new DM_ChiTietHopDongDao(normalSession, null);
-                return ctcndao.getDMChiTietHopDongByID(cthd)[0];
+            DM_ChiTietHopDongDao dao = new DM_ChiTietHopDongDao(normalSession, null);
+                return dao.getDMChiTietHopDongByID(cthd)[0];
         }
         public DM_ChiTietLai getDMChiTietLaiByID(DM_ChiTietLai ctl)
         {
-            DM_ChiTietLaiDao ctcndao = new DM_ChiTietLaiDao(normalSession, null);
-            return ctcndao.getDMChiTietLaiByID(ctl)[0];
+            DM_ChiTietLaiDao dao = new DM_ChiTietLaiDao(normalSession, null);
+            return dao.getDMChiTietLaiByID(ctl)[0];
         }
 
         /// <summary>
@@ -347,33 +347,33 @@ namespace Daldadex.MVP
         /// </summary>
         public IList<DM_ChiTiet> GetDMCayThuMuc(DM_ChiTiet ct, DMS_NhomChiTiet nhomChiTiet)
         {
-            DM_ChiTietDao<DM_ChiTiet> chiTiet = new DM_ChiTietDao<DM_ChiTiet>(normalSession, null);
-            return chiTiet.LoadCayDMChiTiet(ct, nhomChiTiet);
+            DM_ChiTietDao<DM_ChiTiet> dao = new DM_ChiTietDao<DM_ChiTiet>(normalSession, null);
+            return dao.LoadCayDMChiTiet(ct, nhomChiTiet);
         }
         public IList<DM_ChiTietCongNo> GetDMCayThuMucCongNo(string MaAo, DMS_NhomChiTiet nhomChiTiet)
         {
-            DM_ChiTietCongNoDao chiTiet = new DM_ChiTietCongNoDao(normalSession, null);
-            return chiTiet.GetDMCayThuMucCongNo(MaAo, nhomChiTiet);
+            DM_ChiTietCongNoDao dao = new DM_ChiTietCongNoDao(normalSession, null);
+            return dao.GetDMCayThuMucCongNo(MaAo, nhomChiTiet);
         }
         public IList<DM_ChiTietVatTu> GetDMCayThuMucVatTu(string MaAo, DMS_NhomChiTiet nhomChiTiet)
         {
-            DM_ChiTietVatTuDao chiTiet = new DM_ChiTietVatTuDao(normalSession, null);
-            return chiTiet.GetDMCayThuMucVatTu(MaAo, nhomChiTiet);
+            DM_ChiTietVatTuDao dao = new DM_ChiTietVatTuDao(normalSession, null);
+            return dao.GetDMCayThuMucVatTu(MaAo, nhomChiTiet);
         }
         public IList<DM_ChiTietTaiSan> GetDMCayThuMucTaiSan(string MaAo, DMS_NhomChiTiet nhomChiTiet)
         {
-            DM_ChiTietTaiSanDao chiTiet = new DM_ChiTietTaiSanDao(normalSession, null);
-            return chiTiet.GetDMCayThuMucTaiSan(MaAo, nhomChiTiet);
+            DM_ChiTietTaiSanDao dao = new DM_ChiTietTaiSanDao(normalSession, null);
+            return dao.GetDMCayThuMucTaiSan(MaAo, nhomChiTiet);
         }
         public IList<DM_ChiTietHopDong> GetDMCayThuMucHopDong(string MaAo, DMS_NhomChiTiet nhomChiTiet)
         {
-            DM_ChiTietHopDongDao chiTiet = new DM_ChiTietHopDongDao(normalSession, null);
-            return chiTiet.GetDMCayThuMucHopDong(MaAo, nhomChiTiet);
+            DM_ChiTietHopDongDao dao = new DM_ChiTietHopDongDao(normalSession, null);
+            return dao.GetDMCayThuMucHopDong(MaAo, nhomChiTiet);
         }
         public IList<DM_ChiTietLai> GetDMCayThuMucLai(string MaAo, DMS_NhomChiTiet nhomChiTiet)
         {
-            DM_ChiTietLaiDao chiTiet = new DM_ChiTietLaiDao(normalSession, null);
-            return chiTiet.GetDMCayThuMucLai(MaAo, nhomChiTiet);
+            DM_ChiTietLaiDao dao = new DM_ChiTietLaiDao(normalSession, null);
+            return dao.GetDMCayThuMucLai(MaAo, nhomChiTiet);
         }
 
         /// <summary>
@@ -381,33 +381,33 @@ namespace Daldadex.MVP
         /// </summary>
         public IList<DM_ChiTietCongNo> GetDMChitietcongnoDVMaAo(DM_ChiTietCongNo ctcn)
         {
-            DM_ChiTietCongNoDao ctethuc = new DM_ChiTietCongNoDao(normalSession, null);
-            return ctethuc.GetDMChitietcongnoDVMaAo(ctcn);
+            DM_ChiTietCongNoDao dao = new DM_ChiTietCongNoDao(normalSession, null);
+            return dao.GetDMChitietcongnoDVMaAo(ctcn);
         }
         public IList<DM_ChiTiet> GetDMChitietDVMaAo(DM_ChiTiet ct)
         {
-            DM_ChiTietDao<DM_ChiTiet> ctethuc = new DM_ChiTietDao<DM_ChiTiet>(normalSession, null);
-            return ctethuc.GetDMChitietDVMaAo(ct);
+            DM_ChiTietDao<DM_ChiTiet> dao = new DM_ChiTietDao<DM_ChiTiet>(normalSession, null);
+            return dao.GetDMChitietDVMaAo(ct);
         }
         public IList<DM_ChiTietHopDong> GetDMChitiethopdongDVMaAo(DM_ChiTietHopDong hd)
         {
-            DM_ChiTietHopDongDao ctethuc = new DM_ChiTietHopDongDao(normalSession, null);
-            return ctethuc.GetDMChitiethopdongDVMaAo(hd);
+            DM_ChiTietHopDongDao dao = new DM_ChiTietHopDongDao(normalSession, null);
+            return dao.GetDMChitiethopdongDVMaAo(hd);
         }
         public IList<DM_ChiTietLai> GetDMChitietlaiDVMaAo(DM_ChiTietLai lai)
         {
-            DM_ChiTietLaiDao ctethuc = new DM_ChiTietLaiDao(normalSession, null);
-            return ctethuc.GetDMChitietLaiDVMaAo(lai);
+            DM_ChiTietLaiDao dao = new DM_ChiTietLaiDao(normalSession, null);
+            return dao.GetDMChitietLaiDVMaAo(lai);
         }
         public IList<DM_ChiTietTaiSan> GetDMChitiettaisanDVMaAo(DM_ChiTietTaiSan lai)
         {
-            DM_ChiTietTaiSanDao ctethuc = new DM_ChiTietTaiSanDao(normalSession, null);
-            return ctethuc.GetDMChitiettaisanDVMaAo(lai);
+            DM_ChiTietTaiSanDao dao = new DM_ChiTietTaiSanDao(normalSession, null);
+            return dao.GetDMChitiettaisanDVMaAo(lai);
         }
         public IList<DM_ChiTietVatTu> GetDMChitietvattuDVMaAo(DM_ChiTietVatTu vt)
         {
-            DM_ChiTietVatTuDao ctethuc = new DM_ChiTietVatTuDao(normalSession, null);
-            return ctethuc.GetDMChitietvattuDVMaAo(vt);
+            DM_ChiTietVatTuDao dao = new DM_ChiTietVatTuDao(normalSession, null);
+            return dao.GetDMChitietvattuDVMaAo(vt);
         }
 
         /// <summary>

@@ -93,20 +93,20 @@ namespace Daldadex.MVP
         /// </summary>
         public void SaveLayoutGrid(List<DMS_TuyChon> list)
         {
-            DMS_TuyChonDao TuyChon = new DMS_TuyChonDao(normalSession, statelessSession);
-            TuyChon.DeleteById("6d4065c7-f8f7-4248-8c3e-da1d9a12b9ca");
+            DMS_TuyChonDao tuyChonDao = new DMS_TuyChonDao(normalSession, statelessSession);
+            tuyChonDao.DeleteById("6d4065c7-f8f7-4248-8c3e-da1d9a12b9ca");
             // The delete goes through the DAO, so the session is cleared before the save to drop
             // entities that may now be stale.
             normalSession.Clear();
             SupportMethod.BeginTransactionOn(normalSession);
-            TuyChon.SaveAll(list);
+            tuyChonDao.SaveAll(list);
             SupportMethod.CommitTransactionOn(normalSession);
         }
 
         public IList<DMS_NhomChiTiet> GetNhomCha()
         {
-            DMS_NhomChiTietDao nhomcha = new DMS_NhomChiTietDao(normalSession, null);
-            return nhomcha.GetNhomChaTheotrangThai();
+            DMS_NhomChiTietDao nctdao = new DMS_NhomChiTietDao(normalSession, null);
+            return nctdao.GetNhomChaTheotrangThai();
         }
 
         public List<DMS_TuyChon> LoadLayoutGrid()
@@ -168,8 +168,8 @@ namespace Daldadex.MVP
         {
             using (ITransaction tran = normalSession.BeginTransaction())
             {
-                DM_TaiKhoanDao tkctDAO = new DM_TaiKhoanDao(normalSession, null);
-                tkctDAO.DeleteTC(nct);
+                DM_TaiKhoanDao tkDAO = new DM_TaiKhoanDao(normalSession, null);
+                tkDAO.DeleteTC(nct);
                 tran.Commit();
             }
             
@@ -187,10 +187,10 @@ namespace Daldadex.MVP
         public DM_TaiKhoanChiTiet GetTaiKhoanCT(DMS_NhomChiTiet nct, DM_TaiKhoan tk)
         {
             DM_TaiKhoanDao tkDAO = new DM_TaiKhoanDao(normalSession, null);
-            IList<DM_TaiKhoanChiTiet> item = tkDAO.GetByIDTaiKhoanCT(nct, tk);
-            if (item.Count > 0)
+            IList<DM_TaiKhoanChiTiet> list = tkDAO.GetByIDTaiKhoanCT(nct, tk);
+            if (list.Count > 0)
             {
-                return item[0];
+                return list[0];
             }
             return null;
         }

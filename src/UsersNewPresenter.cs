@@ -10,7 +10,7 @@ namespace Daldadex.MVP
 {
     public class UsersNewPresenter
     {
-        ISession nomalSession;
+        ISession normalSession;
 
         IUsersNew _view;
 
@@ -20,33 +20,33 @@ namespace Daldadex.MVP
 
         public UsersNewPresenter()
         {
-            nomalSession = SupportMethod.OpenISession();
+            normalSession = SupportMethod.OpenISession();
         }
 
         public UsersNewPresenter(IUsersNew view, DM_DonVi model)
         {
             this._view = view;
             this._model = model;
-            this.nomalSession = SupportMethod.OpenISession();
+            this.normalSession = SupportMethod.OpenISession();
         }
 
         public void SaveData(DM_DonVi donvi)
         {
-            DM_DonViDao dao = new DM_DonViDao(nomalSession, null);
+            DM_DonViDao dao = new DM_DonViDao(normalSession, null);
 
             dao.SaveRow(donvi);
         }
 
         public IList<TB_User> SaveDataUser(TB_User user)
         {
-            TB_UserDao dao = new TB_UserDao(nomalSession, null);
+            TB_UserDao dao = new TB_UserDao(normalSession, null);
 
             return dao.SaveRow(user);
         }
 
         public IList<TB_User> listuser(string ma, Guid id)
         {
-            TB_UserDao dao = new TB_UserDao(nomalSession, null);
+            TB_UserDao dao = new TB_UserDao(normalSession, null);
 
             return dao.GetUserByMa(ma, id);
         }
@@ -66,7 +66,7 @@ namespace Daldadex.MVP
 
         public int CheckLogin(string name)
         {
-            TB_UserDao dao = new TB_UserDao(nomalSession, null);
+            TB_UserDao dao = new TB_UserDao(normalSession, null);
 
             if (dao.CheckExist(name).Count > 0)
             {
@@ -78,15 +78,15 @@ namespace Daldadex.MVP
 
         public void DeleteTK(Guid id)
         {
-            TB_UserDao dao = new TB_UserDao(nomalSession, null);
+            TB_UserDao dao = new TB_UserDao(normalSession, null);
             dao.DeleteByIdUser(id);
         }
 
         public void DeleteAll()
         {
-            TB_UserDao dao = new TB_UserDao(nomalSession, null);
+            TB_UserDao dao = new TB_UserDao(normalSession, null);
 
-            using (var tran = nomalSession.BeginTransaction())
+            using (var tran = normalSession.BeginTransaction())
             {
                 dao.DeleteAll();
                 tran.Commit();
@@ -96,7 +96,7 @@ namespace Daldadex.MVP
 
         public DM_DonVi GetDVbyMa()
         {
-            DM_DonViDao dao = new DM_DonViDao(nomalSession, null);
+            DM_DonViDao dao = new DM_DonViDao(normalSession, null);
             return dao.GetDonViByMa()[0];
         }
     }

@@ -140,8 +140,8 @@ namespace Daldadex.MVP
             int count = 0;
             int number = 100;
             int acc = 150;
-            int check = 0;
-            int dvt = 50;
+            int defaultKey = 0;
+            int currencyKey = 50;
             int info = 200;
             // The key orders the grid columns. Each group type has its own starting key: default
             // 0, foreign currency 50, type 2 at 100, type 128 at 150, and quantity/price at 200.
@@ -227,14 +227,14 @@ namespace Daldadex.MVP
                         cnt.Caption = "Ngoại tệ";
                         DataColumn cty = new DataColumn("TyGia" + count.ToString() + "_" + item.ID.ToString(), typeof(decimal));
                         cty.Caption = "Tỷ giá";
-                        listCol.Add(dvt, cm);
-                        dvt = dvt + 1;
-                        listCol.Add(dvt, ce);
-                        dvt = dvt + 1;
-                        listCol.Add(dvt, cnt);
-                        dvt = dvt + 1;
-                        listCol.Add(dvt, cty);
-                        dvt = dvt + 1;
+                        listCol.Add(currencyKey, cm);
+                        currencyKey = currencyKey + 1;
+                        listCol.Add(currencyKey, ce);
+                        currencyKey = currencyKey + 1;
+                        listCol.Add(currencyKey, cnt);
+                        currencyKey = currencyKey + 1;
+                        listCol.Add(currencyKey, cty);
+                        currencyKey = currencyKey + 1;
                         count = count + 1;
                         break;
 
@@ -244,10 +244,10 @@ namespace Daldadex.MVP
                         DataColumn ctencha = new DataColumn("TEN" + count.ToString() + "_" + item.ID.ToString(), typeof(String));
                         ctencha.Caption = item.CaptionTen;
 
-                        listCol.Add(check, cmacha);
-                        check = check + 1;
-                        listCol.Add(check, ctencha);
-                        check = check + 1;
+                        listCol.Add(defaultKey, cmacha);
+                        defaultKey = defaultKey + 1;
+                        listCol.Add(defaultKey, ctencha);
+                        defaultKey = defaultKey + 1;
 
                         count = count + 1;
 
