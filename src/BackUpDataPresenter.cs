@@ -19,7 +19,7 @@ namespace Daldadex.MVP
         public BackUpDataPresenter()
         {
             this.normalSession = SupportMethod.OpenISession();
-            // The stateless session is opened here but none of the methods shown use it.
+            // The stateless session is opened here but no method uses it.
             this.stateSession = SupportMethod.OpenSSession();
 
         }

@@ -6,7 +6,6 @@ using Daldadex.Common.Entity;
 using NHibernate;
 using Daldadex.Common.Utils;
 using Daldadex.DAL;
-using Daldadex.Common.Utils;
 using System.IO;
 using System.Reflection;
 using System.Data;

@@ -19,7 +19,7 @@ namespace Daldadex.MVP
     private ISession normalSession;
     private IStatelessSession stateSession;
     /// <summary>
-    /// Declared but never assigned or read in the shown methods.
+    /// Declared but never assigned or read.
     /// </summary>
     private IListItem _view;
     private TB_ChungTu _model;
