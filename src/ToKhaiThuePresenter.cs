@@ -45,9 +45,8 @@ namespace Daldadex.MVP
         {
             DataTable dtResult = new DataTable();
             DataTable dtTongHop = new DataTable();
+            // The returned string is opened below as a workbook file.
             string workbookPath = reportFunction.ToKhai_Thue(startDate, endDate);
-            // Only a string result is opened as a workbook; any other result leaves the source
-            // table empty, so an empty table comes back.
             if (workbookPath.GetType() == typeof(string))
             {
                 IWorkbook workbook = Factory.GetWorkbook(workbookPath);
@@ -89,8 +88,8 @@ namespace Daldadex.MVP
                     decimal value = 0;
                     // Spaces are stripped first, so "1 234" parses as 1234.
                     string cellText = dataRow[index].ToString().Replace(" ", "");
-                    // A failed parse leaves value at 0, so blank or text cells become 0 rather than
-                    // raising.
+                    // A failed parse leaves value at 0, so blank or text cells become 0 rather
+                    // than raising.
                     decimal.TryParse(cellText, style, culture, out value);
                     dataRow[index] = value;
                 }
